@@ -39,39 +39,6 @@ namespace SOLBENEX
     public partial class Form1 : Form
     {
         private const int MaxHistory = 10;
-        private TabControl tabControl1;
-        public TextBox F1tOfset;
-        public TextBox F1tTextW;
-        private TextBox textBoxCAM_F;
-        private TextBox textBoxCAM_L;
-        private TextBox textBoxCAM_Ps;
-        private TextBox textBoxCAM_Dw;
-        private TextBox textBoxCAM_Cir;
-        private Button buttonOLsG;
-        private Button buttonOLeG;
-        public TextBox textBoxFirDeg;
-        public TextBox textBoxGx;
-        public TextBox textBoxGz;
-        public TextBox textBoxGm;
-        public TextBox textBoxRootA;
-        public TextBox textBoxChaRoot;
-        public TextBox textBoxTipA;
-        public TextBox textBoxChaTip;
-        public TextBox textBoxSeg;
-        public TextBox textBoxGCD;
-        public TextBox textBoxGSD;
-        public TextBox textBoxGSY;
-        public TextBox textBoxGSX;
-        private Label labelGRD;
-        private Label labelGCP;
-        private Label labelGTD;
-        private Label labelGPD;
-        private Button button2;
-        private CheckBox checkBoxGA;
-        public TextBox F1tTextA;
-        public TextBox F1tTextHB;
-        public TextBox F1tTextS;
-        public TextBox F1tTextH;
         /// <summary>
         /// The document shared by every method here: MakeGear replaces it with a new one each run,
         /// buttonOLsG_Click saves it, and buttonOLeG_Click swaps it for an empty one when it holds
@@ -310,14 +277,14 @@ namespace SOLBENEX
                 // the result is written back onto the entity.
                 foreach (var ln in dxfAText.Entities.Lines)
                 {
-                    ln.StartPoint = bt(ln.StartPoint, m3, cen);
-                    ln.EndPoint = bt(ln.EndPoint, m3, cen);
+                    ln.StartPoint = RotatePointAbout(ln.StartPoint, m3, cen);
+                    ln.EndPoint = RotatePointAbout(ln.EndPoint, m3, cen);
                 }//for
 
                 foreach (var ar in dxfAText.Entities.Arcs)
                 {
                     // 中心点を回転
-                    ar.Center = bt(ar.Center, m3, cen);
+                    ar.Center = RotatePointAbout(ar.Center, m3, cen);
 
                     // 角度を DXF 単位（度）で更新
                     ar.StartAngle += fdDeg * 180.0 / Math.PI;
@@ -330,7 +297,7 @@ namespace SOLBENEX
                 foreach (var ar in dxfAText.Entities.Circles)
                 {
                     // 中心点を回転
-                    ar.Center = bt(ar.Center, m3, cen);
+                    ar.Center = RotatePointAbout(ar.Center, m3, cen);
                 }//foRearc
             }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Numerics;
 using System.Windows.Forms;
 using netDxf;
+using Vector2 = System.Numerics.Vector2;
 
 namespace SOLBENEX
 {

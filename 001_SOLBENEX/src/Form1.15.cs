@@ -16,7 +16,6 @@ using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
 using Vector3 = OpenTK.Vector3;
 using DxfLine = netDxf.Entities.Line;
-using DxfPolyline = netDxf.Entities.LwPolyline;
 using DxfPolyline2D = netDxf.Entities.Polyline2D;
 using DxfArc = netDxf.Entities.Arc;
 using DxfCircle = netDxf.Entities.Circle;

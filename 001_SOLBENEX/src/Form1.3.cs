@@ -33,7 +33,7 @@ namespace SOLBENEX
                 this.sDXFfileName = "";
             }
             this.buttonOLsD.Visible = false;
-            this.dotLen = av(this.sDXFfileName);
+            this.dotLen = FileCheck(this.sDXFfileName);
             if (this.dotLen == 2)
             {
                 DialogResult num1 = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -124,7 +124,7 @@ namespace SOLBENEX
                 this.sDXFfileName = "";
             }
             this.Text = "LGrbl - " + Path.GetFileName(this.sDXFfileName);
-            this.dotLen = ax(this.sDXFfileName);
+            this.dotLen = FileCheck(this.sDXFfileName);
             if (this.dotLen == 2)
             {
                 DialogResult num1 = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);

@@ -275,7 +275,7 @@ namespace SOLBENEX
         {
             //テキストボックス1の文字列をバインディング
             if (textBox1.Lines.Length <= 11000) Properties.Settings.Default.D_textbox1 = textBox1.Text;
-            else SOLBENEX.Properties.Settings.Default.D_textbox1 = SOLBENEX.Form1.sDXFfileName;
+            else SOLBENEX.Properties.Settings.Default.D_textbox1 = sDXFfileName;
             //テキストボックス1のフォントをバインディング
             Properties.Settings.Default.D_font1 = this.textBox1.Font;
 

@@ -1,0 +1,63 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SOLBENEX.Tests
+{
+    /// <summary>Starts Form1 as Program does and reaches its private members.</summary>
+    static class Harness
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>Settings from their defaults, then the window created and shown (Load runs).</summary>
+        public static Form1 Start(Action<Properties.Settings> settings = null)
+        {
+            Properties.Settings.Default.Reset();
+            settings?.Invoke(Properties.Settings.Default);
+            var form = new Form1();
+            form.Show();
+            return form;
+        }
+
+        /// <summary>Runs a test body on an STA thread, as WinForms code runs in the program.</summary>
+        public static void Sta(Action body)
+        {
+            Exception error = null;
+            var thread = new System.Threading.Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static T Get<T>(object target, string name)
+        {
+            Type t = target as Type ?? target.GetType();
+            object obj = target is Type ? null : target;
+            FieldInfo f = t.GetField(name, Any);
+            if (f != null) return (T)f.GetValue(obj);
+            return (T)t.GetProperty(name, Any).GetValue(obj);
+        }
+
+        public static void Set(object target, string name, object value)
+        {
+            Type t = target as Type ?? target.GetType();
+            t.GetField(name, Any).SetValue(target is Type ? null : target, value);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            Type t = target as Type ?? target.GetType();
+            try { return t.GetMethod(name, Any).Invoke(target is Type ? null : target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        /// <summary>Runs a handler as the designer wired it.</summary>
+        public static void Click(object form, string handler) => Call(form, handler, form, EventArgs.Empty);
+
+        public static T Control<T>(Form1 form, string name) where T : Control => Get<T>(form, name);
+    }
+}
