@@ -22,14 +22,39 @@ namespace SOLBENEX.Tests
             return form;
         }
 
-        /// <summary>Runs a test body on an STA thread, as WinForms code runs in the program.</summary>
+        /// <summary>Texts of the message boxes the program showed during the last Sta run.</summary>
+        public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+
+        /// <summary>The button a message box is answered with (reset to OK by each Sta run).</summary>
+        public static DialogResult Answer = DialogResult.OK;
+
+        /// <summary>Runs a test body on an STA thread, as WinForms code runs in the program; a
+        /// message box the program shows is recorded in Messages and answered with Answer.</summary>
         public static void Sta(Action body)
         {
             Exception error = null;
-            var thread = new System.Threading.Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            Messages.Clear();
+            var thread = new System.Threading.Thread(() =>
+            {
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name == "MessageBoxForm")
+                        {
+                            Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                            f.DialogResult = Answer;
+                            break;
+                        }
+                };
+                timer.Start();
+                try { body(); } catch (Exception e) { error = e; }
+                timer.Dispose();
+            });
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
             thread.Start();
             thread.Join();
+            Answer = DialogResult.OK;
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 
