@@ -5,10 +5,9 @@ using netDxf.Entities;
 
 namespace SOLBENEX
 {
-    // 未実装のメンバー: それぞれ担当の issue で置き換える (shared/NOTES.md の placeholder 規則)
+    // 未実装のメンバー (issue 5 が置き換え、このファイルを消す: shared/NOTES.md の placeholder 規則)
     public partial class Form1 : Form
     {
-        //issue 5
         private int FileCheck(string path) { throw new NotImplementedException(); }
         private DxfDocument DxfTextChange(string path) { throw new NotImplementedException(); }
         private netDxf.Vector2 GetEllipsePoint(netDxf.Vector2 center, double majorAxis, double minorAxis, float angleDeg, double rotationDeg) { throw new NotImplementedException(); }
@@ -33,39 +32,5 @@ namespace SOLBENEX
         private void checkBoxE_CheckedChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
         private void buttonOLe_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
         private void checkBoxEA_CheckedChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
-
-        //issue 4 (002_SOLBENEX/src/Form1.3.cs)
-        public void TextOutline() { throw new NotImplementedException(); }
-        public void TextOutlineR() { throw new NotImplementedException(); }
-
-        //issue 6
-        private void Graphic_OpenTK_DXF() { throw new NotImplementedException(); }
-
-        //issue 7
-        public void Scanning2(DxfDocument dxf = null) { throw new NotImplementedException(); }
-        public void Scanning3(DxfDocument dxf) { throw new NotImplementedException(); }
-
-        //issue 8
-        private void SendTextData() { throw new NotImplementedException(); }
-        private void SendNextCommand() { throw new NotImplementedException(); }
     }
-
-    //issue 6
-    public class NcAnalyzer
-    {
-        public string CommentCut(string input) { throw new NotImplementedException(); }
-    }
-
-    //issue 9
-    public class Form2 : Form { }
-    public class Form3 : Form
-    {
-        public TabControl F3tabControl;
-        public CheckBox F3CB_MaxMin;
-    }
-    public class Form6 : Form
-    {
-        public TextBox F6textBox1;
-    }
-    public class Form7 : Form { }
 }
