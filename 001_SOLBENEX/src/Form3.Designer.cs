@@ -137,7 +137,6 @@ namespace SOLBENEX
             F3numericDxfX.Name = "F3numericDxfX";
             F3numericDxfX.Size = new Size(120, 19);
             F3numericDxfX.TabIndex = 1;
-            F3numericDxfX.TextAlign = HorizontalAlignment.Right;
             F3numericDxfX.ValueChanged += new EventHandler(F3numericDxf_ValueChanged);
             //
             // F3labelDxfY
@@ -158,7 +157,6 @@ namespace SOLBENEX
             F3numericDxfY.Name = "F3numericDxfY";
             F3numericDxfY.Size = new Size(120, 19);
             F3numericDxfY.TabIndex = 3;
-            F3numericDxfY.TextAlign = HorizontalAlignment.Right;
             F3numericDxfY.ValueChanged += new EventHandler(F3numericDxf_ValueChanged);
             //
             // F3labelDxfZ
@@ -179,7 +177,6 @@ namespace SOLBENEX
             F3numericDxfZ.Name = "F3numericDxfZ";
             F3numericDxfZ.Size = new Size(120, 19);
             F3numericDxfZ.TabIndex = 5;
-            F3numericDxfZ.TextAlign = HorizontalAlignment.Right;
             F3numericDxfZ.ValueChanged += new EventHandler(F3numericDxf_ValueChanged);
             //
             // F3tabPage1
@@ -319,8 +316,10 @@ namespace SOLBENEX
                 "中ボタンを押す間　：カーソル行から再生（離すと停止）\r\n" +
                 "\r\n" +
                 "左ダブルクリック　：視点を戻す\r\n" +
-                "　　　　　　　　　　なし XY 平面（上から）\r\n" +
-                "　　　　　　　　　　Shift + XZ 平面、Ctrl + YZ 平面、Alt + 斜め\r\n" +
+                "　　　　　　　　　　XY 平面（上から）\r\n" +
+                "　　Shift を押して　XZ 平面\r\n" +
+                "　　Ctrl を押して　 YZ 平面\r\n" +
+                "　　Alt を押して　　斜めから\r\n" +
                 "右ダブルクリック　：同じ視点で、範囲に合わせて中央に表示\r\n" +
                 "\r\n" +
                 "カーソル位置の X Y は、平面を真正面から見ている時に表示\r\n" +

@@ -26,6 +26,7 @@ namespace SOLBENEX
             F7textBox1.ScrollBars = ScrollBars.Vertical;
             F7textBox1.Size = new Size(464, 521);
             F7textBox1.TabIndex = 0;
+            F7textBox1.TabStop = false;
             F7textBox1.Text = "■ NC プログラム（解析・描画する指令）\r\n" +
                 "( ... )         コメント\r\n" +
                 "O  N            プログラム番号、シーケンス番号\r\n" +
