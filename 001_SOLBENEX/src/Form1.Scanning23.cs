@@ -526,7 +526,7 @@ namespace SOLBENEX
                 {
                     OffsetLine(a.sx, a.sy, a.ex, a.ey, off, out float x1, out float y1, out float x2, out float y2);
                     OffsetLine(b.sx, b.sy, b.ex, b.ey, off, out float x3, out float y3, out float x4, out float y4);
-                    if (checkBoxE_CrB.Checked && off != 0 && !IsAcuteAngle(x1, y1, x2, y2, x3, y3, x4, y4) && !AreSegmentsIntersecting(x1, y1, x2, y2, x3, y3, x4, y4))
+                    if (checkBoxE_CrB.Checked && !IsAcuteAngle(x1, y1, x2, y2, x3, y3, x4, y4) && !AreSegmentsIntersecting(x1, y1, x2, y2, x3, y3, x4, y4))
                     {
                         float cr = off * (float)Math.Tan(0.25f * (Math.PI - GetAcuteAngle(x1, y1, x2, y2, x3, y3, x4, y4)));
                         ExtendLineEndPoint(x1, y1, x2, y2, cr, out float re1x, out float re1y);
