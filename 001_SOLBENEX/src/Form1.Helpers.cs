@@ -2,12 +2,15 @@
  * Small helpers that the DXF readers, the NC generators and the G41/G42 conversion share: file
  * kind by extension, the fallback load of an old DXF, points on ellipses and B-splines, corner
  * geometry for the split (extended) offset corner, nearest-start distances, the tidy last step of
- * a generated program and the cutting length behind the machining time estimate.
+ * a generated program and the cutting length behind the machining time estimate; then the
+ * handlers the designer wires: the tab change, the jog length bar, the two erase buttons and the
+ * offset check boxes.
  */
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -223,5 +226,62 @@ namespace SOLBENEX
         {
             return ((p.X - a0.X) * dx + (p.Y - a0.Y) * dy) / len2;
         }
+
+        #region 画面の操作
+        //-- タブ切換: [文字]タブの加工条件 (A 付き) を共通の値で表示する (起動時と同じ写し)
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (tabControl1.SelectedTab != tabPage3) return;
+            textBoxCAM_LA.Text = textBoxCAM_L.Text;
+            textBoxCAM_FA.Text = textBoxCAM_F.Text;
+            textBoxCAM_PsA.Text = textBoxCAM_Ps.Text;
+            textBoxCAM_DwA.Text = textBoxCAM_Dw.Text;
+            F1tOfsetA.Text = F1tOfset.Text;
+        }
+
+        //-- 移動量 (1～50) をスクロールバーの位置から
+        private void vScrollBar1_Scroll(object sender, ScrollEventArgs e)
+        {
+            textBoxMoveLength.Text = e.NewValue.ToString("0.0##");
+        }
+
+        //-- オフセット経路 (描画データ) の消去
+        private void buttonErase_Click(object sender, EventArgs e)
+        {
+            LdxfOffset.Clear();
+            buttonOLeD.Visible = false;
+            buttonOLsD.Visible = false;
+            Graphic_OpenTK_DXF();
+        }
+
+        //-- オフセット処理 ON の時だけ 閉/開 と鋭角処理を選べる
+        private void checkBoxOffset_CheckedChanged(object sender, EventArgs e)
+        {
+            groupBoxOffset.Enabled = checkBoxOffset.Checked;
+        }
+
+        //-- 鋭角処理: [輪郭]タブと[文字]タブのチェックは同じ設定
+        private void checkBoxE_CheckedChanged(object sender, EventArgs e)
+        {
+            checkBoxEA.Checked = checkBoxE.Checked;
+        }
+
+        private void checkBoxEA_CheckedChanged(object sender, EventArgs e)
+        {
+            checkBoxE.Checked = checkBoxEA.Checked;
+        }
+
+        //-- 文字アウトライン (描画データ) の消去
+        private void buttonOLe_Click(object sender, EventArgs e)
+        {
+            if (dxfAText.Entities.Lines.Count() != 0 || dxfAText.Entities.Arcs.Count() != 0 || dxfAText.Entities.Circles.Count() != 0)  //図形があればクリア
+            {
+                dxfAText = new netDxf.DxfDocument();
+            }
+            buttonOLeT.Visible = false;
+            buttonOLsT.Visible = false;
+            Graphic_OpenTK_DXF();
+        }
+        #endregion
     }
 }
