@@ -10,5 +10,6 @@ namespace SOLBENEX
     {
         public void TextOutline() { throw new NotImplementedException(); }
         public void TextOutlineR() { throw new NotImplementedException(); }
+        public void DxfOpenPinkG18(string sFileName) { throw new NotImplementedException(); } // owned by issue 4
     }
 }
