@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using OpenTK.Graphics.OpenGL;
+using Xunit;
+
+namespace SOLBENEX.Tests
+{
+    public class PreviewTests
+    {
+        const string Program =
+            "O0001\r\n(TEST)\r\nG90G17\r\nG00X10.Y0\r\n( PASS-2 )\r\nM03S1000\r\nG01X30.F500\r\n" +
+            "G03X30.Y20.I0J10.\r\nG02X20.Y30.R10.\r\nG00X0Y0Z5.\r\nM05\r\nM30\r\n";
+
+        // Types the program as a user does and waits for the background analysis and the redraw.
+        static void Type(Form1 form, string text)
+        {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new FormContext(form));
+            Harness.Control<TextBox>(form, "textBox1").Text = text;
+            var worker = Harness.Get<BackgroundWorker>(form, "backgroundWorker1");
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (worker.IsBusy && DateTime.Now < end) Application.DoEvents();
+            for (DateTime t = DateTime.Now.AddMilliseconds(300); DateTime.Now < t;) Application.DoEvents();
+        }
+
+        static List<NcMove> Path(Form1 form) => Harness.Get<NcAnalyzer>(form, "NCpFanuc").Path;
+
+        [Fact]
+        public void TypedProgramGivesToolPathAndExtents()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Type(form, Program);
+                    var p = Path(form);
+                    Assert.Equal(new[] { 0, 0, 1, 3, 2, 0 }, p.ConvertAll(m => m.type));
+                    Assert.Equal(new[] { 4, 5, 7, 8, 9, 10 }, p.ConvertAll(m => m.line));
+                    Assert.Equal(new OpenTK.Vector3(10, 0, -2), p[1].end);          // ( PASS-2 ) → G00Z-2.
+                    Assert.Equal(new OpenTK.Vector3(30, 10, -2), p[3].centre);      // I J
+                    Assert.Equal(30, p[4].centre.X, 3); Assert.Equal(30, p[4].centre.Y, 3);   // R, CW
+                    Assert.Equal(new OpenTK.Vector3(0, 0, 5), p[5].end);
+                    XYZ max = Form1.MaxV, min = Form1.MinV;
+                    Assert.Equal(new[] { 40f, 30f, 5f, 0f, 0f, -2f }, new[] { max.x, max.y, max.z, min.x, min.y, min.z }, new Near());
+                    Assert.Equal("", Harness.Control<Label>(form, "label3").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void WhatCannotBeReadShowsItsMessageAndStopsThere()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    var label3 = Harness.Control<Label>(form, "label3");
+                    Type(form, "G01X10.\r\n(OPEN\r\nG01X50.\r\n");
+                    Assert.Equal("構文エラー : ( ) [ ] の組み合わせ ？", label3.Text);
+                    Assert.Single(Path(form));
+                    Assert.Equal(10f, Form1.MaxV.x);
+
+                    Type(form, "G01X20.\r\nM98P1000\r\nG01X50.\r\n");
+                    Assert.Equal("LGrbl では M98 M99 対応してません　<(＿ ＿)>", label3.Text);
+                    Assert.Single(Path(form));
+                    Assert.Equal(20f, Form1.MaxV.x);
+
+                    Type(form, "G02X10.Y10.I5.R5.\r\n");
+                    Assert.Equal("G02、G03 の 指令に　I J K と R が混在している？", label3.Text);
+
+                    Properties.Settings.Default.D_OSP = true;   // OSP の表では まとめて 9971
+                    Type(form, "G01X20.\r\nWHILE[#1LT3]DO1\r\n");
+                    Assert.Equal("LGrbl では 対応してない指令があります　<(＿ ＿)>", label3.Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void ViewDrawsTheCutAndHighlightsThePlayedLine()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Type(form, Program);
+                    var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
+                    Harness.Set(form, "MouseButtan_select", 1);
+                    Harness.Call(form, "GlControl1_DoubleClick", gl, EventArgs.Empty);   // 範囲に合わせる: zoom 10
+                    Assert.Equal(ErrorCode.NoError, GL.GetError());
+                    // G01 X10→X30 (Y0) lies at the middle column, an eighth of the height from the bottom.
+                    Assert.Equal(new byte[] { 0, 255, 255 }, Pixel(gl, gl.Width / 2, gl.Height / 8));
+
+                    Harness.Set(form, "index_Now", 6);
+                    Harness.Call(form, "F1timer_Tick", form, EventArgs.Empty);               // 再生: 7 行目へ
+                    Assert.Equal(7, Harness.Get<int>(form, "index_Now"));
+                    byte[] hi = Pixel(gl, gl.Width / 2, gl.Height / 8);
+                    Assert.True(hi[0] == 255 && hi[2] == 0 && hi[1] > 60 && hi[1] < 90, string.Join(",", hi));
+                    Assert.StartsWith("Max X:40.000 Y:30.000 Z:5.000", Harness.Control<Label>(form, "F2labelMagentaXYZmax").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        // The first pixel that is not black around (x, y) from the bottom left, read back from the drawn frame.
+        static byte[] Pixel(OpenTK.GLControl gl, int x, int y)
+        {
+            gl.MakeCurrent();
+            GL.ReadBuffer(ReadBufferMode.Back);
+            GL.PixelStore(PixelStoreParameter.PackAlignment, 1);
+            var px = new byte[3 * 5 * 5];
+            GL.ReadPixels(x - 2, y - 2, 5, 5, PixelFormat.Rgb, PixelType.UnsignedByte, px);
+            for (int i = 0; i < px.Length; i += 3)
+                if (px[i] + px[i + 1] + px[i + 2] > 0) return new[] { px[i], px[i + 1], px[i + 2] };
+            return new byte[3];
+        }
+
+        // Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process, which
+        // an earlier test has ended: the worker's completion is posted to this test's form instead.
+        class FormContext : System.Threading.SynchronizationContext
+        {
+            readonly Control c;
+            public FormContext(Control c) { this.c = c; }
+            public override void Post(System.Threading.SendOrPostCallback d, object s) => c.BeginInvoke(d, new[] { s });
+            public override void Send(System.Threading.SendOrPostCallback d, object s) => c.Invoke(d, new[] { s });
+        }
+
+        class Near : IEqualityComparer<float>
+        {
+            public bool Equals(float a, float b) => Math.Abs(a - b) < 1e-3;
+            public int GetHashCode(float a) => 0;
+        }
+    }
+}
