@@ -21,6 +21,12 @@ namespace SOLBENEX.Tests
             var worker = Harness.Get<BackgroundWorker>(form, "backgroundWorker1");
             DateTime end = DateTime.Now.AddSeconds(20);
             while (worker.IsBusy && DateTime.Now < end) Application.DoEvents();
+            Pump();
+        }
+
+        // Lets the window show and handle what was posted to it.
+        static void Pump()
+        {
             for (DateTime t = DateTime.Now.AddMilliseconds(300); DateTime.Now < t;) Application.DoEvents();
         }
 
@@ -104,6 +110,36 @@ namespace SOLBENEX.Tests
                     Assert.StartsWith("Max X:40.000 Y:30.000 Z:5.000", Harness.Control<Label>(form, "F2labelMagentaXYZmax").Text);
                 }
                 finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void DrawingOutlineAndOffsetPathShowInTheView()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_DxfY = 50);
+                string file = System.IO.Path.GetTempFileName() + ".dxf";
+                try
+                {
+                    var doc = new netDxf.DxfDocument();
+                    doc.Entities.Add(new netDxf.Entities.Line(new netDxf.Vector2(0, 0), new netDxf.Vector2(100, 0)));
+                    doc.Save(file);
+                    Pump();
+                    Harness.Set(form, "sDXFfileName", file);
+                    Harness.Set(form, "dotLen", 2);
+                    Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Add(new netDxf.Entities.Line(new netDxf.Vector2(0, -50), new netDxf.Vector2(100, -50)));
+                    Harness.Get<List<DXFdata>>(form, "LdxfOffset").Add(new DXFdata(1, 0, -100, 100, -100, 0, 0, 0, 0, 0));
+                    Harness.Call(form, "Graphic_OpenTK_DXF");   // zoom 1: ±200 in height
+                    var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
+                    int x = gl.Width / 2 + gl.Width / 20, h = gl.Height;
+                    Assert.Equal(new byte[] { 255, 255, 255 }, Pixel(gl, x, h / 2));                // DxfFileOpen
+                    Assert.Equal(new byte[] { 230, 128, 230 }, Pixel(gl, x, h * 5 / 8));            // DxfOpenPinkG17 + D_DxfY
+                    Assert.Equal(new byte[] { 230, 128, 230 }, Pixel(gl, x, h * 3 / 8));            // dxfAText
+                    Assert.Equal(new byte[] { 0, 204, 0 }, Pixel(gl, x, h / 4));                    // LdxfOffset cut line
+                    Assert.Equal(ErrorCode.NoError, GL.GetError());
+                }
+                finally { form.Close(); System.IO.File.Delete(file); }
             });
         }
 
