@@ -57,6 +57,28 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void G92OffsetDwellIncrementalAndZxPlaneArc()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Type(form, "G92X100.\r\nG01X110.\r\nG04X2.\r\nG91Y5.\r\nG90G18G03X110.Z10.I0K5.\r\n");
+                    var p = Path(form);
+                    Assert.Equal(new[] { 2, 4, 5 }, p.ConvertAll(m => m.line));
+                    Assert.Equal(new OpenTK.Vector3(10, 5, 0), p[1].end);
+                    Assert.Equal(new OpenTK.Vector3(10, 5, 10), p[2].end);
+                    Assert.Equal(new OpenTK.Vector3(10, 5, 5), p[2].centre);
+                    // CCW seen from +Y: from Z0 through X5 to Z10
+                    Assert.Contains(p[2].Points(), v => Math.Abs(v.X - 5) < 1e-3 && Math.Abs(v.Z - 5) < 1e-3);
+                    Assert.Equal(10f, Form1.MaxV.z, 3);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void WhatCannotBeReadShowsItsMessageAndStopsThere()
         {
             Harness.Sta(() =>
