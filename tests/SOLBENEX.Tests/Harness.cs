@@ -19,6 +19,7 @@ namespace SOLBENEX.Tests
             settings?.Invoke(Properties.Settings.Default);
             var form = new Form1();
             form.Show();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext(form));
             return form;
         }
 
@@ -56,6 +57,16 @@ namespace SOLBENEX.Tests
             thread.Join();
             Answer = DialogResult.OK;
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        // Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process, which
+        // an earlier test has ended: what a BackgroundWorker posts goes to this test's thread instead.
+        class ThreadContext : System.Threading.SynchronizationContext
+        {
+            readonly Control c;
+            public ThreadContext(Control c) { this.c = c; }
+            public override void Post(System.Threading.SendOrPostCallback d, object s) => c.BeginInvoke(d, new[] { s });
+            public override void Send(System.Threading.SendOrPostCallback d, object s) => c.Invoke(d, new[] { s });
         }
 
         public static T Get<T>(object target, string name)

@@ -16,7 +16,6 @@ namespace SOLBENEX.Tests
         // Types the program as a user does and waits for the background analysis and the redraw.
         static void Type(Form1 form, string text)
         {
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new FormContext(form));
             Harness.Control<TextBox>(form, "textBox1").Text = text;
             var worker = Harness.Get<BackgroundWorker>(form, "backgroundWorker1");
             DateTime end = DateTime.Now.AddSeconds(20);
@@ -176,16 +175,6 @@ namespace SOLBENEX.Tests
             for (int i = 0; i < px.Length; i += 3)
                 if (px[i] + px[i + 1] + px[i + 2] > 0) return new[] { px[i], px[i + 1], px[i + 2] };
             return new byte[3];
-        }
-
-        // Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process, which
-        // an earlier test has ended: the worker's completion is posted to this test's form instead.
-        class FormContext : System.Threading.SynchronizationContext
-        {
-            readonly Control c;
-            public FormContext(Control c) { this.c = c; }
-            public override void Post(System.Threading.SendOrPostCallback d, object s) => c.BeginInvoke(d, new[] { s });
-            public override void Send(System.Threading.SendOrPostCallback d, object s) => c.Invoke(d, new[] { s });
         }
 
         class Near : IEqualityComparer<float>
