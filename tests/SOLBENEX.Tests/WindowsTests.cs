@@ -97,53 +97,47 @@ namespace SOLBENEX.Tests
         [Fact]
         public void DxfOffsetSetInTheDrawingSettingsMovesTheDrawing()
         {
-            // 縦線 1 本 (X0 Y-90 → X0 Y90)
-            string dxf = Path.Combine(Path.GetTempPath(), "WindowsTests_line.dxf");
-            File.WriteAllText(dxf, "0\nSECTION\n2\nHEADER\n9\n$ACADVER\n1\nAC1015\n0\nENDSEC\n" +
-                "0\nSECTION\n2\nENTITIES\n0\nLINE\n8\n0\n10\n0\n20\n-90\n30\n0\n11\n0\n21\n90\n31\n0\n0\nENDSEC\n0\nEOF\n");
             Harness.Sta(() =>
             {
                 var form = Harness.Start();
                 var form3 = Harness.Get<Form3>(form, "form3");
+                string file = Path.GetTempFileName() + ".dxf";
                 try
                 {
-                    int before = PinkColumn(form, dxf);
+                    // 縦線 1 本 (X0 Y-90 → X0 Y90) を読み込んだ状態
+                    var doc = new netDxf.DxfDocument();
+                    doc.Entities.Add(new netDxf.Entities.Line(new netDxf.Vector2(0, -90), new netDxf.Vector2(0, 90)));
+                    doc.Save(file);
+                    Harness.Set(form, "sDXFfileName", file);
+                    Harness.Set(form, "dotLen", 2);
+                    var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
+                    // zoom 1: 高さ ±200、X+50 は高さの 1/8 だけ右
+                    int x = gl.Width / 2 + gl.Height / 8, y = gl.Height / 2 + gl.Height / 10;
+
                     Harness.Click(form, "描画ToolStripMenuItem_Click");
                     Assert.Equal(0, form3.F3tabControl.SelectedIndex);
-                    // The change redraws the main view through Graphic_OpenTK_DXF, which is
-                    // still issue 6's placeholder on this branch.
-                    try { Harness.Get<NumericUpDown>(form3, "F3numericDxfX").Value = 50; }
-                    catch (NotImplementedException) { }
-                    Assert.Equal(50f, Properties.Settings.Default.D_DxfX);
+                    Harness.Get<NumericUpDown>(form3, "F3numericDxfX").Value = 10;
+                    Assert.Equal(new byte[3], Pixel(gl, x, y));
 
-                    // X+50 は GL 座標で +0.5、画面の幅の 1/4 だけ右へ
-                    int after = PinkColumn(form, dxf);
-                    int width = Harness.Control<OpenTK.GLControl>(form, "glControl1").Width;
-                    Assert.InRange(after - before, width / 4 - 2, width / 4 + 2);
+                    Harness.Get<NumericUpDown>(form3, "F3numericDxfX").Value = 50;
+                    Assert.Equal(50f, Properties.Settings.Default.D_DxfX);
+                    Assert.Equal(new byte[] { 230, 128, 230 }, Pixel(gl, x, y));   // DxfOpenPinkG17 + D_DxfX
                 }
-                finally { form3.Dispose(); form.Close(); }
+                finally { form3.Dispose(); form.Close(); File.Delete(file); }
             });
         }
 
-        // DxfOpenPinkG17 で描いた線の、画面中央の行で最初にピンクの列
-        static int PinkColumn(Form1 form, string dxf)
+        // (x, y) の周り 5x5 で最初の黒でない色 (描画後のバッファから)
+        static byte[] Pixel(OpenTK.GLControl gl, int x, int y)
         {
-            var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
             gl.MakeCurrent();
-            GL.Viewport(0, 0, gl.Width, gl.Height);
-            GL.MatrixMode(MatrixMode.Projection);
-            GL.LoadIdentity();
-            GL.MatrixMode(MatrixMode.Modelview);
-            GL.LoadIdentity();
-            GL.ClearColor(0f, 0f, 0f, 1f);
-            GL.Clear(ClearBufferMask.ColorBufferBit);
-            form.DxfOpenPinkG17(dxf);
-            GL.Finish();
-            var row = new byte[gl.Width * 4];
-            GL.ReadPixels(0, gl.Height / 2, gl.Width, 1, PixelFormat.Rgba, PixelType.UnsignedByte, row);
-            for (int x = 0; x < gl.Width; x++)
-                if (row[4 * x] > 100) return x;
-            return -1;
+            GL.ReadBuffer(ReadBufferMode.Back);
+            GL.PixelStore(PixelStoreParameter.PackAlignment, 1);
+            var px = new byte[3 * 5 * 5];
+            GL.ReadPixels(x - 2, y - 2, 5, 5, PixelFormat.Rgb, PixelType.UnsignedByte, px);
+            for (int i = 0; i < px.Length; i += 3)
+                if (px[i] + px[i + 1] + px[i + 2] > 0) return new[] { px[i], px[i + 1], px[i + 2] };
+            return new byte[3];
         }
     }
 }
