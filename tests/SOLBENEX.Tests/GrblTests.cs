@@ -1,0 +1,160 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SOLBENEX.Tests
+{
+    /// <summary>The Grbl side through Form1, connected to the stand-in stubs/grbl/grbl.py on a
+    /// /dev/ttyUSB link of its own (the test run needs LD_PRELOAD=stubs/grbl/ptyshim.so, see README).</summary>
+    public class GrblTests
+    {
+        [Fact]
+        public void ConnectShowsTheLimitSettingOnTheLimitButtons()
+        {
+            Connected(form =>
+            {
+                Assert.False(Harness.Control<Button>(form, "buttonSH").Enabled);
+
+                Harness.Click(form, "bLimitON_Click");
+                Pump(form, () => Harness.Control<Button>(form, "bLimitON").BackColor == Color.GreenYellow);
+                Assert.Equal(SystemColors.Control, Harness.Control<Button>(form, "bLimitOFF").BackColor);
+                Assert.True(Harness.Control<Button>(form, "buttonSH").Enabled);
+            });
+        }
+
+        [Fact]
+        public void JogMovesAndTheStatusUpdatesThePositionLabels()
+        {
+            Connected(form =>
+            {
+                Harness.Control<TextBox>(form, "textBoxMoveLength").Text = "5";
+                Harness.Click(form, "buttonR_Click");
+                Pump(form, () => Harness.Control<Label>(form, "tGrblX").Text == "*X:5.000");
+                Harness.Click(form, "buttonDown_Click");
+                Pump(form, () => Harness.Control<Label>(form, "tGrblY").Text == "*Y:-5.000");
+                Assert.Equal("*X:5.000", Harness.Control<Label>(form, "tGrblX").Text);
+            });
+        }
+
+        [Fact]
+        public void SendStreamsTheProgramToItsEndThenDisconnectIsAllowed()
+        {
+            Connected(form =>
+            {
+                Harness.Control<TextBox>(form, "textBox1").Text = "G90 G01 X1 Y1 F600\r\n(角へ)\r\n\r\nG00 X3 Y2\r\nM5\r\n";
+                Harness.Answer = DialogResult.Yes;
+                Harness.Click(form, "SendButton_Click");
+                Assert.True(Harness.Control<Button>(form, "StopButton").Visible);
+                Pump(form, () => !Harness.Get<bool>(form, "SendButtonON"));
+                Assert.False(Harness.Get<bool>(form, "isSending"));
+                Assert.False(Harness.Control<Button>(form, "StopButton").Visible);
+                Assert.True(Harness.Control<Button>(form, "buttonQ").Enabled);
+                Assert.Equal("指令：M5", Harness.Control<Label>(form, "labelSend").Text);
+
+                Harness.Click(form, "buttonQ_Click");
+                Pump(form, () => Harness.Control<Label>(form, "tGrblX").Text == "*X:3.000");
+                Assert.Equal("*Y:2.000", Harness.Control<Label>(form, "tGrblY").Text);
+            });
+        }
+
+        [Fact]
+        public void AnErrorReplyStopsTheSendWithItsMessageAndStopEndsIt()
+        {
+            Connected(form =>
+            {
+                Harness.Control<TextBox>(form, "textBox1").Text = "G01 X1\r\nG00 Y5\r\n";
+                Harness.Answer = DialogResult.Yes;
+                Harness.Click(form, "SendButton_Click");
+                Pump(form, () => Harness.Messages.Exists(m => m.StartsWith("error:22")));
+                Assert.Contains("フィードレート", Harness.Messages.Find(m => m.StartsWith("error:22")));
+                Assert.True(Harness.Get<bool>(form, "SendButtonON"));
+
+                Harness.Click(form, "StopButton_Click");   // M5 の ok で送信終了
+                Pump(form, () => !Harness.Get<bool>(form, "SendButtonON"));
+                Assert.Equal("指令：M5", Harness.Control<Label>(form, "labelSend").Text);
+            });
+        }
+
+        [Fact]
+        public void AnAlarmDuringSendIsShownAndMarksTheUnlockButton()
+        {
+            Connected(form =>
+            {
+                Harness.Control<TextBox>(form, "textBox1").Text = "G01 X10 F60\r\nG00 Y1\r\n";
+                Harness.Answer = DialogResult.Yes;
+                Harness.Click(form, "SendButton_Click");
+                Harness.Click(form, "buttonSTOP_Click");     // 移動中のリセットで ALARM:3
+                Pump(form, () => Harness.Messages.Exists(m => m.StartsWith("ALARM:3")));
+                Assert.Contains("$X を送信して復旧", Harness.Messages.Find(m => m.StartsWith("ALARM:3")));
+                Assert.True(Harness.Control<Label>(form, "labelAlarm").Visible);
+                Assert.Equal(Color.Red, Harness.Control<Button>(form, "buttonSX").ForeColor);
+                Pump(form, () => !Harness.Get<bool>(form, "SendButtonON"));
+            });
+        }
+
+        /// <summary>Starts the stand-in, then Form1, picks the port as a user does and connects.</summary>
+        static void Connected(Action<Form1> body)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs/grbl/grbl.py"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string port = "/dev/ttyUSB" + (900 + Process.GetCurrentProcess().Id % 9000);
+            var grbl = Process.Start(new ProcessStartInfo("python3", $"\"{root}/stubs/grbl/grbl.py\" {port}")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                grbl.StandardOutput.ReadLine();   // リンクができた
+                Harness.Sta(() =>
+                {
+                    // 未実装の描画 (Form1.Pending*.cs) が MessageBox 中の再描画で投げても窓を閉じさせない
+                    var errors = new System.Collections.Generic.List<Exception>();
+                    System.Threading.ThreadExceptionEventHandler paint = (s, e) => { if (!(e.Exception is NotImplementedException)) errors.Add(e.Exception); };
+                    Application.ThreadException += paint;
+                    var form = Harness.Start();
+                    try
+                    {
+                        var ports = Harness.Control<ComboBox>(form, "comboBoxSerialPorts");
+                        Assert.Contains(port, ports.Items.Cast<object>());
+                        ports.SelectedItem = port;
+                        Harness.Click(form, "ConnectButton_Click");
+                        Assert.True(Harness.Get<SerialPort>(form, "serialPort")?.IsOpen == true, string.Join("\n", Harness.Messages));
+                        Pump(form, () => Harness.Control<Button>(form, "bLimitOFF").BackColor == Color.GreenYellow);   // $$ と $X の応答
+                        body(form);
+                        Assert.Empty(errors);
+                        Harness.Click(form, "DisconnectButton_Click");
+                        Assert.Null(Harness.Get<SerialPort>(form, "serialPort"));
+                    }
+                    finally { form.Close(); Application.ThreadException -= paint; }
+                });
+            }
+            finally
+            {
+                grbl.Kill();
+                grbl.WaitForExit();
+                File.Delete(port);
+            }
+        }
+
+        /// <summary>Mono never raises DataReceived: hands what the stand-in answered to the
+        /// program's receive handler until the condition holds.</summary>
+        static void Pump(Form1 form, Func<bool> until)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!until())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 10000, "no answer in time; messages: " + string.Join(" / ", Harness.Messages));
+                var serial = Harness.Get<SerialPort>(form, "serialPort");
+                if (serial.BytesToRead > 0)
+                {
+                    System.Threading.Thread.Sleep(50);   // 応答の残りも届くまで
+                    Harness.Call(form, "SerialPort_DataReceived", serial, null);
+                }
+                else System.Threading.Thread.Sleep(20);
+            }
+        }
+    }
+}
