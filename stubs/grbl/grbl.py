@@ -210,6 +210,7 @@ class Grbl:
                 self.line = b""
                 code = self.execute(text)
                 self.send("ok" if code == 0 else "error:%d" % code)
+                print(text, "->", "ok" if code == 0 else "error:%d" % code, flush=True)
             else:
                 self.line += c
 

@@ -103,11 +103,15 @@ namespace SOLBENEX.Tests
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "stubs/grbl/grbl.py"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             string port = "/dev/ttyUSB" + (900 + Process.GetCurrentProcess().Id % 9000);
-            var grbl = Process.Start(new ProcessStartInfo("python3", $"\"{root}/stubs/grbl/grbl.py\" {port}")
-            { UseShellExecute = false, RedirectStandardOutput = true });
+            var grbl = new Process { StartInfo = new ProcessStartInfo("python3", $"\"{root}/stubs/grbl/grbl.py\" {port}")
+            { UseShellExecute = false, RedirectStandardOutput = true } };
+            var ready = new System.Threading.ManualResetEventSlim();
+            grbl.OutputDataReceived += (s, e) => ready.Set();   // 最初の行でリンクができている
+            grbl.Start();
+            grbl.BeginOutputReadLine();
             try
             {
-                grbl.StandardOutput.ReadLine();   // リンクができた
+                Assert.True(ready.Wait(5000), "stand-in did not start");
                 Harness.Sta(() =>
                 {
                     // 未実装の描画 (Form1.Pending*.cs) が MessageBox 中の再描画で投げても窓を閉じさせない
@@ -121,7 +125,7 @@ namespace SOLBENEX.Tests
                         Assert.Contains(port, ports.Items.Cast<object>());
                         ports.SelectedItem = port;
                         Harness.Click(form, "ConnectButton_Click");
-                        Assert.True(Harness.Get<SerialPort>(form, "serialPort")?.IsOpen == true, string.Join("\n", Harness.Messages));
+                        Assert.True(Harness.Get<SerialPort>(form, "serialPort")?.IsOpen == true, "LD_PRELOAD=stubs/grbl/ptyshim.so? " + string.Join("\n", Harness.Messages));
                         Pump(form, () => Harness.Control<Button>(form, "bLimitOFF").BackColor == Color.GreenYellow);   // $$ と $X の応答
                         body(form);
                         Assert.Empty(errors);
