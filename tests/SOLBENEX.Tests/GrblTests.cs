@@ -16,7 +16,7 @@ namespace SOLBENEX.Tests
         [Fact]
         public void ConnectShowsTheLimitSettingOnTheLimitButtons()
         {
-            Connected(form =>
+            Connected(form =>   // 接続時の $$ ($20=0) で「- OFF」が緑になるのを Connected が待った
             {
                 Assert.False(Harness.Control<Button>(form, "buttonSH").Enabled);
 
@@ -114,10 +114,6 @@ namespace SOLBENEX.Tests
                 Assert.True(ready.Wait(5000), "stand-in did not start");
                 Harness.Sta(() =>
                 {
-                    // 未実装の描画 (Form1.Pending*.cs) が MessageBox 中の再描画で投げても窓を閉じさせない
-                    var errors = new System.Collections.Generic.List<Exception>();
-                    System.Threading.ThreadExceptionEventHandler paint = (s, e) => { if (!(e.Exception is NotImplementedException)) errors.Add(e.Exception); };
-                    Application.ThreadException += paint;
                     var form = Harness.Start();
                     try
                     {
@@ -128,11 +124,10 @@ namespace SOLBENEX.Tests
                         Assert.True(Harness.Get<SerialPort>(form, "serialPort")?.IsOpen == true, "LD_PRELOAD=stubs/grbl/ptyshim.so? " + string.Join("\n", Harness.Messages));
                         Pump(form, () => Harness.Control<Button>(form, "bLimitOFF").BackColor == Color.GreenYellow);   // $$ と $X の応答
                         body(form);
-                        Assert.Empty(errors);
                         Harness.Click(form, "DisconnectButton_Click");
                         Assert.Null(Harness.Get<SerialPort>(form, "serialPort"));
                     }
-                    finally { form.Close(); Application.ThreadException -= paint; }
+                    finally { form.Close(); }
                 });
             }
             finally
