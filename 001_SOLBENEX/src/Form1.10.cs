@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Linq;
@@ -943,46 +943,19 @@ namespace SOLBENEX
             }
             else
             {
-                // SとFの変更
+                // SとFの変更 (G38.2 の行の F はそのまま)
                 NCtext = Regex.Replace(NCtext, @"S\d+", "S" + S);
-                NCtext = Regex.Replace(NCtext, @"F\d+", "F" + F);
-                textBox1.Text = NCtext;
-            }
-        }
-
-
-
-        private void buttonMakeGear_Click(object sender, EventArgs e)
-        {
-            if((textBoxGm.BackColor == Color.OrangeRed || textBoxGz.BackColor == Color.OrangeRed || textBoxGx.BackColor == Color.OrangeRed || textBoxTipA.BackColor == Color.OrangeRed ||
-                textBoxRootA.BackColor == Color.OrangeRed || textBoxChaTip.BackColor == Color.OrangeRed || textBoxChaRoot.BackColor == Color.OrangeRed   ||
-                textBoxGSX.BackColor == Color.OrangeRed || textBoxGSY.BackColor == Color.OrangeRed || textBoxGSD.BackColor == Color.OrangeRed || textBoxFirDeg.BackColor == Color.OrangeRed || textBoxSeg.BackColor == Color.OrangeRed)
-                || textBoxGCD.BackColor == Color.OrangeRed
-                )
-            {
-                MessageBox.Show("入力設定が不完全です。");
-            }
-            else
-            {
-                // 再作成
-                MakeGear();
-                textBox1.SelectionStart = textBox1.Text.Length;
-                textBox1.ScrollToCaret();
-
-                // dxf読み込み
-                GetTextIfo_Text1();
-
-                if ((dxfAText.Entities.Lines.Count() != 0) || (dxfAText.Entities.Arcs.Count() != 0) || (dxfAText.Entities.Circles.Count() != 0))
+                string[] lines = NCtext.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.None);
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    // 形状図
-                    button2.Visible = true;
-                    buttonOLeG.Visible = true;
-                    buttonOLsG.Visible = true;
+                    if (lines[i].Contains("G38.2")) continue;
+                    lines[i] = Regex.Replace(lines[i], @"F\d+(\.\d+)?", $"F{F}");
                 }
-
-                Graphic_OpenTK_DXF();
-
+                textBox1.Text = string.Join("\r\n", lines);
             }
         }
+
+
+
     }
 }

@@ -1,4 +1,4 @@
-/*
+﻿/*
  * Builds a spur gear outline as a netDxf document and keeps the input fields checked. MakeGear
  * reads the gear text boxes and derives the pitch, base, tip and root radii. It then draws every
  * tooth from an involute point list made by CreateInvolutePoints and turned by RotatePoint, and
@@ -343,14 +343,6 @@ namespace SOLBENEX
             return points;
         }
 
-        // === 回転関数 ===
-        private Vector2 RotatePoint(Vector2 pt, double angleRad)
-        {
-            // Standard counter-clockwise rotation about the origin by angleRad radians.
-            double x = pt.X * Math.Cos(angleRad) - pt.Y * Math.Sin(angleRad);
-            double y = pt.X * Math.Sin(angleRad) + pt.Y * Math.Cos(angleRad);
-            return new Vector2(x, y);
-        }
         /// <summary>
         /// Leaving the module box re-checks every gear field, not only the module.
         /// </summary>
@@ -533,43 +525,6 @@ namespace SOLBENEX
                 labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.25f - g_GST) + g_RootArc));
             else
                 labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.157f - g_GST) + g_RootArc));
-        }
-        /// <summary>
-        /// The default file name depends on the selected tab: index 1 proposes FontOutline.dxf and
-        /// any other tab proposes Gearline.dxf. Whatever document is in dxfAText is written either
-        /// way.
-        /// </summary>
-        private void buttonOLsG_Click(object sender, EventArgs e)
-        {
-            using (var sfd = new SaveFileDialog())
-            {
-                string ext = "";
-                if (tabControl1.SelectedIndex == 1) ext = "FontOutline.dxf";
-                else ext = "Gearline.dxf";
-
-                sfd.Filter = "DXFファイル (*.dxf)|*.dxf";
-                sfd.Title = "名前をつけてDXFファイルを保存";
-                sfd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                sfd.FileName = ext;
-                if (sfd.ShowDialog() == DialogResult.OK)
-                {
-                    try
-                    {
-                        // An exception during saving, including one from a dxfAText that was never
-                        // assigned, is caught and shown in a message box instead of ending the
-                        // program.
-                        dxfAText.Save(sfd.FileName);
-                    }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show("保存中にエラーが発生しました: " + ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    }
-                }
-                else
-                {
-                    return;
-                }
-            }
         }
 
         private void buttonOLeG_Click(object sender, EventArgs e)
@@ -957,7 +912,16 @@ namespace SOLBENEX
                 }
                 else
                 {
-                    System.Windows.Forms.MessageBox.Show("LGrbl.pdf または LGrbl_説明.pdf が見つかりませんでした。");
+                    // プラズマ側の説明書の名前を試す
+                    string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "PGrbl.pdf");
+                    if (!System.IO.File.Exists(path))
+                    {
+                        path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "PGrbl_説明.pdf");
+                    }
+                    if (System.IO.File.Exists(path))
+                        System.Diagnostics.Process.Start(path);
+                    else
+                        System.Windows.Forms.MessageBox.Show("LGrbl.pdf または LGrbl_説明.pdf が見つかりませんでした。");
                 }
             }
         }

@@ -7,31 +7,6 @@ namespace SOLBENEX
 
     public partial class Form1 : Form
     {
-        private void DXFDataGcordOut(List<DXFdata> Ldxf)
-        {
-            string sNCDX = "G90G15H1\r\nX0Y0Z0\r\n";  // DXF座標→NCコードへ変換文字列
-            for (int i = 0; i < Ldxf.Count; i++)
-            {
-                // 切削移動＋位置決め
-                if (Ldxf[i].lac < 2) //直線
-                {
-                    sNCDX += string.Format("G01X{0:0.0##}", Ldxf[i].ex) + string.Format("Y{0:0.0##}", Ldxf[i].ey) + "\r\n";
-
-                }
-                else if (Ldxf[i].lac == 2)//左回り
-                {
-                    sNCDX += string.Format("G02X{0:0.0##}", Ldxf[i].ex) + string.Format("Y{0:0.0##}", Ldxf[i].ey)
-                        + ((float)(Ldxf[i].cx - Ldxf[i].sx) != 0.0 ? string.Format("I{0:0.0##}", (float)(Ldxf[i].cx - Ldxf[i].sx)) : "") + ((float)(Ldxf[i].cy - Ldxf[i].sy) != 0.0 ? string.Format("J{0:0.0##}", (float)(Ldxf[i].cy - Ldxf[i].sy)) : "")
-                        + "\r\n";
-                }
-                else if (Ldxf[i].lac == 3)//右回り
-                {
-                    sNCDX += string.Format("G03X{0:0.0##}", Ldxf[i].ex) + string.Format("Y{0:0.0##}", Ldxf[i].ey) +
-                        ((float)(Ldxf[i].cx - Ldxf[i].sx) != 0.0 ? string.Format("I{0:0.0##}", (float)(Ldxf[i].cx - Ldxf[i].sx)) : "") + ((float)(Ldxf[i].cy - Ldxf[i].sy) != 0.0 ? string.Format("J{0:0.0##}", (float)(Ldxf[i].cy - Ldxf[i].sy)) : "") + "\r\n";
-                }
-            }
-            textBox1.Text = ProcessNCProgram(sNCDX);
-        }
 
         private void button3_Click_1(object sender, EventArgs e)
         {

@@ -1105,12 +1105,6 @@ namespace SOLBENEX
             }
             foreach (var l in shorts) dxf.Entities.Remove(l);
         }
-        private static double Distance(DxfVector3 a, DxfVector3 b)
-        {
-            // netDxfのVector3からDistance拡張メソッドは使えないので自分で
-            double dx = a.X - b.X, dy = a.Y - b.Y, dz = a.Z - b.Z;
-            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
-        }
 
         /// 他の線分に完全に含まれる共線の線分を除去
         private static void RemoveOverlappingLines(DxfDocument dxf, double tol)

@@ -1,4 +1,4 @@
-using netDxf;
+﻿using netDxf;
 using netDxf.Entities;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
@@ -26,119 +26,13 @@ namespace SOLBENEX
     public partial class Form1 : Form
     {
         #region Jog
-        private void checkBoxJogON_CheckedChanged(object sender, EventArgs e)
-        {
-            if (checkBoxJogON.Checked)
-            {
-                textBoxJog.Enabled = true;
-                buttonSTOP.Enabled = true;
-                buttonSTOP.BackColor = Color.Tomato;
-                buttonUp.BackColor = Color.Tomato;
-                buttonL.BackColor = Color.Tomato;
-                buttonDL.BackColor = Color.Tomato;
-                buttonDown.BackColor = Color.Tomato;
-                buttonDR.BackColor = Color.Tomato;
-                buttonR.BackColor = Color.Tomato;
-                buttonUR.BackColor = Color.Tomato;
-                buttonUL.BackColor = Color.Tomato;
-                buttonG92.Enabled = false;
-                buttonG00X0Y0.Enabled = false;
-                F1toolTip.SetToolTip(buttonUR, "$J=G91XnYn");
-                F1toolTip.SetToolTip(buttonUp, "$J=G91Yn");
-                F1toolTip.SetToolTip(buttonUL, "$J=G91X-nYn");
-                F1toolTip.SetToolTip(buttonR, "$J=G91Xn");
-                F1toolTip.SetToolTip(buttonL, "$J=G91X-n");
-                F1toolTip.SetToolTip(buttonDR, "$J=G91XnY-n");
-                F1toolTip.SetToolTip(buttonDown, "$J=G91Y-n");
-                F1toolTip.SetToolTip(buttonDL, "$J=G91X-nY-n");
-            }
-            else
-            {
-                textBoxJog.Enabled = false;
-                buttonSTOP.Enabled = false;
-                buttonSTOP.BackColor = Color.LightGray;
-                buttonUp.BackColor = Color.Lime;
-                buttonUL.BackColor = Color.Lime;
-                buttonL.BackColor = Color.Lime;
-                buttonDL.BackColor = Color.Lime;
-                buttonDown.BackColor = Color.Lime;
-                buttonDR.BackColor = Color.Lime;
-                buttonR.BackColor = Color.Lime;
-                buttonUR.BackColor = Color.Lime;
-                buttonG92.Enabled = true;
-                buttonG00X0Y0.Enabled = true;
-                F1toolTip.SetToolTip(buttonUR, "G91G00(G01)XnYn");
-                F1toolTip.SetToolTip(buttonUp, "G91G00(G01)Yn");
-                F1toolTip.SetToolTip(buttonUL, "G91G00(G01)X-nYn");
-                F1toolTip.SetToolTip(buttonR, "G91G00(G01)Xn");
-                F1toolTip.SetToolTip(buttonL, "G91G00(G01)X-n");
-                F1toolTip.SetToolTip(buttonDR, "G91G00(G01)XnY-n");
-                F1toolTip.SetToolTip(buttonDown, "G91G00(G01)Y-n");
-                F1toolTip.SetToolTip(buttonDL, "G91G00(G01)X-nY-n");
-            }
-        }
 
-        private void buttonSTOP_Click(object sender, EventArgs e)
-        {
-            if (bJogON)
-            {
-                GrblTextSend("!");
-                buttonSTOP.ForeColor = SystemColors.ControlText;
-                buttonUL.ForeColor = SystemColors.ControlText;
-                buttonUp.ForeColor = SystemColors.ControlText;
-                buttonUR.ForeColor = SystemColors.ControlText;
-                buttonL.ForeColor = SystemColors.ControlText;
-                buttonR.ForeColor = SystemColors.ControlText;
-                buttonDL.ForeColor = SystemColors.ControlText;
-                buttonDown.ForeColor = SystemColors.ControlText;
-                buttonDR.ForeColor = SystemColors.ControlText;
-                bJogON = false;
-                checkBoxJogON.Enabled = true;
-                buttonM3.Enabled = true;
-                buttonM5.Enabled = true;
-                textBoxLaserOutput.Enabled = true;
-                if (LaserON && laserOutput > MaxHistory)
-                {
-                    LaserON = false;
-                    buttonM3.ForeColor = Color.Black;
-                    GrblTextSend("M5");
-                }
-                if (!JogMode)
-                {
-                    GrblRealtimeSend(0x85);
-                    GrblRealtimeSend(0x18);
-                    GrblTextSend("$X");
-                }
-            }
-            else
-            {
-                if (LaserON && laserOutput > MaxHistory)
-                {
-                    LaserON = false;
-                    buttonM3.ForeColor = Color.Black;
-                    GrblTextSend("M5");
-                }
-                GrblTextSend(((char)0x18).ToString());
-                GrblTextSend("$X");
-            }
-        }
         #endregion
 
         #region TextInterface
-        private void GrblRealtimeSend(byte code)
-        {
-            if (serialPort.IsOpen)
-                serialPort.Write(new[] { code }, 0, 1);
-        }
         #endregion
 
         #region DxfProcessing
-        private static double NormalizeAngle(double a)
-        {
-            a %= 2 * Math.PI;
-            if (a < 0) a += 2 * Math.PI;
-            return a;
-        }
         private static void RemoveShortArcs(DxfDocument dxf, double minLen)
         {
             // ① 先收集要删除的圆弧
@@ -258,32 +152,7 @@ namespace SOLBENEX
             return toRemove.Count;
         }
 
-        private static bool IsCompletelyContained(List<(double, double)> inner, List<(double, double)> outer, double tol)
-        {
-            foreach (var ia in inner)
-            {
-                bool found = false;
-                foreach (var oa in outer)
-                {
-                    if (ia.Item1 >= oa.Item1 - tol && ia.Item2 <= oa.Item2 + tol)
-                    {
-                        found = true;
-                        break;
-                    }
-                }
-                if (!found) return false;
-            }
-            return true;
-        }
 
-        private static List<(double, double)> GetAngleRangesCCW(double sa, double ea)
-        {
-            // 返回区间：若 ea < sa，则拆成 [sa, 2π] ∪ [0, ea]
-            if (ea >= sa)
-                return new List<(double, double)> { (sa, ea) };
-            else
-                return new List<(double, double)> { (sa, 2 * Math.PI), (0, ea) };
-        }
         private static double Deg2Rad(double deg) => deg * Math.PI / 180.0;
         private static int RemoveDuplicateCircles(DxfDocument dxf, double tol)
         {
@@ -325,13 +194,5 @@ namespace SOLBENEX
         }
         #endregion
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -80,6 +80,26 @@ namespace SOLBENEX
         private Button buttonUL;
         private Button buttonL;
         private Button buttonUp;
+        private Button buttonTouch;
+        private Button buttonUpZ;
+        private Button buttonDownZ;
+        private TextBox textBoxMoveLengthZ;
+        private Button buttonRetract;
+        private Button buttonRetractX;
+        private TextBox F1tMovZdown;
+        private TextBox F1tMovZup;
+        private TextBox F1tMovF;
+        private TextBox textBoxNTouchAf;
+        private TextBox F1tMovRX;
+        private TextBox F1tMovRY;
+        private Label labelCAM_AppF;
+        private TextBox textBoxCAM_AppF;
+        private CheckBox checkBoxNTouch;
+        private TextBox textBoxCAM_DwM5;
+        private CheckBox checkBoxNTouchA;
+        private TextBox textBoxCAM_AppFA;
+        private TextBox textBoxCAM_DwM5A;
+        private Label labelCursorPositionZ;
         private Button buttonDown;
         private Label label7;
         private Button buttonM3;
@@ -189,14 +209,14 @@ namespace SOLBENEX
         private TextBox textBoxCAM_FA;
         private Label labelAT;
         private Label label31;
-        private Button buttonOLsT;
+        private Button buttonOLs;
         private Label label27;
         private Label label28;
         private Label label18;
         private TextBox F1tTextW;
         private ComboBox F1comboBox1;
         private TextBox F1textAL;
-        private Button buttonOLeT;
+        private Button buttonOLe;
         private GroupBox groupBox4;
         private TextBox F1tOfsetA;
         private CheckBox checkBoxEA;
@@ -388,6 +408,26 @@ namespace SOLBENEX
             buttonUL = new Button();
             buttonL = new Button();
             buttonUp = new Button();
+            buttonTouch = new Button();
+            buttonUpZ = new Button();
+            buttonDownZ = new Button();
+            textBoxMoveLengthZ = new TextBox();
+            buttonRetract = new Button();
+            buttonRetractX = new Button();
+            F1tMovZdown = new TextBox();
+            F1tMovZup = new TextBox();
+            F1tMovF = new TextBox();
+            textBoxNTouchAf = new TextBox();
+            F1tMovRX = new TextBox();
+            F1tMovRY = new TextBox();
+            labelCAM_AppF = new Label();
+            textBoxCAM_AppF = new TextBox();
+            checkBoxNTouch = new CheckBox();
+            textBoxCAM_DwM5 = new TextBox();
+            checkBoxNTouchA = new CheckBox();
+            textBoxCAM_AppFA = new TextBox();
+            textBoxCAM_DwM5A = new TextBox();
+            labelCursorPositionZ = new Label();
             buttonDown = new Button();
             label7 = new Label();
             buttonM3 = new Button();
@@ -497,14 +537,14 @@ namespace SOLBENEX
             textBoxCAM_FA = new TextBox();
             labelAT = new Label();
             label31 = new Label();
-            buttonOLsT = new Button();
+            buttonOLs = new Button();
             label27 = new Label();
             label28 = new Label();
             label18 = new Label();
             F1tTextW = new TextBox();
             F1comboBox1 = new ComboBox();
             F1textAL = new TextBox();
-            buttonOLeT = new Button();
+            buttonOLe = new Button();
             groupBox4 = new GroupBox();
             F1tOfsetA = new TextBox();
             checkBoxEA = new CheckBox();
@@ -693,12 +733,12 @@ namespace SOLBENEX
             textBox1.CharacterCasing = CharacterCasing.Upper;
             textBox1.ContextMenuStrip = contextMenuStrip1;
             textBox1.Font = new Font("ＭＳ ゴシック", 9.75F, FontStyle.Regular, GraphicsUnit.Point, (byte)128);
-            textBox1.Location = new Point(3, 386);
+            textBox1.Location = new Point(3, 450);
             textBox1.MaxLength = 0;
             textBox1.Multiline = true;
             textBox1.Name = "textBox1";
             textBox1.ScrollBars = ScrollBars.Both;
-            textBox1.Size = new Size(358, 315);
+            textBox1.Size = new Size(358, 251);
             textBox1.TabIndex = 4;
             F1toolTip.SetToolTip(textBox1, "読み込んだデータや変換後の\r\nNCプログラムを表示します。\r\n※(PASS-n) は、ｎ回の加工回数を表示します。");
             textBox1.Click += new EventHandler(TextBox1_Click);
@@ -869,7 +909,7 @@ namespace SOLBENEX
             tabControl1.Location = new Point(3, 28);
             tabControl1.Name = "tabControl1";
             tabControl1.SelectedIndex = 0;
-            tabControl1.Size = new Size(358, 214);
+            tabControl1.Size = new Size(358, 278);
             tabControl1.TabIndex = 8;
             tabControl1.SelectedIndexChanged += new EventHandler(tabControl1_SelectedIndexChanged);
             tabControl1.DragDrop += new DragEventHandler(textBox1_DragDrop);
@@ -878,6 +918,18 @@ namespace SOLBENEX
             //
             tabPage1.AllowDrop = true;
             tabPage1.BackColor = Color.Transparent;
+            tabPage1.Controls.Add(buttonTouch);
+            tabPage1.Controls.Add(buttonUpZ);
+            tabPage1.Controls.Add(buttonDownZ);
+            tabPage1.Controls.Add(textBoxMoveLengthZ);
+            tabPage1.Controls.Add(buttonRetract);
+            tabPage1.Controls.Add(buttonRetractX);
+            tabPage1.Controls.Add(F1tMovZdown);
+            tabPage1.Controls.Add(F1tMovZup);
+            tabPage1.Controls.Add(F1tMovF);
+            tabPage1.Controls.Add(textBoxNTouchAf);
+            tabPage1.Controls.Add(F1tMovRX);
+            tabPage1.Controls.Add(F1tMovRY);
             tabPage1.Controls.Add(bLimitOFF);
             tabPage1.Controls.Add(bLimitON);
             tabPage1.Controls.Add(textBoxLaserOutput);
@@ -908,7 +960,7 @@ namespace SOLBENEX
             tabPage1.Location = new Point(4, 22);
             tabPage1.Name = "tabPage1";
             tabPage1.Padding = new Padding(3);
-            tabPage1.Size = new Size(350, 188);
+            tabPage1.Size = new Size(350, 252);
             tabPage1.TabIndex = 0;
             tabPage1.Text = "Manual";
             tabPage1.DragDrop += new DragEventHandler(textBox1_DragDrop);
@@ -1282,6 +1334,232 @@ namespace SOLBENEX
             buttonL.UseVisualStyleBackColor = false;
             buttonL.Click += new EventHandler(buttonL_Click);
             //
+            // buttonTouch
+            //
+            buttonTouch.Location = new Point(5, 190);
+            buttonTouch.Name = "buttonTouch";
+            buttonTouch.Size = new Size(55, 28);
+            buttonTouch.TabIndex = 300;
+            buttonTouch.Text = "タッチ";
+            F1toolTip.SetToolTip(buttonTouch, "G38.2 ノズルタッチ");
+            buttonTouch.Click += new EventHandler(buttonTouch_Click);
+            //
+            // buttonUpZ
+            //
+            buttonUpZ.Location = new Point(65, 190);
+            buttonUpZ.Name = "buttonUpZ";
+            buttonUpZ.Size = new Size(35, 28);
+            buttonUpZ.TabIndex = 301;
+            buttonUpZ.Text = "Z↑";
+            F1toolTip.SetToolTip(buttonUpZ, "G91G00Zn");
+            buttonUpZ.Click += new EventHandler(buttonUpZ_Click);
+            //
+            // buttonDownZ
+            //
+            buttonDownZ.Location = new Point(103, 190);
+            buttonDownZ.Name = "buttonDownZ";
+            buttonDownZ.Size = new Size(35, 28);
+            buttonDownZ.TabIndex = 302;
+            buttonDownZ.Text = "Z↓";
+            F1toolTip.SetToolTip(buttonDownZ, "G91G00Z-n");
+            buttonDownZ.Click += new EventHandler(buttonDownZ_Click);
+            //
+            // textBoxMoveLengthZ
+            //
+            textBoxMoveLengthZ.Location = new Point(142, 194);
+            textBoxMoveLengthZ.Name = "textBoxMoveLengthZ";
+            textBoxMoveLengthZ.Size = new Size(40, 19);
+            textBoxMoveLengthZ.TabIndex = 303;
+            textBoxMoveLengthZ.Text = "2.0";
+            textBoxMoveLengthZ.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(textBoxMoveLengthZ, "Z移動量");
+            textBoxMoveLengthZ.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxMoveLengthZ.MouseLeave += new EventHandler(textBoxMoveLength_MouseLeave);
+            //
+            // buttonRetract
+            //
+            buttonRetract.Location = new Point(190, 190);
+            buttonRetract.Name = "buttonRetract";
+            buttonRetract.Size = new Size(70, 28);
+            buttonRetract.TabIndex = 304;
+            buttonRetract.Text = "退避";
+            F1toolTip.SetToolTip(buttonRetract, "ヘッド退避");
+            buttonRetract.Click += new EventHandler(buttonRetract_Click);
+            //
+            // buttonRetractX
+            //
+            buttonRetractX.Location = new Point(265, 190);
+            buttonRetractX.Name = "buttonRetractX";
+            buttonRetractX.Size = new Size(75, 28);
+            buttonRetractX.TabIndex = 305;
+            buttonRetractX.Text = "退避位置へ";
+            F1toolTip.SetToolTip(buttonRetractX, "退避位置(X,Y)へ移動");
+            buttonRetractX.Click += new EventHandler(buttonRetractX_Click);
+            //
+            // F1tMovZdown
+            //
+            F1tMovZdown.Location = new Point(5, 224);
+            F1tMovZdown.Name = "F1tMovZdown";
+            F1tMovZdown.Size = new Size(50, 19);
+            F1tMovZdown.TabIndex = 306;
+            F1tMovZdown.Text = "-10.0";
+            F1tMovZdown.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(F1tMovZdown, "タッチ時のZ下降量");
+            F1tMovZdown.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            F1tMovZdown.MouseLeave += new EventHandler(F1tMovZdown_MouseLeave);
+            //
+            // F1tMovZup
+            //
+            F1tMovZup.Location = new Point(60, 224);
+            F1tMovZup.Name = "F1tMovZup";
+            F1tMovZup.Size = new Size(50, 19);
+            F1tMovZup.TabIndex = 307;
+            F1tMovZup.Text = "3.0";
+            F1tMovZup.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(F1tMovZup, "タッチ後のZ上昇量");
+            F1tMovZup.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            F1tMovZup.MouseLeave += new EventHandler(F1tMovZup_MouseLeave);
+            //
+            // F1tMovF
+            //
+            F1tMovF.Location = new Point(115, 224);
+            F1tMovF.Name = "F1tMovF";
+            F1tMovF.Size = new Size(50, 19);
+            F1tMovF.TabIndex = 308;
+            F1tMovF.Text = "100";
+            F1tMovF.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(F1tMovF, "タッチ送り(F)");
+            F1tMovF.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            F1tMovF.MouseLeave += new EventHandler(F1tMovF_MouseLeave);
+            //
+            // textBoxNTouchAf
+            //
+            textBoxNTouchAf.Location = new Point(170, 224);
+            textBoxNTouchAf.Name = "textBoxNTouchAf";
+            textBoxNTouchAf.Size = new Size(50, 19);
+            textBoxNTouchAf.TabIndex = 309;
+            textBoxNTouchAf.Text = "1.0";
+            textBoxNTouchAf.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(textBoxNTouchAf, "タッチ後の送り");
+            textBoxNTouchAf.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxNTouchAf.MouseLeave += new EventHandler(textBoxNTouchAf_MouseLeave);
+            //
+            // F1tMovRX
+            //
+            F1tMovRX.Location = new Point(225, 224);
+            F1tMovRX.Name = "F1tMovRX";
+            F1tMovRX.Size = new Size(55, 19);
+            F1tMovRX.TabIndex = 310;
+            F1tMovRX.Text = "0.0";
+            F1tMovRX.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(F1tMovRX, "退避位置 X");
+            F1tMovRX.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            //
+            // F1tMovRY
+            //
+            F1tMovRY.Location = new Point(285, 224);
+            F1tMovRY.Name = "F1tMovRY";
+            F1tMovRY.Size = new Size(55, 19);
+            F1tMovRY.TabIndex = 311;
+            F1tMovRY.Text = "0.0";
+            F1tMovRY.TextAlign = HorizontalAlignment.Center;
+            F1toolTip.SetToolTip(F1tMovRY, "退避位置 Y");
+            F1tMovRY.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            //
+            // labelCAM_AppF
+            //
+            labelCAM_AppF.AutoSize = true;
+            labelCAM_AppF.Location = new Point(12, 195);
+            labelCAM_AppF.Name = "labelCAM_AppF";
+            labelCAM_AppF.Size = new Size(89, 12);
+            labelCAM_AppF.TabIndex = 312;
+            labelCAM_AppF.Text = "アプローチ送り";
+            labelCAM_AppF.Visible = false;
+            //
+            // textBoxCAM_AppF
+            //
+            textBoxCAM_AppF.Location = new Point(109, 192);
+            textBoxCAM_AppF.Name = "textBoxCAM_AppF";
+            textBoxCAM_AppF.Size = new Size(50, 19);
+            textBoxCAM_AppF.TabIndex = 313;
+            textBoxCAM_AppF.Text = "70";
+            textBoxCAM_AppF.Visible = false;
+            F1toolTip.SetToolTip(textBoxCAM_AppF, "アプローチ送り(F)");
+            textBoxCAM_AppF.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxCAM_AppF.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
+            //
+            // checkBoxNTouch
+            //
+            checkBoxNTouch.AutoSize = true;
+            checkBoxNTouch.Location = new Point(169, 194);
+            checkBoxNTouch.Name = "checkBoxNTouch";
+            checkBoxNTouch.Size = new Size(100, 16);
+            checkBoxNTouch.TabIndex = 314;
+            checkBoxNTouch.Text = "ノズルタッチ";
+            checkBoxNTouch.UseVisualStyleBackColor = true;
+            F1toolTip.SetToolTip(checkBoxNTouch, "G38.2 ノズルタッチする");
+            checkBoxNTouch.CheckedChanged += new EventHandler(checkBoxNTouch_CheckedChanged);
+            //
+            // textBoxCAM_DwM5
+            //
+            textBoxCAM_DwM5.Location = new Point(278, 192);
+            textBoxCAM_DwM5.Name = "textBoxCAM_DwM5";
+            textBoxCAM_DwM5.Size = new Size(50, 19);
+            textBoxCAM_DwM5.TabIndex = 315;
+            textBoxCAM_DwM5.Text = "0";
+            F1toolTip.SetToolTip(textBoxCAM_DwM5, "M5後のドウェル");
+            textBoxCAM_DwM5.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxCAM_DwM5.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
+            textBoxCAM_DwM5.TextChanged += new EventHandler(textBoxCAM_DwM5_TextChanged);
+            //
+            // checkBoxNTouchA
+            //
+            checkBoxNTouchA.AutoSize = true;
+            checkBoxNTouchA.Location = new Point(4, 192);
+            checkBoxNTouchA.Name = "checkBoxNTouchA";
+            checkBoxNTouchA.Size = new Size(100, 16);
+            checkBoxNTouchA.TabIndex = 316;
+            checkBoxNTouchA.Text = "ノズルタッチ";
+            checkBoxNTouchA.UseVisualStyleBackColor = true;
+            F1toolTip.SetToolTip(checkBoxNTouchA, "G38.2 ノズルタッチする");
+            checkBoxNTouchA.CheckedChanged += new EventHandler(checkBoxNTouchA_CheckedChanged);
+            //
+            // textBoxCAM_AppFA
+            //
+            textBoxCAM_AppFA.Location = new Point(110, 190);
+            textBoxCAM_AppFA.Name = "textBoxCAM_AppFA";
+            textBoxCAM_AppFA.Size = new Size(40, 19);
+            textBoxCAM_AppFA.TabIndex = 317;
+            textBoxCAM_AppFA.Text = "70";
+            F1toolTip.SetToolTip(textBoxCAM_AppFA, "アプローチ送り(F)");
+            textBoxCAM_AppFA.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxCAM_AppFA.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
+            //
+            // textBoxCAM_DwM5A
+            //
+            textBoxCAM_DwM5A.Location = new Point(160, 190);
+            textBoxCAM_DwM5A.Name = "textBoxCAM_DwM5A";
+            textBoxCAM_DwM5A.Size = new Size(40, 19);
+            textBoxCAM_DwM5A.TabIndex = 318;
+            textBoxCAM_DwM5A.Text = "0";
+            F1toolTip.SetToolTip(textBoxCAM_DwM5A, "M5後のドウェル");
+            textBoxCAM_DwM5A.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            textBoxCAM_DwM5A.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
+            textBoxCAM_DwM5A.TextChanged += new EventHandler(textBoxCAM_DwM5A_TextChanged);
+            //
+            // labelCursorPositionZ
+            //
+            labelCursorPositionZ.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            labelCursorPositionZ.AutoSize = true;
+            labelCursorPositionZ.BackColor = Color.Black;
+            labelCursorPositionZ.Font = new Font("ＭＳ ゴシック", 9.75F, FontStyle.Regular, GraphicsUnit.Point, (byte)128);
+            labelCursorPositionZ.ForeColor = Color.Goldenrod;
+            labelCursorPositionZ.Location = new Point(4, 662);
+            labelCursorPositionZ.Name = "labelCursorPositionZ";
+            labelCursorPositionZ.Size = new Size(91, 13);
+            labelCursorPositionZ.TabIndex = 319;
+            labelCursorPositionZ.Text = "Z: -------  ";
+            //
             // buttonUp
             //
             buttonUp.BackColor = Color.LightGray;
@@ -1347,6 +1625,10 @@ namespace SOLBENEX
             //
             // tabPage4
             //
+            tabPage4.Controls.Add(labelCAM_AppF);
+            tabPage4.Controls.Add(textBoxCAM_AppF);
+            tabPage4.Controls.Add(checkBoxNTouch);
+            tabPage4.Controls.Add(textBoxCAM_DwM5);
             tabPage4.Controls.Add(checkBoxE_Cr);
             tabPage4.Controls.Add(buttonG4142);
             tabPage4.Controls.Add(labelCAM_Cir2);
@@ -1370,7 +1652,7 @@ namespace SOLBENEX
             tabPage4.Controls.Add(groupBoxOffset);
             tabPage4.Location = new Point(4, 22);
             tabPage4.Name = "tabPage4";
-            tabPage4.Size = new Size(350, 188);
+            tabPage4.Size = new Size(350, 252);
             tabPage4.TabIndex = 3;
             tabPage4.Text = "輪郭←D";
             tabPage4.UseVisualStyleBackColor = true;
@@ -1752,6 +2034,7 @@ namespace SOLBENEX
             F1toolTip.SetToolTip(textBoxCAM_Dw, "位置決め（G00）後のレーザ照射までの\r\nドウェル時間（G04）を設定します。\r\n（ 0 は、 G04指令を省略します）\r\n（ 1 ：1sec ）");
             textBoxCAM_Dw.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_Dw.MouseLeave += new EventHandler(textBoxCAM_L_MouseLeave);
+            textBoxCAM_Dw.TextChanged += new EventHandler(textBoxCAM_Dw_TextChanged);
             //
             // textBoxCAM_L
             //
@@ -1891,7 +2174,7 @@ namespace SOLBENEX
             tabPage8.Controls.Add(button3);
             tabPage8.Location = new Point(4, 22);
             tabPage8.Name = "tabPage8";
-            tabPage8.Size = new Size(350, 188);
+            tabPage8.Size = new Size(350, 252);
             tabPage8.TabIndex = 5;
             tabPage8.Text = "領域←D";
             tabPage8.UseVisualStyleBackColor = true;
@@ -2368,6 +2651,9 @@ namespace SOLBENEX
             //
             // tabPage3
             //
+            tabPage3.Controls.Add(checkBoxNTouchA);
+            tabPage3.Controls.Add(textBoxCAM_AppFA);
+            tabPage3.Controls.Add(textBoxCAM_DwM5A);
             tabPage3.Controls.Add(checkBoxTRev);
             tabPage3.Controls.Add(label22);
             tabPage3.Controls.Add(textBoxCAM_LA);
@@ -2383,18 +2669,18 @@ namespace SOLBENEX
             tabPage3.Controls.Add(textBoxCAM_FA);
             tabPage3.Controls.Add(labelAT);
             tabPage3.Controls.Add(label31);
-            tabPage3.Controls.Add(buttonOLsT);
+            tabPage3.Controls.Add(buttonOLs);
             tabPage3.Controls.Add(label27);
             tabPage3.Controls.Add(label28);
             tabPage3.Controls.Add(label18);
             tabPage3.Controls.Add(F1tTextW);
             tabPage3.Controls.Add(F1comboBox1);
             tabPage3.Controls.Add(F1textAL);
-            tabPage3.Controls.Add(buttonOLeT);
+            tabPage3.Controls.Add(buttonOLe);
             tabPage3.Controls.Add(groupBox4);
             tabPage3.Location = new Point(4, 22);
             tabPage3.Name = "tabPage3";
-            tabPage3.Size = new Size(350, 188);
+            tabPage3.Size = new Size(350, 252);
             tabPage3.TabIndex = 2;
             tabPage3.Text = "文字";
             tabPage3.UseVisualStyleBackColor = true;
@@ -2458,6 +2744,7 @@ namespace SOLBENEX
             F1toolTip.SetToolTip(textBoxCAM_DwA, "位置決め（G00）後のレーザ照射までの\r\nドウェル時間（G04）を設定\r\n（ 0 は、 G04指令を省略します）\r\n（ 1 ：1sec ）");
             textBoxCAM_DwA.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_DwA.MouseLeave += new EventHandler(textBoxCAM_FA_MouseLeave);
+            textBoxCAM_DwA.TextChanged += new EventHandler(textBoxCAM_DwA_TextChanged);
             //
             // comboBoxAlign
             //
@@ -2644,19 +2931,19 @@ namespace SOLBENEX
             label31.TabIndex = 55;
             label31.Text = "レーザ出力（S）";
             //
-            // buttonOLsT
+            // buttonOLs
             //
-            buttonOLsT.Font = new Font("MS UI Gothic", 9F, FontStyle.Bold, GraphicsUnit.Point, (byte)128);
-            buttonOLsT.ForeColor = Color.Violet;
-            buttonOLsT.Location = new Point(268, 135);
-            buttonOLsT.Name = "buttonOLsT";
-            buttonOLsT.Size = new Size(38, 25);
-            buttonOLsT.TabIndex = 42;
-            buttonOLsT.Text = "DXF";
-            F1toolTip.SetToolTip(buttonOLsT, "描画形状をDXF形式で保存");
-            buttonOLsT.UseVisualStyleBackColor = true;
-            buttonOLsT.Visible = false;
-            buttonOLsT.Click += new EventHandler(button6_Click);
+            buttonOLs.Font = new Font("MS UI Gothic", 9F, FontStyle.Bold, GraphicsUnit.Point, (byte)128);
+            buttonOLs.ForeColor = Color.Violet;
+            buttonOLs.Location = new Point(268, 135);
+            buttonOLs.Name = "buttonOLs";
+            buttonOLs.Size = new Size(38, 25);
+            buttonOLs.TabIndex = 42;
+            buttonOLs.Text = "DXF";
+            F1toolTip.SetToolTip(buttonOLs, "描画形状をDXF形式で保存");
+            buttonOLs.UseVisualStyleBackColor = true;
+            buttonOLs.Visible = false;
+            buttonOLs.Click += new EventHandler(button6_Click);
             //
             // label27
             //
@@ -2723,17 +3010,17 @@ namespace SOLBENEX
             F1toolTip.SetToolTip(F1textAL, "テキストを入力");
             F1textAL.WordWrap = false;
             //
-            // buttonOLeT
+            // buttonOLe
             //
-            buttonOLeT.Location = new Point(306, 135);
-            buttonOLeT.Name = "buttonOLeT";
-            buttonOLeT.Size = new Size(38, 25);
-            buttonOLeT.TabIndex = 15;
-            buttonOLeT.Text = "消去";
-            F1toolTip.SetToolTip(buttonOLeT, "描画データを消去");
-            buttonOLeT.UseVisualStyleBackColor = true;
-            buttonOLeT.Visible = false;
-            buttonOLeT.Click += new EventHandler(buttonOLe_Click);
+            buttonOLe.Location = new Point(306, 135);
+            buttonOLe.Name = "buttonOLe";
+            buttonOLe.Size = new Size(38, 25);
+            buttonOLe.TabIndex = 15;
+            buttonOLe.Text = "消去";
+            F1toolTip.SetToolTip(buttonOLe, "描画データを消去");
+            buttonOLe.UseVisualStyleBackColor = true;
+            buttonOLe.Visible = false;
+            buttonOLe.Click += new EventHandler(buttonOLe_Click);
             //
             // groupBox4
             //
@@ -2800,7 +3087,7 @@ namespace SOLBENEX
             tabPage7.Controls.Add(buttonOLeG);
             tabPage7.Location = new Point(4, 22);
             tabPage7.Name = "tabPage7";
-            tabPage7.Size = new Size(350, 188);
+            tabPage7.Size = new Size(350, 252);
             tabPage7.TabIndex = 4;
             tabPage7.Text = "歯車";
             tabPage7.UseVisualStyleBackColor = true;
@@ -3291,7 +3578,7 @@ namespace SOLBENEX
             tabPage2.Location = new Point(4, 22);
             tabPage2.Name = "tabPage2";
             tabPage2.Padding = new Padding(3);
-            tabPage2.Size = new Size(350, 188);
+            tabPage2.Size = new Size(350, 252);
             tabPage2.TabIndex = 1;
             tabPage2.Text = "設定 / 変換";
             tabPage2.UseVisualStyleBackColor = true;
@@ -3648,7 +3935,7 @@ namespace SOLBENEX
             labelAlarm.AutoSize = true;
             labelAlarm.Font = new Font("ＭＳ ゴシック", 9.75F, FontStyle.Bold, GraphicsUnit.Point, (byte)128);
             labelAlarm.ForeColor = Color.Red;
-            labelAlarm.Location = new Point(82, 247);
+            labelAlarm.Location = new Point(82, 311);
             labelAlarm.Name = "labelAlarm";
             labelAlarm.Size = new Size(47, 13);
             labelAlarm.TabIndex = 48;
@@ -3658,7 +3945,7 @@ namespace SOLBENEX
             // buttonSG
             //
             buttonSG.Enabled = false;
-            buttonSG.Location = new Point(229, 244);
+            buttonSG.Location = new Point(229, 308);
             buttonSG.Name = "buttonSG";
             buttonSG.Size = new Size(40, 19);
             buttonSG.TabIndex = 28;
@@ -3706,6 +3993,7 @@ namespace SOLBENEX
             splitContainer1.Panel1.Controls.Add(buttonSG);
             splitContainer1.Panel1.Controls.Add(checkBox1);
             splitContainer1.Panel1MinSize = 350;
+            splitContainer1.Panel2.Controls.Add(labelCursorPositionZ);
             splitContainer1.Panel2.Controls.Add(labelCursorPositionY);
             splitContainer1.Panel2.Controls.Add(labelCursorPositionX);
             splitContainer1.Panel2.Controls.Add(labelTotalD);
@@ -3727,7 +4015,7 @@ namespace SOLBENEX
             // buttonCr
             //
             buttonCr.Enabled = false;
-            buttonCr.Location = new Point(8, 244);
+            buttonCr.Location = new Point(8, 308);
             buttonCr.Name = "buttonCr";
             buttonCr.Size = new Size(65, 19);
             buttonCr.TabIndex = 50;
@@ -3739,7 +4027,7 @@ namespace SOLBENEX
             // buttonSH
             //
             buttonSH.Enabled = false;
-            buttonSH.Location = new Point(136, 244);
+            buttonSH.Location = new Point(136, 308);
             buttonSH.Name = "buttonSH";
             buttonSH.Size = new Size(40, 19);
             buttonSH.TabIndex = 49;
@@ -3751,7 +4039,7 @@ namespace SOLBENEX
             // buttonSS
             //
             buttonSS.Enabled = false;
-            buttonSS.Location = new Point(309, 244);
+            buttonSS.Location = new Point(309, 308);
             buttonSS.Name = "buttonSS";
             buttonSS.Size = new Size(40, 19);
             buttonSS.TabIndex = 48;
@@ -3763,7 +4051,7 @@ namespace SOLBENEX
             // buttonSX
             //
             buttonSX.Enabled = false;
-            buttonSX.Location = new Point(177, 244);
+            buttonSX.Location = new Point(177, 308);
             buttonSX.Name = "buttonSX";
             buttonSX.Size = new Size(40, 19);
             buttonSX.TabIndex = 14;
@@ -3775,7 +4063,7 @@ namespace SOLBENEX
             // buttonQ
             //
             buttonQ.Enabled = false;
-            buttonQ.Location = new Point(269, 244);
+            buttonQ.Location = new Point(269, 308);
             buttonQ.Name = "buttonQ";
             buttonQ.Size = new Size(40, 19);
             buttonQ.TabIndex = 47;
@@ -3789,7 +4077,7 @@ namespace SOLBENEX
             F1PlayButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             F1PlayButton.BackgroundImage = SOLBENEX.Properties.Resources.再生;
             F1PlayButton.BackgroundImageLayout = ImageLayout.Zoom;
-            F1PlayButton.Location = new Point(327, 355);
+            F1PlayButton.Location = new Point(327, 419);
             F1PlayButton.Name = "F1PlayButton";
             F1PlayButton.Size = new Size(25, 25);
             F1PlayButton.TabIndex = MaxHistory;
@@ -3800,7 +4088,7 @@ namespace SOLBENEX
             // StopButton
             //
             StopButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            StopButton.Location = new Point(256, 355);
+            StopButton.Location = new Point(256, 419);
             StopButton.Name = "StopButton";
             StopButton.Size = new Size(68, 24);
             StopButton.TabIndex = 46;
@@ -3813,7 +4101,7 @@ namespace SOLBENEX
             //
             textBoxGrblRe.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             textBoxGrblRe.Enabled = false;
-            textBoxGrblRe.Location = new Point(8, 265);
+            textBoxGrblRe.Location = new Point(8, 329);
             textBoxGrblRe.Multiline = true;
             textBoxGrblRe.Name = "textBoxGrblRe";
             textBoxGrblRe.ScrollBars = ScrollBars.Vertical;
@@ -3863,7 +4151,7 @@ namespace SOLBENEX
             //
             sendButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             sendButton.Enabled = false;
-            sendButton.Location = new Point(257, 355);
+            sendButton.Location = new Point(257, 419);
             sendButton.Name = "sendButton";
             sendButton.Size = new Size(68, 24);
             sendButton.TabIndex = 38;
@@ -3904,7 +4192,7 @@ namespace SOLBENEX
             //
             // progressBar1
             //
-            progressBar1.Location = new Point(7, 347);
+            progressBar1.Location = new Point(7, 411);
             progressBar1.Name = "progressBar1";
             progressBar1.Size = new Size(62, 16);
             progressBar1.TabIndex = MaxHistory;
@@ -3913,7 +4201,7 @@ namespace SOLBENEX
             // label1
             //
             label1.AutoSize = true;
-            label1.Location = new Point(6, 368);
+            label1.Location = new Point(6, 432);
             label1.Name = "label1";
             label1.Size = new Size(63, 12);
             label1.TabIndex = 5;
@@ -3927,7 +4215,7 @@ namespace SOLBENEX
             F1StopLabel.AutoSize = true;
             F1StopLabel.Font = new Font("MS UI Gothic", 15.75F, FontStyle.Regular, GraphicsUnit.Point, (byte)128);
             F1StopLabel.Image = SOLBENEX.Properties.Resources.停止;
-            F1StopLabel.Location = new Point(329, 356);
+            F1StopLabel.Location = new Point(329, 420);
             F1StopLabel.Name = "F1StopLabel";
             F1StopLabel.Size = new Size(23, 21);
             F1StopLabel.TabIndex = 11;
@@ -3940,7 +4228,7 @@ namespace SOLBENEX
             checkBox1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             checkBox1.AutoSize = true;
             checkBox1.Enabled = false;
-            checkBox1.Location = new Point(260, 338);
+            checkBox1.Location = new Point(260, 402);
             checkBox1.Name = "checkBox1";
             checkBox1.Size = new Size(88, 16);
             checkBox1.TabIndex = 39;

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -24,78 +24,8 @@ namespace SOLBENEX
 {
     public partial class Form1 : Form
     {
-        public static List<PointF> IntersectLineAndCircle(PointF p1, PointF p2, PointF center, float radius)
-        {
-            List<PointF> result = new List<PointF>();
-
-            float dx = p2.X - p1.X;
-            float dy = p2.Y - p1.Y;
-            float a = dx * dx + dy * dy;
-            float b = 2.0f * (dx * (p1.X - center.X) + dy * (p1.Y - center.Y));
-            float c = (p1.X - center.X) * (p1.X - center.X) + (p1.Y - center.Y) * (p1.Y - center.Y) - radius * radius;
-
-            float det = b * b - 4 * a * c;
-
-            if (det < -0.001f)
-            {
-                // 交点なし
-                return result;
-            }
-            if (det < 0.0f && det >= -0.001f)
-            {
-                det = 0.0f;
-            }
-
-            float sqrtDet = (float)Math.Sqrt(det);
-
-            float t1 = (-b + sqrtDet) / (2 * a);
-            float t2 = (-b - sqrtDet) / (2 * a);
-
-            PointF intersect1 = new PointF(p1.X + t1 * dx, p1.Y + t1 * dy);
-            PointF intersect2 = new PointF(p1.X + t2 * dx, p1.Y + t2 * dy);
-
-            result.Add(intersect1);
-            if (det != 0.0f) result.Add(intersect2); // 二点ある場合は追加
-
-            return result;
-        }
 
         // 2点ある可能性があるので List<PointF> を返す
-
-        public static List<PointF> IntersectCircles(PointF c1, float r1, PointF c2, float r2)
-        {
-            List<PointF> result = new List<PointF>();
-
-            float dx = c2.X - c1.X;
-            float dy = c2.Y - c1.Y;
-            float d = (float)Math.Sqrt(dx * dx + dy * dy);
-
-            // 交点なしのケース
-            if (d > r1 + r2 + 0.001f || d < Math.Abs(r1 - r2) - 0.001f || Math.Abs(d) < 0.001f)
-                return result;
-
-            float a = (r1 * r1 - r2 * r2 + d * d) / (2 * d);
-            
-            float tmp = r1 * r1 - a * a;
-            if (tmp < 0)
-                tmp = 0; // 誤差で負になる場合の安全策
-
-            float h = (float)Math.Sqrt(tmp);
-            
-
-            float xm = c1.X + a * dx / d;
-            float ym = c1.Y + a * dy / d;
-
-            float xs1 = xm + h * (-dy) / d;
-            float ys1 = ym + h * (dx) / d;
-            float xs2 = xm - h * (-dy) / d;
-            float ys2 = ym - h * (dx) / d;
-
-            result.Add(new PointF(xs1, ys1));
-            result.Add(new PointF(xs2, ys2));
-
-            return result;
-        }
 
         private static float Dist2(PointF a, PointF b)
         {
@@ -125,133 +55,10 @@ namespace SOLBENEX
         }
 
 
-        public static bool IsPointOnArc(PointF center, float radius, PointF point, bool isCW)
-        {
-            float a = (float)Math.Atan2(point.Y - center.Y, point.X - center.X);
-            a = NormalizeAngle(a);
-
-            return true; // 簡易版
-        }
-        private static float NormalizeAngle(float angle)
-        {
-            while (angle < 0) angle += (float)(2 * Math.PI);
-            while (angle >= 2 * Math.PI) angle -= (float)(2 * Math.PI);
-            return angle;
-        }
-
-        public static bool IntersectArcs(PointF center1, float radius1, bool isCW1,
-                                 PointF center2, float radius2, bool isCW2,
-                                 out PointF intersection)
-        {
-            intersection = new PointF();
-            var points = IntersectCircles(center1, radius1, center2, radius2);
-
-            foreach (var p in points)
-            {
-                // p が両方の arc 範囲に入っているか確認（角度範囲チェック）
-                if (IsPointOnArc(center1, radius1, p, isCW1) &&
-                    IsPointOnArc(center2, radius2, p, isCW2))
-                {
-                    intersection = p;
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
-
-        private void NC説明ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (form7 == null || form7.IsDisposed)
-            {
-                form7 = new Form7();
-                form7.MaximizeBox = false;
-            }
-            if (!form7.Visible) form7.Show();
-            else form7.Activate();
-        }
 
         private void NC解釈_Click(object sender, EventArgs e)
         {
             
-        }
-
-        private void 描画ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            form3.Opacity = 1d;
-            form3.Show();
-            form3.Activate();
-            if(form3.F3tabControl.SelectedIndex == 3)  form3.F3tabControl.SelectedIndex = 0;
-        }
-
-        private void フォントToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            DialogResult result = fontDialog1.ShowDialog();
-            if (result == DialogResult.OK)
-            {
-                textBox1.Font = fontDialog1.Font;
-                fTextSize = fontDialog1.Font.Size; 
-            }
-        }
-
-        private void テキスト背景ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            ToolStripMenuItem BW = (ToolStripMenuItem)sender;
-            SOLBENEX.Properties.Settings.Default.D_F1WBcheck = !BW.Checked;
-            BW.Checked = !BW.Checked;
-            if (BW.Checked)
-            {
-                textBox1.BackColor = Color.Black;
-                textBox1.ForeColor = Color.White;
-            }
-            else
-            {
-                textBox1.BackColor = SystemColors.Window; //白
-                textBox1.ForeColor = SystemColors.WindowText;
-            }
-        }
-
-        private void F1PlayButton_Click(object sender, EventArgs e)
-        {
-            if (textBox1.Text == "") return;
-            F1PlayButton.Visible = false;
-            F1StopLabel.Visible = true;
-            F1timer.Enabled = true;
-        }
-
-        private void F1StopLabel_Click(object sender, EventArgs e)
-        {
-            F1PlayButton.Visible = true;
-            F1StopLabel.Visible = false;
-            F1timer.Enabled = false;
-        }
-
-        private void コメントToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (textBox1.SelectedText != "")
-            {
-                string s = textBox1.SelectedText;
-                s = s.Replace("(", ""); s = s.Replace(")", "");
-                s = "(" + s.Replace("\r\n", ")\r\n(") + ")";
-                s = s.Replace("()", "");
-                textBox1.SelectedText = s;
-            }
-        }
-
-        private void コメントを解除ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (textBox1.SelectedText != "")
-            {
-                string s = textBox1.SelectedText;
-                s = s.Replace("(", ""); s = s.Replace(")", "");
-                textBox1.SelectedText = s;
-            }
-        }
-
-        private void 切り取りToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (textBox1.SelectedText != "") textBox1.Cut();
         }
 
         private void コピーToolStripMenuItem_Click(object sender, EventArgs e)
@@ -264,26 +71,9 @@ namespace SOLBENEX
             textBox1.Paste();
         }
 
-        private void すべて選択ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            textBox1.Focus(); textBox1.Select(0, textBox1.TextLength);
-        }
-
         private void 戻るToolStripMenuItem_Click(object sender, EventArgs e)
         {
             textBox1.Undo();
-        }
-
-        private void F2labelOFFSET_Click(object sender, EventArgs e)
-        {
-            form3.Opacity = 1d; form3.Show();
-            form3.Activate(); form3.F3tabControl.SelectedIndex = 2;
-        }
-
-        private void 描画操作ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            form3.Opacity = 1d; form3.Show();
-            form3.Activate(); form3.F3tabControl.SelectedIndex = 4;
         }
 
         private void 設定の初期化ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -306,10 +96,21 @@ namespace SOLBENEX
                 textBoxCAM_Ps.Text = "1"; textBoxCAM_PsA.Text = "1";
                 textBoxCAM_Dw.Text = "0";  textBoxCAM_DwA.Text = "0";
                 textBoxCAM_Cir.Text = "5.0";
+                textBoxMoveLengthZ.Text = "2.0";
+                textBoxCAM_AppF.Text = "70";
+                textBoxCAM_DwM5.Text = "0";
+                textBoxCAM_DwM5A.Text = "5.0";
+                textBoxNTouchAf.Text = "1.0";
+                checkBoxNTouch.Checked = SOLBENEX.Properties.Settings.Default.D_checkBoxNTouch;
                 radioButtonCAM_Cen.Checked = true;
                 checkBox2.Checked = false;
                 F1tOfset.Text = "0"; F1tOfsetA.Text = "0";
                 F1tMovX.Text = "0.0"; F1tMovY.Text = "0.0";
+                F1tMovZdown.Text = "-10.0";
+                F1tMovF.Text = "100";
+                F1tMovZup.Text = "3.0";
+                F1tMovRX.Text = SOLBENEX.Properties.Settings.Default.D_RetractX;
+                F1tMovRY.Text = SOLBENEX.Properties.Settings.Default.D_RetractY;
                 F1tTextW.Text = "20";
                 radioButtonClose.Checked = false;
                 tOriginName.Text = "ORIGIN";
@@ -390,150 +191,6 @@ namespace SOLBENEX
 
 
 
-        private void button3_Click(object sender, EventArgs e)
-        {
-            saveFileDialog1.Filter = "dxfファイル (*.dxf)|*.dxf|すべてのファイル (*.*)|*.*";
-            saveFileDialog1.FileName = "DXFoffset.dxf";
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
-            {
-                sSavefileName = saveFileDialog1.FileName;
-
-                ExportToDXF(LdxfOffset, sSavefileName);
-            }
-            else { }
-        }
-
-        private void button6_Click(object sender, EventArgs e)
-        {
-            
-            if (dxfAText.Entities.Lines.Count() != 0 || dxfAText.Entities.Arcs.Count() != 0 || dxfAText.Entities.Circles.Count() != 0)
-            {
-                using (SaveFileDialog sfd = new SaveFileDialog())
-                {
-                    sfd.Filter = "DXFファイル (*.dxf)|*.dxf";
-                    sfd.Title = "名前をつけてDXFファイルを保存";
-                    sfd.InitialDirectory = 
-                        Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                    sfd.FileName = "FontOutline.dxf";
-
-                    if (sfd.ShowDialog() == DialogResult.OK)
-                    {
-                        try
-                        {
-                            dxfAText.Save(sfd.FileName);
-                        }
-                        catch (Exception ex)
-                        {
-                            MessageBox.Show("保存中にエラーが発生しました: " + ex.Message,
-                                "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
-                    }
-                }
-            }
-
-
-
-        }
-
-        float EvaluateExpression(string expression)
-        {
-            DataTable table = new DataTable();
-            object result = table.Compute(expression, string.Empty);
-            if (result is double || result is float || result is decimal || result is int)
-                return (float)Convert.ToDouble(result);
-            throw new InvalidOperationException("Error");
-        }
-
-        void TxtLeave()
-        {
-            try
-            {
-                F1tELL.Text = string.Format("{0:0}", EvaluateExpression(F1tELL.Text));
-                SOLBENEX.Properties.Settings.Default.D_F1tELL = F1tELL.Text;
-                F1tELL.BackColor = SystemColors.Window;
-                float ELL1 = float.Parse(F1tELL.Text);
-                if (ELL1 <= 0.0f)
-                {
-                    MessageBox.Show("楕円の分割は、36 ～ 360 程度にして下さい。");
-                    F1tELL.BackColor = Color.OrangeRed;
-                    F1tELL.Text = "36";
-                }
-            }
-            catch (Exception) { F1tELL.BackColor = Color.OrangeRed; }
-
-            try
-            {
-                F1tSPL.Text = string.Format("{0:0.0##}", EvaluateExpression(F1tSPL.Text));
-                SOLBENEX.Properties.Settings.Default.D_F1tSPL = F1tSPL.Text;
-                F1tSPL.BackColor = SystemColors.Window;
-                float SPL1 = float.Parse(F1tSPL.Text);
-                if (SPL1 <= 0.0f)
-                {
-                    MessageBox.Show("スプラインの分割は、1 ～ 0.1 程度にして下さい。");
-                    F1tSPL.BackColor = Color.OrangeRed;
-                    F1tSPL.Text = "1";
-                }
-            }
-            catch (Exception) { F1tSPL.BackColor = Color.OrangeRed; }
-
-            try
-            {
-                textBoxBezierV.Text = string.Format("{0:0}", EvaluateExpression(textBoxBezierV.Text));
-                SOLBENEX.Properties.Settings.Default.D_textBoxBezierV = textBoxBezierV.Text;
-                textBoxBezierV.BackColor = SystemColors.Window;
-                int BPL1 = int.Parse(textBoxBezierV.Text);
-                if (BPL1 <= 0)
-                {
-                    MessageBox.Show("ベジェ曲線の分割数は、2 ～ 10 程度にして下さい。");
-                    textBoxBezierV.BackColor = Color.OrangeRed;
-                    textBoxBezierV.Text = "5";
-                }
-            }
-            catch (Exception) { textBoxBezierV.BackColor = Color.OrangeRed; }
-        }
-
-        private void F1tSXY_MouseLeave(object sender, EventArgs e)
-        {
-            TxtLeave();
-        }
-
-        private void button1_MouseEnter(object sender, EventArgs e)
-        {
-            TxtLeave();
-        }
-
-        private void F1tMovX_MouseLeave(object sender, EventArgs e)
-        {
-            try
-            {
-                F1tMovX.Text = string.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovX.Text)));
-                F1tMovX.BackColor = SystemColors.Window;
-            }
-            catch (Exception) { F1tMovX.BackColor = Color.OrangeRed; }
-        }
-
-        private void F1tMovY_MouseLeave(object sender, EventArgs e)
-        {
-            try
-            {
-                F1tMovY.Text = string.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovY.Text)));
-                F1tMovY.BackColor = SystemColors.Window;
-            }
-            catch (Exception) { F1tMovY.BackColor = Color.OrangeRed; }
-        }
-
-        private void Form1_Move(object sender, EventArgs e)
-        {
-            F1FormMoveT.Stop(); F1FormMoveT.Start();
-        }
-
-        private void F1FormMoveT_Tick(object sender, EventArgs e)
-        {
-            F1FormMoveT.Stop();
-            if (text1Copy == "" || text1Copy == null) return;
-            if (!backgroundWorker1.IsBusy) { label3.Text = ""; backgroundWorker1.RunWorkerAsync(); }
-            else if (backgroundWorker1.IsBusy) { label3.Text = "処理：解析中（ビジー状態）"; }
-        }
         private void button4_Click(object sender, EventArgs e)
         {
             if (checkBoxTR.Checked) TextOutlineR();
@@ -549,21 +206,8 @@ namespace SOLBENEX
             GetTextIfo_Text1();
             if (dxfAText.Entities.Lines.Count() != 0 || 
                 dxfAText.Entities.Arcs.Count() != 0 || dxfAText.Entities.Circles.Count() != 0)
-            {buttonOLeT.Visible = true; buttonOLsT.Visible = true;}
+            {buttonOLe.Visible = true; buttonOLs.Visible = true;}
         }
 
-        private void checkBoxTR_CheckedChanged(object sender, EventArgs e)
-        {
-            if (checkBoxTR.Checked)
-            {
-                groupBoxTR.Visible = true; comboBoxAlign.Visible = true;
-                labelAT.Text = "文字角度";
-            }
-            else
-            {
-                groupBoxTR.Visible = false; comboBoxAlign.Visible = false;
-                labelAT.Text = "行列角度";
-            }
-        }
     }
 }

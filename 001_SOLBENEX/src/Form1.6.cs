@@ -433,13 +433,6 @@ namespace SOLBENEX
 
         }
 
-        private void bLimitOFF_Click(object sender, EventArgs e)
-        {
-            GrblTextSend("$22=0\r\n$21=0\r\n$20=0");
-            System.Threading.Thread.Sleep(200);
-            GrblTextSend("$$");
-        }
-
         private void StopButton_Click(object sender, EventArgs e)
         {
             lines = new string[0];

@@ -254,15 +254,6 @@ namespace SOLBENEX
             GrblTextSend("$X"); //解鎖指令; 解除報警狀態
         }
         #endregion
-        private void buttonCr_Click(object sender, EventArgs e)     //文字顯示清空
-        {
-            textBoxGrblRe.Text = "";
-        }
-
-        private void buttonSS_Click(object sender, EventArgs e)     //$S
-        {
-            GrblTextSend("$$");
-        }
 
         private void buttonSH_Click(object sender, EventArgs e)     //回原點指令, $h
         {

@@ -615,47 +615,6 @@ namespace SOLBENEX
             Form1Instance = this;
         }
 
-        private void tabControl2_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            // On tabPage5 the offset controls are shown and buttonG4142 and checkBoxE_Cr are
-            // hidden. The circle fields are hidden only when radioButtonCAM_Cir is off and are
-            // otherwise left as they are.
-            if (tabControl2.SelectedTab == tabPage5 && radioButtonCAM_Cir.Checked == false)
-            {
-                textBoxCAM_Cir.Visible = false;
-                labelCAM_Cir1.Visible = false;
-                labelCAM_Cir2.Visible = false;
-                checkBoxOffset.Visible = true;
-                groupBoxOffset.Visible = true;
-                buttonG4142.Visible = false;
-                checkBoxE_Cr.Visible = false;
-                checkBoxE_Cr.Enabled = false;
-            }
-            else if (tabControl2.SelectedTab == tabPage5)
-            {
-                checkBoxOffset.Visible = true;
-                groupBoxOffset.Visible = true;
-                buttonG4142.Visible = false;
-                checkBoxE_Cr.Visible = false;
-                checkBoxE_Cr.Enabled = false;
-            }
-            else if (tabControl2.SelectedTab == tabPage6)
-            {
-                // tabPage6 always shows the circle fields and hides the offset controls.
-                textBoxCAM_Cir.Visible = true;
-                labelCAM_Cir1.Visible = true;
-                labelCAM_Cir2.Visible = true;
-                checkBoxOffset.Visible = false;
-                groupBoxOffset.Visible = false;
-                buttonG4142.Visible = true;
-                // checkBoxE_Cr is enabled only when buttonG4142 is GreenYellow; otherwise its
-                // Enabled state is left unchanged, so it stays disabled after a visit to tabPage5.
-                // Selecting any other tab changes nothing.
-                if (buttonG4142.BackColor == Color.GreenYellow) checkBoxE_Cr.Enabled = true;
-                checkBoxE_Cr.Visible = true;
-            }
-        }
-
         private void buttonAtoL_Click(object sender, EventArgs e)
         {
             // The whole program text is passed through NC_G0203chengeG01 with 0.5f and replaced by

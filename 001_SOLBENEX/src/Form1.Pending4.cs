@@ -1,14 +1,11 @@
 using System;
 using System.Windows.Forms;
-using netDxf;
-using netDxf.Entities;
 
 namespace SOLBENEX
 {
-    // 未実装のメンバー (issue 4 が置き換え、このファイルを消す: shared/NOTES.md の placeholder 規則)
+    // 第二部が呼ぶ、他の issue が持つメンバー (統合担当が移す)
     public partial class Form1 : Form
     {
-        public void TextOutline() { throw new NotImplementedException(); }
-        public void TextOutlineR() { throw new NotImplementedException(); }
+        private void GrblSendCheck(float z) { throw new NotImplementedException(); } // owned by issue 8
     }
 }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Linq;
@@ -66,17 +66,22 @@ namespace SOLBENEX
             F1tOfset.Text = Properties.Settings.Default.D_F1tOfset;
             textBoxCAM_L.Text = Properties.Settings.Default.D_textBoxCAM_L;
             textBoxCAM_F.Text = Properties.Settings.Default.D_textBoxCAM_F;
+            textBoxCAM_AppF.Text = Properties.Settings.Default.D_textBoxCAM_AppF;
             textBoxCAM_Ps.Text = Properties.Settings.Default.D_textBoxCAM_Ps;
             textBoxCAM_Dw.Text = Properties.Settings.Default.D_textBoxCAM_Dw;
             //[加工ステージ]タブ
             textBoxCAM_LA.Text = textBoxCAM_L.Text;
             textBoxCAM_FA.Text = textBoxCAM_F.Text;
+            textBoxCAM_AppFA.Text = textBoxCAM_AppF.Text;
             textBoxCAM_PsA.Text = textBoxCAM_Ps.Text;
             textBoxCAM_DwA.Text = textBoxCAM_Dw.Text;
             F1tOfsetA.Text = F1tOfset.Text;
             tOriginName.Text = Properties.Settings.Default.D_tOriginName;
             textBoxSendS.Text = Properties.Settings.Default.D_textBoxSendS;
             textBoxSendF.Text = Properties.Settings.Default.D_textBoxSendF;
+            F1tMovZdown.Text = Properties.Settings.Default.D_DownZ;
+            F1tMovZup.Text = Properties.Settings.Default.D_UpZ;
+            F1tMovF.Text = Properties.Settings.Default.D_DownF;
             checkBoxE.Checked = Properties.Settings.Default.D_checkBoxE;
 
             //前回の終了時にウィンドウが最大化出会っかどうかを反映する
@@ -169,6 +174,7 @@ namespace SOLBENEX
                 groupBoxOffset.Visible = true;
                 buttonG4142.Visible = false;
                 checkBoxE_Cr.Visible = false;
+                checkBoxNTouch.Location = new System.Drawing.Point(6, 6);
             }
             else if (tabControl2.SelectedTab == tabPage5)
             {
@@ -176,6 +182,7 @@ namespace SOLBENEX
                 groupBoxOffset.Visible = true;
                 buttonG4142.Visible = false;
                 checkBoxE_Cr.Visible = false;
+                checkBoxNTouch.Location = new System.Drawing.Point(6, 6);
             }
             else if (tabControl2.SelectedTab == tabPage6)
             {
@@ -184,8 +191,11 @@ namespace SOLBENEX
                 labelCAM_Cir2.Visible = true;
                 checkBoxOffset.Visible = false;
                 groupBoxOffset.Visible = false;
+                labelCAM_AppF.Visible = true;
+                textBoxCAM_AppF.Visible = true;
                 buttonG4142.Visible = true;
                 checkBoxE_Cr.Visible = true;
+                checkBoxNTouch.Location = new System.Drawing.Point(133, 6);
             }
             buttonG4142.Enabled = false;
             buttonG4142.BackColor = Color.Transparent;
@@ -199,6 +209,13 @@ namespace SOLBENEX
             F1tTextS.Text = Properties.Settings.Default.D_F1tTextS;
             F1tTextH.Text = Properties.Settings.Default.D_F1tTextH;
             F1textAL.Text = Properties.Settings.Default.D_F1textAL;
+            textBoxNTouchAf.Text = Properties.Settings.Default.D_textBoxNTouchAf;
+            checkBoxNTouch.Checked = Properties.Settings.Default.D_checkBoxNTouch;
+            // The A copies of the touch and M5 down-time controls again mirror their main
+            // controls.
+            checkBoxNTouchA.Checked = checkBoxNTouch.Checked;
+            textBoxCAM_DwM5.Text = Properties.Settings.Default.D_textBoxCAM_DwM5;
+            textBoxCAM_DwM5A.Text = textBoxCAM_DwM5.Text;
             labelTotalD.Text = "";
             textBoxCAM_Cir.Text = Properties.Settings.Default.D_textBoxCAM_Cir;
             F1radioB_Ps.Checked = Properties.Settings.Default.D_F1radioB_Ps;
@@ -225,6 +242,8 @@ namespace SOLBENEX
             this.checkBoxE_CrB.Checked = Properties.Settings.Default.D_checkBoxE_CrB;
             this.checkBoxDxfClean.Checked = Properties.Settings.Default.D_checkBoxDxfClean;
             this.textBoxJog.Text = Properties.Settings.Default.D_textBoxJog;
+            F1tMovRX.Text = Properties.Settings.Default.D_RetractX;
+            F1tMovRY.Text = Properties.Settings.Default.D_RetractY;
 
             if (bDragStart)
             {
@@ -238,31 +257,6 @@ namespace SOLBENEX
         /// Form Closing
         /// 
         /// </summary>
-
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            //送信中はフォームを閉じない
-            if (SendButtonON)
-            {
-                MessageBox.Show("送信を停止してからフォームを閉じてください。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning); e.Cancel = true;
-                return;
-            }
-
-            Properties.Settings s = Properties.Settings.Default;
-            //フォームサイズを保存
-            s.FormMaximized = (WindowState == FormWindowState.Maximized);
-            //最小化、最大化ではないときフォームの位置、サイズを記録
-            if (WindowState == FormWindowState.Normal)
-            {
-                s.FormLocation = this.Location;
-                s.FormSize = this.Size;
-            }
-            else
-            {
-                s.FormLocation = this.RestoreBounds.Location;
-                s.FormSize = this.RestoreBounds.Size;
-            }
-        }
 
 
         /// <summary>
@@ -284,10 +278,14 @@ namespace SOLBENEX
             Properties.Settings.Default.D_NCPpreNum = 0;
             Properties.Settings.Default.D_textBoxCAM_L = textBoxCAM_L.Text;
             Properties.Settings.Default.D_textBoxCAM_F = textBoxCAM_F.Text;
+            Properties.Settings.Default.D_textBoxCAM_AppF = this.textBoxCAM_AppF.Text;
             Properties.Settings.Default.D_textBoxCAM_Ps = textBoxCAM_Ps.Text;
             Properties.Settings.Default.D_textBoxCAM_Dw = textBoxCAM_Dw.Text;
             Properties.Settings.Default.D_F1tOfset = F1tOfset.Text;
             Properties.Settings.Default.D_tOriginName = tOriginName.Text;
+            Properties.Settings.Default.D_DownZ = this.F1tMovZdown.Text;
+            Properties.Settings.Default.D_UpZ = this.F1tMovZup.Text;
+            Properties.Settings.Default.D_DownF = this.F1tMovF.Text;
 
             if (this.WindowState == FormWindowState.Maximized)
             {
@@ -357,6 +355,11 @@ namespace SOLBENEX
             Properties.Settings.Default.D_checkBoxDxfClean = checkBoxDxfClean.Checked;
 
             Properties.Settings.Default.D_textBoxJog = textBoxJog.Text;
+            Properties.Settings.Default.D_checkBoxNTouch = this.checkBoxNTouch.Checked;
+            Properties.Settings.Default.D_textBoxNTouchAf = textBoxNTouchAf.Text;
+            Properties.Settings.Default.D_textBoxCAM_DwM5 = textBoxCAM_DwM5.Text;
+            Properties.Settings.Default.D_RetractX = F1tMovRX.Text;
+            Properties.Settings.Default.D_RetractY = F1tMovRY.Text;
 
             Properties.Settings.Default.Save();
         }
@@ -365,209 +368,12 @@ namespace SOLBENEX
         /// ビューワタブの glControl1 の初期化
         /// </summary> 
 
-        private void GlControl1_Load(object sender, EventArgs e)
-        {
-            OpenTK.Graphics.OpenGL.GL.ClearColor(System.Drawing.Color.Black);
-        }
-
-        /// <summary>
-        /// ビューワタブの glControl1 のリサイズ
-        /// </summary> 
-        private void GlControl1_Resize(object sender, EventArgs e)
-        {
-            OpenTK.Graphics.OpenGL.GL.Viewport(0, 0, glControl1.Width, glControl1.Height);
-
-            OpenTK.Graphics.OpenGL.GL.MatrixMode(OpenTK.Graphics.OpenGL.MatrixMode.Projection);
-            OpenTK.Graphics.OpenGL.GL.LoadIdentity();
-
-            OpenTK.Graphics.OpenGL.GL.Ortho(-1, 1, -1, 1, -1, 1);
-        }
-
-        /// <summary>
-        /// ビューワタブの glControl1 のペイント(描画処理)
-        /// </summary> 
-        private void GlControl1_Paint(object sender, PaintEventArgs e)
-        {
-            if (gl_first)
-            {
-                Graphic_OpenTK_DXF();
-                gl_first = false;
-            }
-        }
-
-
-        /// <summary>
-        /// ビューワタブの glControl1 のドラッグ用と描画エリア除外用ポインタ位置を記録
-        /// </summary> 
-        private void GlControl1_MouseEnter(object sender, System.EventArgs e)
-        {
-            MouseEnt = true;
-        }
 
         private void GlControl1_MouseLeave(object sender, System.EventArgs e)
         {
             MouseEnt = false;
         }
 
-
-        /// <summary>
-        /// ビューワタブの glControl1 の移動、回転
-        /// </summary> 
-        private void GlControl1_MouseDown(object sender, MouseEventArgs e)
-        {
-            switch (e.Button)
-            {
-                case MouseButtons.Left:
-                    if (MouseEnt)
-                    {
-                        isCameraRotating = true;
-                        current_Rotate = new OpenTK.Vector2(e.X, e.Y);
-                    }
-                    MouseButtan_select = 0;
-                    break;
-                case MouseButtons.Middle:
-                    {
-                        MouseButtan_select = 2;
-                        animationCont = textBox1.SelectionStart; TextCheng();
-                        F1timer.Enabled = true;
-                    }
-                    break;
-                case MouseButtons.Right:
-                    if (MouseEnt)
-                    {
-                        isCameraMoving = true;
-                        current_Move = new OpenTK.Vector3(e.X, -e.Y, 0f);
-                    }
-                    MouseButtan_select = 1;
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// ビューワタブの glControl1 の移動、回転
-        /// </summary> 
-        private void GlControl1_MouseMove(object sender, MouseEventArgs e)
-        {
-            if (isCameraRotating)
-            {
-                previous_Rotate = current_Rotate;
-                current_Rotate = new OpenTK.Vector2(e.X, e.Y);
-
-                OpenTK.Vector2 v = current_Rotate - previous_Rotate;
-                v /= (float)Math.Sqrt(this.Width * this.Width + this.Height * this.Height); //長さで正規化
-                float a = v.Length;
-                if (a > 0.0)
-                {
-                    float r = a * (float)Math.PI;
-                    float t = (float)Math.Sin(r) / a;
-                    OpenTK.Quaternion q = new OpenTK.Quaternion(v.Y * t, v.X * t, 0, (float)Math.Cos(r));
-                    rotate = rotate * OpenTK.Matrix4.Rotate(q);
-                    Graphic_OpenTK_DXF();
-                }
-            }
-            if (isCameraMoving)
-            {
-                previous_Move = current_Move;
-                current_Move = new OpenTK.Vector3(e.X, -1 * e.Y, 0f);
-                //17がＸＹ平面、18がＸＺ平面，19がＹＺ平面を表示
-                if (iViewG17_19 == 17)
-                {
-                    vXYZchenge.X = current_Move.X - previous_Move.X;
-                    vXYZchenge.Y = current_Move.Y - previous_Move.Y;
-                    vXYZchenge.Z = current_Move.Z - previous_Move.Z;
-                }
-                else if (iViewG17_19 == 18)
-                {
-                    vXYZchenge.X = current_Move.X - previous_Move.X;
-                    vXYZchenge.Y = current_Move.Z - previous_Move.Z;
-                    vXYZchenge.Z = current_Move.Y - previous_Move.Y;
-                }
-                else
-                {
-                    vXYZchenge.X = current_Move.Z - previous_Move.Z;
-                    vXYZchenge.Y = current_Move.X - previous_Move.X;
-                    vXYZchenge.Z = current_Move.Y - previous_Move.Y;
-                }
-                delta_M += vXYZchenge / (100 * zoom); Graphic_OpenTK_DXF();
-            }
-            MouseToWorld(e.X, e.Y);
-        }
-        /// <summary>
-        /// ビューワタブの XY ラベル
-        /// </summary> 
-        public void MouseToWorld(int mouseX, int mouseY)
-        {
-            float screenX = glControl1.Width;//パネルの幅を代入
-            float screenY = glControl1.Height;//パネルの高さを代入
-            float aspectRatio = glControl1.AspectRatio;
-
-            // Normalize screen coordinates to [-1, 1]
-            float normalizedX = (2.0f * mouseX / screenX) - 1.0f;
-            float normalizedY = 1.0f - (2.0f * mouseY / screenY);
-
-            float worldZ = normalizedX * (2.0f / (zoom)) * aspectRatio;//横
-            float worldX = normalizedY * (2.0f / (zoom));
-            float worldY = 0;
-
-            // 3D空間にする
-            OpenTK.Vector4 worldMatrix = new OpenTK.Vector4(worldZ, worldX, worldY, 1.0f);
-            //もっと下
-            worldMatrix.Z += 10 / zoom;
-
-            // Apply inverse transformation to Transformation Matrix
-            OpenTK.Matrix4 invertedMatrix = OpenTK.Matrix4.Invert(this.rotate);
-            worldMatrix = OpenTK.Vector4.Transform(worldMatrix, invertedMatrix);
-
-            //拡大すると左下にずれる　＝比率倍分移動
-            worldMatrix.X -= delta_M.X; worldMatrix.Y -= delta_M.Y;
-            worldMatrix.Z -= delta_M.Z;
-            worldMatrix.X *= 100; worldMatrix.Y *= 100; worldMatrix.Z *= 100;
-
-            OpenTK.Vector3 viewDir = new OpenTK.Vector3(this.rotate.M13, this.rotate.M23, this.rotate.M33);
-
-            if (IsNear(viewDir, OpenTK.Vector3.UnitZ) ||
-                IsNear(viewDir, -OpenTK.Vector3.UnitZ))
-            {
-                labelCursorPositionX.Text = string.Format("X:{0:+0000.000;-0000.000; 0000.000}", worldMatrix.X);
-                labelCursorPositionY.Text = string.Format("Y:{0:+0000.000;-0000.000; 0000.000}", worldMatrix.Y);
-            }
-            else if (IsNear(viewDir, OpenTK.Vector3.UnitY) ||
-                IsNear(viewDir, -OpenTK.Vector3.UnitY))
-            {
-                labelCursorPositionX.Text = string.Format("X:{0:+0000.000;-0000.000; 0000.000}", worldMatrix.X);
-                labelCursorPositionY.Text = "Y: -------  ";
-            }
-            else if (IsNear(viewDir, OpenTK.Vector3.UnitX) ||
-                IsNear(viewDir, -OpenTK.Vector3.UnitX))
-            {
-                labelCursorPositionX.Text = "X: -------  ";
-                labelCursorPositionY.Text = string.Format("Y:{0:+0000.000;-0000.000; 0000.000}", worldMatrix.Y);
-            }
-            else
-            {
-                labelCursorPositionX.Text = "X: -------  ";
-                labelCursorPositionY.Text = "Y: -------  ";
-            }
-
-        }
-        /// <summary>
-        /// ビューワタブの XY ラベル本体
-        /// </summary> 
-        private bool IsNear(OpenTK.Vector3 a, OpenTK.Vector3 b)
-        {
-            float sensitivity = 3f; // 3度
-
-            // ベクトルを正規化（スケール補正）
-            a.Normalize();
-            b.Normalize();
-
-            // 内積を取り、arccosで角度を算出（ラジアン→度）
-            float dot = OpenTK.Vector3.Dot(a, b);
-            dot = Math.Max(-1f, Math.Min(1f, dot)); // バグ対策（誤差により -1〜1 を超える場合がある）
-            float angleDeg = (float)(Math.Acos(dot) * (180.0 / Math.PI));
-
-            return angleDeg <= sensitivity;
-        }
 
         /// <summary>
         /// ビューワタブの glControl1 のドラッグ終了同時に移動、回転解除
@@ -588,21 +394,5 @@ namespace SOLBENEX
             }
         }
 
-        /// <summary>
-        /// ビューワタブの glControl1 のホイールでズーム
-        /// </summary> 
-        private void GlControl1_MouseWheel(object sender, MouseEventArgs e)
-        {
-            if (MouseEnt)
-            {
-                if (e.Delta > 0) zoom += 0.5f; else zoom -= 0.5f;
-                if (zoom > 100.0f) zoom = 100.0f;
-                if (zoom < 0.11f) zoom = 0.11f;
-
-                wheelPrevious = e.Delta;
-
-                Graphic_OpenTK_DXF();
-            }
-        }
     }
 }

@@ -271,7 +271,7 @@ namespace SOLBENEX
 
                 float StX = 0;
                 float StY = 0;
-                Boolean blLastPath = true;
+                System.Boolean blLastPath = true;
                 if (LWP.IsClosed == false) blLastPath = false;
 
 

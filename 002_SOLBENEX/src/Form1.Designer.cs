@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 
 namespace SOLBENEX
@@ -61,14 +61,14 @@ namespace SOLBENEX
                 textBoxMoveLengthZ.Enabled = true;
                 buttonTouch.Enabled = true;
 
-                F1toolTip.SetToolTip(buttonUR, "G91G00XnYn");
-                F1toolTip.SetToolTip(buttonUp, "G91G00Yn");
-                F1toolTip.SetToolTip(buttonUL, "G91G00X-nYn");
-                F1toolTip.SetToolTip(buttonR, "G91G00Xn");
-                F1toolTip.SetToolTip(buttonL, "G91G00X-n");
-                F1toolTip.SetToolTip(buttonDR, "G91G00XnY-n");
-                F1toolTip.SetToolTip(buttonDown, "G91G00Y-n");
-                F1toolTip.SetToolTip(buttonDL, "G91G00X-nY-n");
+                F1toolTip.SetToolTip(buttonUR, "G91G00(G01)XnYn");
+                F1toolTip.SetToolTip(buttonUp, "G91G00(G01)Yn");
+                F1toolTip.SetToolTip(buttonUL, "G91G00(G01)X-nYn");
+                F1toolTip.SetToolTip(buttonR, "G91G00(G01)Xn");
+                F1toolTip.SetToolTip(buttonL, "G91G00(G01)X-n");
+                F1toolTip.SetToolTip(buttonDR, "G91G00(G01)XnY-n");
+                F1toolTip.SetToolTip(buttonDown, "G91G00(G01)Y-n");
+                F1toolTip.SetToolTip(buttonDL, "G91G00(G01)X-nY-n");
             }
         }
 
