@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SOLBENEX.Tests
+{
+    public class SecondPartTests
+    {
+        // 設定を Reset せずに起動する (前回終了時の保存値が Load で戻る)
+        static Form1 Restart()
+        {
+            var form = new Form1();
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void TextOutlineGivesEntitiesAndNc()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_checkBoxTR = false; s.D_F1tTextW = "20"; s.D_F1tTextA = "0"; });
+                try
+                {
+                    Harness.Control<TextBox>(form, "F1textAL").Text = "L";
+                    Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
+                    try { Harness.Click(form, "button4_Click"); }
+                    catch (NotImplementedException) { } // Scanning1 の後段 (ProcessNCProgram 等) は issue 5 の placeholder
+                    var dxf = Harness.Get<netDxf.DxfDocument>(form, "dxfAText");
+                    var lines = dxf.Entities.Lines.ToList();
+                    Assert.NotEmpty(lines);
+                    // 文字列の幅は F1tTextW (20) に、中心は原点に来る
+                    var xs = lines.SelectMany(l => new[] { l.StartPoint.X, l.EndPoint.X }).ToList();
+                    Assert.Equal(20.0, xs.Max() - xs.Min(), 1);
+                    Assert.Equal(0.0, (xs.Max() + xs.Min()) / 2, 1);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void ZDownSurvivesARestart()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_UpZ = "3.0");
+                try
+                {
+                    Harness.Control<TextBox>(form, "F1tMovZdown").Text = "-7.5";
+                    Harness.Call(form, "F1tMovZdown_MouseLeave", form, EventArgs.Empty);
+                    Assert.Equal("-7.5", Properties.Settings.Default.D_DownZ);
+                    Assert.Equal("3.0", Properties.Settings.Default.D_UpZ);
+                }
+                finally { form.Close(); }
+                form = Restart();
+                try
+                {
+                    Assert.Equal("-7.5", Harness.Control<TextBox>(form, "F1tMovZdown").Text);
+                    Assert.Equal("3.0", Harness.Control<TextBox>(form, "F1tMovZup").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void LoadRestoresValuesOfBothParts()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_textBoxCAM_L = "555"; s.D_textBoxCAM_AppF = "44"; s.D_RetractX = "12.5"; s.D_checkBoxNTouch = true; });
+                try
+                {
+                    Assert.Equal("555", Harness.Control<TextBox>(form, "textBoxCAM_L").Text);
+                    Assert.Equal("44", Harness.Control<TextBox>(form, "textBoxCAM_AppFA").Text);
+                    Assert.Equal("12.5", Harness.Control<TextBox>(form, "F1tMovRX").Text);
+                    Assert.True(Harness.Control<CheckBox>(form, "checkBoxNTouchA").Checked);
+                }
+                finally { form.Close(); }
+            });
+        }
+    }
+}
