@@ -92,6 +92,7 @@ namespace SOLBENEX
         private TextBox textBoxNTouchAf;
         private TextBox F1tMovRX;
         private TextBox F1tMovRY;
+        private Panel panelNTouch;
         private Label labelCAM_AppF;
         private TextBox textBoxCAM_AppF;
         private CheckBox checkBoxNTouch;
@@ -420,6 +421,7 @@ namespace SOLBENEX
             textBoxNTouchAf = new TextBox();
             F1tMovRX = new TextBox();
             F1tMovRY = new TextBox();
+            panelNTouch = new Panel();
             labelCAM_AppF = new Label();
             textBoxCAM_AppF = new TextBox();
             checkBoxNTouch = new CheckBox();
@@ -666,6 +668,7 @@ namespace SOLBENEX
             tabPage5.SuspendLayout();
             tabPage6.SuspendLayout();
             panel1.SuspendLayout();
+            panelNTouch.SuspendLayout();
             panel3.SuspendLayout();
             panel4.SuspendLayout();
             groupBoxOffset.SuspendLayout();
@@ -1341,7 +1344,7 @@ namespace SOLBENEX
             buttonTouch.Size = new Size(55, 28);
             buttonTouch.TabIndex = 300;
             buttonTouch.Text = "タッチ";
-            F1toolTip.SetToolTip(buttonTouch, "G38.2 ノズルタッチ");
+            F1toolTip.SetToolTip(buttonTouch, "G38.2 でZを下ろし、接触位置をZ0にする");
             buttonTouch.Click += new EventHandler(buttonTouch_Click);
             //
             // buttonUpZ
@@ -1372,28 +1375,29 @@ namespace SOLBENEX
             textBoxMoveLengthZ.TabIndex = 303;
             textBoxMoveLengthZ.Text = "2.0";
             textBoxMoveLengthZ.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(textBoxMoveLengthZ, "Z移動量");
+            F1toolTip.SetToolTip(textBoxMoveLengthZ, "Z移動量 0 ～5.0");
             textBoxMoveLengthZ.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxMoveLengthZ.MouseLeave += new EventHandler(textBoxMoveLength_MouseLeave);
             //
             // buttonRetract
             //
-            buttonRetract.Location = new Point(190, 190);
+            buttonRetract.BackColor = Color.Yellow;
+            buttonRetract.Location = new Point(188, 190);
             buttonRetract.Name = "buttonRetract";
-            buttonRetract.Size = new Size(70, 28);
+            buttonRetract.Size = new Size(110, 28);
             buttonRetract.TabIndex = 304;
-            buttonRetract.Text = "退避";
-            F1toolTip.SetToolTip(buttonRetract, "ヘッド退避");
+            buttonRetract.Text = "プラズマ装置 退避";
+            F1toolTip.SetToolTip(buttonRetract, "X,Y 退避量だけ移動／復帰");
             buttonRetract.Click += new EventHandler(buttonRetract_Click);
             //
             // buttonRetractX
             //
-            buttonRetractX.Location = new Point(265, 190);
+            buttonRetractX.Location = new Point(300, 190);
             buttonRetractX.Name = "buttonRetractX";
-            buttonRetractX.Size = new Size(75, 28);
+            buttonRetractX.Size = new Size(45, 28);
             buttonRetractX.TabIndex = 305;
-            buttonRetractX.Text = "退避位置へ";
-            F1toolTip.SetToolTip(buttonRetractX, "退避位置(X,Y)へ移動");
+            buttonRetractX.Text = "切替";
+            F1toolTip.SetToolTip(buttonRetractX, "退避／復帰の表示のみ切り替える（移動なし）");
             buttonRetractX.Click += new EventHandler(buttonRetractX_Click);
             //
             // F1tMovZdown
@@ -1404,7 +1408,7 @@ namespace SOLBENEX
             F1tMovZdown.TabIndex = 306;
             F1tMovZdown.Text = "-10.0";
             F1tMovZdown.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(F1tMovZdown, "タッチ時のZ下降量");
+            F1toolTip.SetToolTip(F1tMovZdown, "ノズルの降下量（G38.2 Z）");
             F1tMovZdown.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             F1tMovZdown.MouseLeave += new EventHandler(F1tMovZdown_MouseLeave);
             //
@@ -1428,7 +1432,7 @@ namespace SOLBENEX
             F1tMovF.TabIndex = 308;
             F1tMovF.Text = "100";
             F1tMovF.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(F1tMovF, "タッチ送り(F)");
+            F1toolTip.SetToolTip(F1tMovF, "タッチの送り（F）");
             F1tMovF.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             F1tMovF.MouseLeave += new EventHandler(F1tMovF_MouseLeave);
             //
@@ -1440,61 +1444,72 @@ namespace SOLBENEX
             textBoxNTouchAf.TabIndex = 309;
             textBoxNTouchAf.Text = "1.0";
             textBoxNTouchAf.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(textBoxNTouchAf, "タッチ後の送り");
+            F1toolTip.SetToolTip(textBoxNTouchAf, "ノズルタッチの退避量");
             textBoxNTouchAf.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxNTouchAf.MouseLeave += new EventHandler(textBoxNTouchAf_MouseLeave);
             //
             // F1tMovRX
             //
-            F1tMovRX.Location = new Point(225, 224);
+            F1tMovRX.Location = new Point(235, 224);
             F1tMovRX.Name = "F1tMovRX";
-            F1tMovRX.Size = new Size(55, 19);
+            F1tMovRX.Size = new Size(50, 19);
             F1tMovRX.TabIndex = 310;
             F1tMovRX.Text = "0.0";
             F1tMovRX.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(F1tMovRX, "退避位置 X");
+            F1toolTip.SetToolTip(F1tMovRX, "X方向のプラズマ装置の退避量");
             F1tMovRX.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             //
             // F1tMovRY
             //
-            F1tMovRY.Location = new Point(285, 224);
+            F1tMovRY.Location = new Point(290, 224);
             F1tMovRY.Name = "F1tMovRY";
-            F1tMovRY.Size = new Size(55, 19);
+            F1tMovRY.Size = new Size(50, 19);
             F1tMovRY.TabIndex = 311;
             F1tMovRY.Text = "0.0";
             F1tMovRY.TextAlign = HorizontalAlignment.Center;
-            F1toolTip.SetToolTip(F1tMovRY, "退避位置 Y");
+            F1toolTip.SetToolTip(F1tMovRY, "Y方向のプラズマ装置の退避量");
             F1tMovRY.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
+            //
+            // panelNTouch
+            //
+            panelNTouch.Controls.Add(labelCAM_AppF);
+            panelNTouch.Controls.Add(textBoxCAM_AppF);
+            panelNTouch.Controls.Add(checkBoxNTouch);
+            panelNTouch.Controls.Add(textBoxCAM_DwM5);
+            panelNTouch.Location = new Point(5, 186);
+            panelNTouch.Name = "panelNTouch";
+            panelNTouch.Size = new Size(340, 28);
+            panelNTouch.TabIndex = 312;
             //
             // labelCAM_AppF
             //
             labelCAM_AppF.AutoSize = true;
-            labelCAM_AppF.Location = new Point(12, 195);
+            labelCAM_AppF.Location = new Point(3, 9);
             labelCAM_AppF.Name = "labelCAM_AppF";
-            labelCAM_AppF.Size = new Size(89, 12);
-            labelCAM_AppF.TabIndex = 312;
+            labelCAM_AppF.Size = new Size(77, 12);
+            labelCAM_AppF.TabIndex = 313;
             labelCAM_AppF.Text = "アプローチ送り";
             labelCAM_AppF.Visible = false;
             //
             // textBoxCAM_AppF
             //
-            textBoxCAM_AppF.Location = new Point(109, 192);
+            textBoxCAM_AppF.Location = new Point(82, 4);
             textBoxCAM_AppF.Name = "textBoxCAM_AppF";
-            textBoxCAM_AppF.Size = new Size(50, 19);
-            textBoxCAM_AppF.TabIndex = 313;
+            textBoxCAM_AppF.Size = new Size(45, 19);
+            textBoxCAM_AppF.TabIndex = 314;
             textBoxCAM_AppF.Text = "70";
             textBoxCAM_AppF.Visible = false;
-            F1toolTip.SetToolTip(textBoxCAM_AppF, "アプローチ送り(F)");
+            F1toolTip.SetToolTip(textBoxCAM_AppF, "アプローチ送り（F）");
             textBoxCAM_AppF.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_AppF.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
             //
             // checkBoxNTouch
             //
             checkBoxNTouch.AutoSize = true;
-            checkBoxNTouch.Location = new Point(169, 194);
+            checkBoxNTouch.Location = new Point(6, 6);
             checkBoxNTouch.Name = "checkBoxNTouch";
-            checkBoxNTouch.Size = new Size(100, 16);
-            checkBoxNTouch.TabIndex = 314;
+            checkBoxNTouch.Size = new Size(84, 16);
+            checkBoxNTouch.TabIndex = 315;
             checkBoxNTouch.Text = "ノズルタッチ";
             checkBoxNTouch.UseVisualStyleBackColor = true;
             F1toolTip.SetToolTip(checkBoxNTouch, "G38.2 ノズルタッチする");
@@ -1502,12 +1517,12 @@ namespace SOLBENEX
             //
             // textBoxCAM_DwM5
             //
-            textBoxCAM_DwM5.Location = new Point(278, 192);
+            textBoxCAM_DwM5.Location = new Point(290, 4);
             textBoxCAM_DwM5.Name = "textBoxCAM_DwM5";
-            textBoxCAM_DwM5.Size = new Size(50, 19);
-            textBoxCAM_DwM5.TabIndex = 315;
+            textBoxCAM_DwM5.Size = new Size(45, 19);
+            textBoxCAM_DwM5.TabIndex = 316;
             textBoxCAM_DwM5.Text = "0";
-            F1toolTip.SetToolTip(textBoxCAM_DwM5, "M5後のドウェル");
+            F1toolTip.SetToolTip(textBoxCAM_DwM5, "M5 後のドウェル");
             textBoxCAM_DwM5.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_DwM5.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
             textBoxCAM_DwM5.TextChanged += new EventHandler(textBoxCAM_DwM5_TextChanged);
@@ -1517,8 +1532,8 @@ namespace SOLBENEX
             checkBoxNTouchA.AutoSize = true;
             checkBoxNTouchA.Location = new Point(4, 192);
             checkBoxNTouchA.Name = "checkBoxNTouchA";
-            checkBoxNTouchA.Size = new Size(100, 16);
-            checkBoxNTouchA.TabIndex = 316;
+            checkBoxNTouchA.Size = new Size(84, 16);
+            checkBoxNTouchA.TabIndex = 317;
             checkBoxNTouchA.Text = "ノズルタッチ";
             checkBoxNTouchA.UseVisualStyleBackColor = true;
             F1toolTip.SetToolTip(checkBoxNTouchA, "G38.2 ノズルタッチする");
@@ -1529,9 +1544,9 @@ namespace SOLBENEX
             textBoxCAM_AppFA.Location = new Point(110, 190);
             textBoxCAM_AppFA.Name = "textBoxCAM_AppFA";
             textBoxCAM_AppFA.Size = new Size(40, 19);
-            textBoxCAM_AppFA.TabIndex = 317;
+            textBoxCAM_AppFA.TabIndex = 318;
             textBoxCAM_AppFA.Text = "70";
-            F1toolTip.SetToolTip(textBoxCAM_AppFA, "アプローチ送り(F)");
+            F1toolTip.SetToolTip(textBoxCAM_AppFA, "アプローチ送り（F）");
             textBoxCAM_AppFA.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_AppFA.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
             //
@@ -1540,9 +1555,9 @@ namespace SOLBENEX
             textBoxCAM_DwM5A.Location = new Point(160, 190);
             textBoxCAM_DwM5A.Name = "textBoxCAM_DwM5A";
             textBoxCAM_DwM5A.Size = new Size(40, 19);
-            textBoxCAM_DwM5A.TabIndex = 318;
+            textBoxCAM_DwM5A.TabIndex = 319;
             textBoxCAM_DwM5A.Text = "0";
-            F1toolTip.SetToolTip(textBoxCAM_DwM5A, "M5後のドウェル");
+            F1toolTip.SetToolTip(textBoxCAM_DwM5A, "M5 後のドウェル");
             textBoxCAM_DwM5A.KeyPress += new KeyPressEventHandler(TextBoxNumberKeyChecker);
             textBoxCAM_DwM5A.MouseLeave += new EventHandler(textBoxCAM_F_MouseLeave);
             textBoxCAM_DwM5A.TextChanged += new EventHandler(textBoxCAM_DwM5A_TextChanged);
@@ -1557,7 +1572,7 @@ namespace SOLBENEX
             labelCursorPositionZ.Location = new Point(4, 662);
             labelCursorPositionZ.Name = "labelCursorPositionZ";
             labelCursorPositionZ.Size = new Size(91, 13);
-            labelCursorPositionZ.TabIndex = 319;
+            labelCursorPositionZ.TabIndex = 320;
             labelCursorPositionZ.Text = "Z: -------  ";
             //
             // buttonUp
@@ -1625,10 +1640,7 @@ namespace SOLBENEX
             //
             // tabPage4
             //
-            tabPage4.Controls.Add(labelCAM_AppF);
-            tabPage4.Controls.Add(textBoxCAM_AppF);
-            tabPage4.Controls.Add(checkBoxNTouch);
-            tabPage4.Controls.Add(textBoxCAM_DwM5);
+            tabPage4.Controls.Add(panelNTouch);
             tabPage4.Controls.Add(checkBoxE_Cr);
             tabPage4.Controls.Add(buttonG4142);
             tabPage4.Controls.Add(labelCAM_Cir2);
@@ -4441,6 +4453,8 @@ namespace SOLBENEX
             tabPage6.PerformLayout();
             panel1.ResumeLayout(false);
             panel1.PerformLayout();
+            panelNTouch.ResumeLayout(false);
+            panelNTouch.PerformLayout();
             panel3.ResumeLayout(false);
             panel3.PerformLayout();
             panel4.ResumeLayout(false);
