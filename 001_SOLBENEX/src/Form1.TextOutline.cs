@@ -55,13 +55,13 @@ namespace SOLBENEX
         // 文字列全体: 中心を原点にして回す
         private static PointF RotatePoint(PointF p, ref OutlineTransform t)
         {
-            return ScaleTurn(p, t.moveX, t.moveY, t.maxY, t.scaleXY, t.rotateAngleDeg);
+            return TransformPoint(p, ref t);
         }
 
-        // 文字列全体: 回さずに倍率と移動のみ
+        // 文字列全体 (ベジェ分割なしの経路): 同じく倍率・移動・回転
         private static PointF TransformPoint(PointF p, ref OutlineTransform t)
         {
-            return ScaleTurn(p, t.moveX, t.moveY, t.maxY, t.scaleXY, 0f);
+            return ScaleTurn(p, t.moveX, t.moveY, t.maxY, t.scaleXY, t.rotateAngleDeg);
         }
     }
 }

@@ -39,6 +39,55 @@ namespace SOLBENEX.Tests
             });
         }
 
+        // 文字をアウトライン化して dxfAText の線分を返す (後段の NC 化は issue 5 の placeholder で止まりうる)
+        static System.Collections.Generic.List<netDxf.Entities.Line> Outline(Form1 form, string text, bool perGlyph, bool bezier)
+        {
+            Harness.Control<CheckBox>(form, "checkBoxTR").Checked = perGlyph;
+            Harness.Control<CheckBox>(form, "checkBoxBezier").Checked = bezier;
+            Harness.Control<TextBox>(form, "F1textAL").Text = text;
+            Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
+            try { Harness.Click(form, "button4_Click"); }
+            catch (NotImplementedException) { }
+            return Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Lines.ToList();
+        }
+
+        [Fact]
+        public void TextOutlineTurnsByTheAngleField()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_F1tTextW = "20"; s.D_F1tTextA = "90"; });
+                try
+                {
+                    var lines = Outline(form, "L", false, false);
+                    var ys = lines.SelectMany(l => new[] { l.StartPoint.Y, l.EndPoint.Y }).ToList();
+                    // 90° 回すと幅 20 が縦になる
+                    Assert.Equal(20.0, ys.Max() - ys.Min(), 1);
+                    Assert.Equal(0.0, (ys.Max() + ys.Min()) / 2, 1);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TextOutlinePerGlyphPlacesColumnsBySpacing()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_F1tTextW = "20"; s.D_F1tTextA = "0"; s.D_F1tTextS = "2"; });
+                try
+                {
+                    var lines = Outline(form, "LL", true, true);
+                    Assert.NotEmpty(lines);
+                    int half = lines.Count / 2;
+                    Func<System.Collections.Generic.IEnumerable<netDxf.Entities.Line>, double> minX = ls => ls.Min(l => Math.Min(l.StartPoint.X, l.EndPoint.X));
+                    // 列幅 20/2 = 10 に文字送り 2 を足した分だけ 2 文字目がずれる
+                    Assert.Equal(12.0, minX(lines.Skip(half)) - minX(lines.Take(half)), 2);
+                }
+                finally { form.Close(); }
+            });
+        }
+
         [Fact]
         public void ZDownSurvivesARestart()
         {
