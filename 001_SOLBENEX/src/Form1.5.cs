@@ -76,6 +76,11 @@ namespace SOLBENEX
             textBox1.Undo();
         }
 
+        /// <summary>
+        /// Asks for confirmation, then restores Settings to their defaults, writes them back and
+        /// pushes fixed literals or default-setting values into every control; choosing No changes
+        /// nothing and only shows a notice.
+        /// </summary>
         private void 設定の初期化ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show("全設定を初期化しますか？\r\n（この操作は元に戻せません。）", "設定の初期化確認",
@@ -123,6 +128,11 @@ namespace SOLBENEX
                 textBoxSendF.Text = "150";
                 checkBox1.Checked = false;
                 checkBoxE.Checked = true;
+                radioButtonOri.Checked = true;
+                radioButtonG41.Checked = true;
+                radioButtonFirst.Checked = true;
+                checkBoxEA.Checked = true;
+                textBoxGrblRe.Text = "";
                 checkBoxBezier.Checked = true;
                 checkBoxOffset.Checked = false;
                 radioButtonClose.Checked = true;
