@@ -89,6 +89,24 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void SFReplaceLeavesTheTouchLineFeed()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Control<TextBox>(form, "textBox1").Text = "G91G38.2Z-10.F100\r\nG01X1.S500F200.5";
+                    Harness.Control<TextBox>(form, "textBoxSendS").Text = "800";
+                    Harness.Control<TextBox>(form, "textBoxSendF").Text = "150";
+                    Harness.Click(form, "buttonSF_Click");
+                    Assert.Equal("G91G38.2Z-10.F100\r\nG01X1.S800F150", Harness.Control<TextBox>(form, "textBox1").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void ZDownSurvivesARestart()
         {
             Harness.Sta(() =>
