@@ -278,8 +278,8 @@ namespace SOLBENEX
             {
                 dxfAText = new netDxf.DxfDocument();
             }
-            buttonOLeT.Visible = false;
-            buttonOLsT.Visible = false;
+            buttonOLe.Visible = false;
+            buttonOLs.Visible = false;
             Graphic_OpenTK_DXF();
         }
         #endregion

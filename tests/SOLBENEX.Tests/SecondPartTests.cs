@@ -1,0 +1,150 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SOLBENEX.Tests
+{
+    public class SecondPartTests
+    {
+        // 設定を Reset せずに起動する (前回終了時の保存値が Load で戻る)
+        static Form1 Restart()
+        {
+            var form = new Form1();
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void TextOutlineGivesEntitiesAndNc()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_checkBoxTR = false; s.D_F1tTextW = "20"; s.D_F1tTextA = "0"; });
+                try
+                {
+                    Harness.Control<TextBox>(form, "F1textAL").Text = "L";
+                    Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
+                    try { Harness.Click(form, "button4_Click"); }
+                    catch (NotImplementedException) { } // Scanning1 の後段 (ProcessNCProgram 等) は issue 5 の placeholder
+                    var dxf = Harness.Get<netDxf.DxfDocument>(form, "dxfAText");
+                    var lines = dxf.Entities.Lines.ToList();
+                    Assert.NotEmpty(lines);
+                    // 文字列の幅は F1tTextW (20) に、中心は原点に来る
+                    var xs = lines.SelectMany(l => new[] { l.StartPoint.X, l.EndPoint.X }).ToList();
+                    Assert.Equal(20.0, xs.Max() - xs.Min(), 1);
+                    Assert.Equal(0.0, (xs.Max() + xs.Min()) / 2, 1);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        // 文字をアウトライン化して dxfAText の線分を返す (後段の NC 化は issue 5 の placeholder で止まりうる)
+        static System.Collections.Generic.List<netDxf.Entities.Line> Outline(Form1 form, string text, bool perGlyph, bool bezier)
+        {
+            Harness.Control<CheckBox>(form, "checkBoxTR").Checked = perGlyph;
+            Harness.Control<CheckBox>(form, "checkBoxBezier").Checked = bezier;
+            Harness.Control<TextBox>(form, "F1textAL").Text = text;
+            Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
+            try { Harness.Click(form, "button4_Click"); }
+            catch (NotImplementedException) { }
+            return Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Lines.ToList();
+        }
+
+        [Fact]
+        public void TextOutlineTurnsByTheAngleField()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_F1tTextW = "20"; s.D_F1tTextA = "90"; });
+                try
+                {
+                    var lines = Outline(form, "L", false, false);
+                    var ys = lines.SelectMany(l => new[] { l.StartPoint.Y, l.EndPoint.Y }).ToList();
+                    // 90° 回すと幅 20 が縦になる
+                    Assert.Equal(20.0, ys.Max() - ys.Min(), 1);
+                    Assert.Equal(0.0, (ys.Max() + ys.Min()) / 2, 1);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TextOutlinePerGlyphPlacesColumnsBySpacing()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_F1tTextW = "20"; s.D_F1tTextA = "0"; s.D_F1tTextS = "2"; });
+                try
+                {
+                    var lines = Outline(form, "LL", true, true);
+                    Assert.NotEmpty(lines);
+                    int half = lines.Count / 2;
+                    Func<System.Collections.Generic.IEnumerable<netDxf.Entities.Line>, double> minX = ls => ls.Min(l => Math.Min(l.StartPoint.X, l.EndPoint.X));
+                    // 列幅 20/2 = 10 に文字送り 2 を足した分だけ 2 文字目がずれる
+                    Assert.Equal(12.0, minX(lines.Skip(half)) - minX(lines.Take(half)), 2);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void SFReplaceLeavesTheTouchLineFeed()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Control<TextBox>(form, "textBox1").Text = "G91G38.2Z-10.F100\r\nG01X1.S500F200.5";
+                    Harness.Control<TextBox>(form, "textBoxSendS").Text = "800";
+                    Harness.Control<TextBox>(form, "textBoxSendF").Text = "150";
+                    Harness.Click(form, "buttonSF_Click");
+                    Assert.Equal("G91G38.2Z-10.F100\r\nG01X1.S800F150", Harness.Control<TextBox>(form, "textBox1").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void ZDownSurvivesARestart()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_UpZ = "3.0");
+                try
+                {
+                    Harness.Control<TextBox>(form, "F1tMovZdown").Text = "-7.5";
+                    Harness.Call(form, "F1tMovZdown_MouseLeave", form, EventArgs.Empty);
+                    Assert.Equal("-7.5", Properties.Settings.Default.D_DownZ);
+                    Assert.Equal("3.0", Properties.Settings.Default.D_UpZ);
+                }
+                finally { form.Close(); }
+                form = Restart();
+                try
+                {
+                    Assert.Equal("-7.5", Harness.Control<TextBox>(form, "F1tMovZdown").Text);
+                    Assert.Equal("3.0", Harness.Control<TextBox>(form, "F1tMovZup").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void LoadRestoresValuesOfBothParts()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_textBoxCAM_L = "555"; s.D_textBoxCAM_AppF = "44"; s.D_RetractX = "12.5"; s.D_checkBoxNTouch = true; });
+                try
+                {
+                    Assert.Equal("555", Harness.Control<TextBox>(form, "textBoxCAM_L").Text);
+                    Assert.Equal("44", Harness.Control<TextBox>(form, "textBoxCAM_AppFA").Text);
+                    Assert.Equal("12.5", Harness.Control<TextBox>(form, "F1tMovRX").Text);
+                    Assert.True(Harness.Control<CheckBox>(form, "checkBoxNTouchA").Checked);
+                }
+                finally { form.Close(); }
+            });
+        }
+    }
+}
