@@ -221,12 +221,6 @@ namespace SOLBENEX
             return new netDxf.Vector3(v.X + centre.X, v.Y + centre.Y, v.Z + centre.Z);
         }
 
-        //-- 点 p を a0 から (dx,dy) 方向の線分へ投影した媒介変数 t (0 = a0, 1 = 終点)
-        private static double Project(netDxf.Vector3 p, netDxf.Vector3 a0, double dx, double dy, double len2)
-        {
-            return ((p.X - a0.X) * dx + (p.Y - a0.Y) * dy) / len2;
-        }
-
         #region 画面の操作
         //-- タブ切換: [文字]タブの加工条件 (A 付き) を共通の値で表示する (起動時と同じ写し)
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)

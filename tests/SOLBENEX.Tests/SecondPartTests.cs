@@ -25,8 +25,7 @@ namespace SOLBENEX.Tests
                 {
                     Harness.Control<TextBox>(form, "F1textAL").Text = "L";
                     Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
-                    try { Harness.Click(form, "button4_Click"); }
-                    catch (NotImplementedException) { } // Scanning1 の後段 (ProcessNCProgram 等) は issue 5 の placeholder
+                    Harness.Click(form, "button4_Click");
                     var dxf = Harness.Get<netDxf.DxfDocument>(form, "dxfAText");
                     var lines = dxf.Entities.Lines.ToList();
                     Assert.NotEmpty(lines);
@@ -34,20 +33,23 @@ namespace SOLBENEX.Tests
                     var xs = lines.SelectMany(l => new[] { l.StartPoint.X, l.EndPoint.X }).ToList();
                     Assert.Equal(20.0, xs.Max() - xs.Min(), 1);
                     Assert.Equal(0.0, (xs.Max() + xs.Min()) / 2, 1);
+                    // アウトラインが NC になって textBox1 に入る
+                    string nc = Harness.Control<TextBox>(form, "textBox1").Text;
+                    Assert.Contains("M3", nc);
+                    Assert.Contains("G01X" + xs.Min().ToString("0.0##"), nc);
                 }
                 finally { form.Close(); }
             });
         }
 
-        // 文字をアウトライン化して dxfAText の線分を返す (後段の NC 化は issue 5 の placeholder で止まりうる)
+        // 文字をアウトライン化して dxfAText の線分を返す
         static System.Collections.Generic.List<netDxf.Entities.Line> Outline(Form1 form, string text, bool perGlyph, bool bezier)
         {
             Harness.Control<CheckBox>(form, "checkBoxTR").Checked = perGlyph;
             Harness.Control<CheckBox>(form, "checkBoxBezier").Checked = bezier;
             Harness.Control<TextBox>(form, "F1textAL").Text = text;
             Harness.Control<ComboBox>(form, "F1comboBox1").Text = "DejaVu Sans";
-            try { Harness.Click(form, "button4_Click"); }
-            catch (NotImplementedException) { }
+            Harness.Click(form, "button4_Click");
             return Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Lines.ToList();
         }
 
