@@ -38,6 +38,10 @@ namespace SOLBENEX.Tests
                 Harness.Click(form, "buttonDown_Click");
                 Pump(form, () => Harness.Control<Label>(form, "tGrblY").Text == "*Y:-5.000");
                 Assert.Equal("*X:5.000", Harness.Control<Label>(form, "tGrblX").Text);
+                // Z↑ は移動量に応じて遅らせた状態問い合わせ (GrblSendCheck(float)) で Z を読む
+                Harness.Control<TextBox>(form, "textBoxMoveLengthZ").Text = "2";
+                Harness.Click(form, "buttonUpZ_Click");
+                Pump(form, () => Harness.Control<TextBox>(form, "textBoxGrblRe").Text.Contains("MPos:5.000,-5.000,2.000"));
             });
         }
 
