@@ -90,7 +90,9 @@ namespace SOLBENEX
             if (args.Length > 1 && System.IO.File.Exists(args[1]))
             {
                 sDXFfileName = args[1];
-                bDragStart = true;
+                dotLen = FileCheck(sDXFfileName);
+                bDragStart = dotLen == 2;   //DXF は Load で変換、それ以外はテキストとして開く
+                if (!bDragStart) textBox1.Text = System.IO.File.ReadAllText(sDXFfileName, Encoding.GetEncoding(932));
             }
         }
     }

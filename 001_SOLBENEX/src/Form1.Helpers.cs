@@ -88,7 +88,7 @@ namespace SOLBENEX
 
         private double DistanceBetweenPoints(netDxf.Vector3 a, netDxf.Vector3 b)
         {
-            return Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y) + (a.Z - b.Z) * (a.Z - b.Z));
+            return Distance(a, b);
         }
 
         //-- 線分を始点側へ length だけ延ばした点
@@ -124,7 +124,7 @@ namespace SOLBENEX
 
         private bool AreSegmentsIntersecting(float x1, float y1, float x2, float y2, float x3, float y3, float x4, float y4)
         {
-            return DoLinesIntersect(new PointF(x1, y1), new PointF(x2, y2), new PointF(x3, y3), new PointF(x4, y4));
+            return AreSegmentsIntersecting(new PointF(x1, y1), new PointF(x2, y2), new PointF(x3, y3), new PointF(x4, y4));
         }
 
         //-- 原点からの距離 (原点に近い要素を優先)
