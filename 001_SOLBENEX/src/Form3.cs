@@ -14,10 +14,11 @@ namespace SOLBENEX
         {
             InitializeComponent();
 
-            //前回の設定を表示
-            F3numericDxfX.Value = (decimal)Settings.Default.D_DxfX;
-            F3numericDxfY.Value = (decimal)Settings.Default.D_DxfY;
-            F3numericDxfZ.Value = (decimal)Settings.Default.D_DxfZ;
+            //前回の設定を表示 (X の ValueChanged が三つとも書くので、先に三つとも読む)
+            float dxfX = Settings.Default.D_DxfX, dxfY = Settings.Default.D_DxfY, dxfZ = Settings.Default.D_DxfZ;
+            F3numericDxfX.Value = (decimal)dxfX;
+            F3numericDxfY.Value = (decimal)dxfY;
+            F3numericDxfZ.Value = (decimal)dxfZ;
             F3hScrollBar.Value = Settings.Default.D_F3hScrollBarV;
             F3labelInterval.Text = F3hScrollBar.Value + " ms";
             F3CB_Origin.Checked = Settings.Default.D_F2OriginCheck;

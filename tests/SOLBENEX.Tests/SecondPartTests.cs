@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -7,9 +8,10 @@ namespace SOLBENEX.Tests
 {
     public class SecondPartTests
     {
-        // 設定を Reset せずに起動する (前回終了時の保存値が Load で戻る)
+        // 設定を Reset せずにディスクから読み直して起動する (前回終了時の保存値が Load で戻る)
         static Form1 Restart()
         {
+            Properties.Settings.Default.Reload();
             var form = new Form1();
             form.Show();
             return form;
@@ -129,6 +131,50 @@ namespace SOLBENEX.Tests
                     Assert.Equal("3.0", Harness.Control<TextBox>(form, "F1tMovZup").Text);
                 }
                 finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void GearFieldsSurviveARestartAndMakeAGear()
+        {
+            Harness.Sta(() =>
+            {
+                // 新しいユーザーとして起動 (保存済みの user.config を消す)、歯車タブに触れずに終了
+                string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                foreach (string dir in Directory.GetDirectories(data).SelectMany(d => Directory.GetDirectories(d, "SOLBENEX.Tests*")))
+                    File.Delete(Path.Combine(dir, "user.config"));
+                Restart().Close();
+                var form = Restart();
+                try
+                {
+                    Assert.Equal("2.0", Harness.Control<TextBox>(form, "textBoxGm").Text);
+                    Harness.Call(form, "textBoxGm_MouseLeave", form, EventArgs.Empty);
+                    Assert.Equal("ピッチ円： 40.0", Harness.Control<Label>(form, "labelGPD").Text);   // m2 × z20
+                    Harness.Click(form, "buttonMakeGear_Click");
+                    Assert.NotEmpty(Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Lines);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void DrawingOffsetSurvivesARestart()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                var form3 = Harness.Get<Form3>(form, "form3");
+                Harness.Get<NumericUpDown>(form3, "F3numericDxfX").Value = 12.5m;
+                Harness.Get<NumericUpDown>(form3, "F3numericDxfY").Value = -7;
+                Harness.Get<NumericUpDown>(form3, "F3numericDxfZ").Value = 3;
+                form3.Dispose(); form.Close();
+                form = Restart();
+                form3 = Harness.Get<Form3>(form, "form3");
+                try
+                {
+                    Assert.Equal(new[] { 12.5m, -7m, 3m }, new[] { "X", "Y", "Z" }.Select(a => Harness.Get<NumericUpDown>(form3, "F3numericDxf" + a).Value));
+                }
+                finally { form3.Dispose(); form.Close(); }
             });
         }
 

@@ -19,6 +19,11 @@ namespace SOLBENEX.Properties {
             }
         }
 
+        public Settings() {
+            // Mono の Save() は今回代入しなかった設定を空で書くので、保存の直前に各設定へ今の値を代入する
+            SettingsSaving += (sender, e) => { foreach (global::System.Configuration.SettingsProperty p in Properties) this[p.Name] = this[p.Name]; };
+        }
+
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
