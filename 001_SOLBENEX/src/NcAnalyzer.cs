@@ -125,6 +125,7 @@ namespace SOLBENEX
                 char a = m.Groups[1].Value[0];
                 float v;
                 float.TryParse(m.Groups[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v);
+                if ("XYZIJKR".IndexOf(a) >= 0 && !m.Groups[2].Value.Contains(".")) v /= 1000;   //小数点なしは 1/1000mm (ExtractValue と同じ)
                 if (a == 'G')
                 {
                     if (v == 0 || v == 1 || v == 2 || v == 3) motion = (int)v;

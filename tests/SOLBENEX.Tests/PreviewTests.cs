@@ -78,6 +78,21 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void AValueWithoutAPointIsInThousandthsOfAMillimetre()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Type(form, "G01 X1500 Y20.\r\n");
+                    Assert.Equal(new[] { 1.5f, 20f }, new[] { Form1.MaxV.x, Form1.MaxV.y }, new Near());
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void WhatCannotBeReadShowsItsMessageAndStopsThere()
         {
             Harness.Sta(() =>
