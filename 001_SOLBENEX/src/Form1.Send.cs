@@ -36,6 +36,7 @@ namespace SOLBENEX
                 GrblTextSend(commandQueue.Dequeue());
                 return;
             }
+            if (isSending && checkBox1.Checked) textBox1.Text = "";   //送信後 クリア (停止で終えた時は残す)
             lines = new string[0];
             commandQueue.Clear();
             isSending = false;

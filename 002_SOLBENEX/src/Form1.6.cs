@@ -69,6 +69,7 @@ namespace SOLBENEX
         private void buttonCr_Click(object sender, EventArgs e)
         {
             textBoxGrblRe.Text = "";
+            receiveHistory.Clear();
         }
         //---textBoxCR:Setting 表示button
         private void buttonSS_Click(object sender, EventArgs e)

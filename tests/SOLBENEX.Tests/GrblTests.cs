@@ -67,6 +67,27 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void ClearAfterSendEmptiesTheSentProgramAndReceiveClearSticks()
+        {
+            Connected(form =>
+            {
+                Harness.Control<CheckBox>(form, "checkBox1").Checked = true;   // 送信後 クリア
+                Harness.Control<TextBox>(form, "textBox1").Text = "G90 G01 X1 Y1 F600\r\nM5\r\n";
+                Harness.Answer = DialogResult.Yes;
+                Harness.Click(form, "SendButton_Click");
+                Pump(form, () => !Harness.Get<bool>(form, "SendButtonON"));
+                Assert.Equal("", Harness.Control<TextBox>(form, "textBox1").Text);
+
+                var received = Harness.Control<TextBox>(form, "textBoxGrblRe");
+                Assert.Contains("$20=0", received.Text);   // 接続時の $$
+                Harness.Click(form, "buttonCr_Click");   // 受信クリアの後は前の応答が戻らない
+                Harness.Click(form, "buttonQ_Click");
+                Pump(form, () => received.Text.Contains("MPos:1.000,1.000"));
+                Assert.DoesNotContain("$20=0", received.Text);
+            });
+        }
+
+        [Fact]
         public void AnErrorReplyStopsTheSendWithItsMessageAndStopEndsIt()
         {
             Connected(form =>
