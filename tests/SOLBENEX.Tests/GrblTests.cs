@@ -46,6 +46,36 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void CornersGiveTheCentreAndCentreGoMovesThere()
+        {
+            Connected(form =>
+            {
+                Func<string, Label> label = name => Harness.Control<Label>(form, name);
+                Harness.Click(form, "buttonQ_Click");   // 座標読取の後、原点 (0,0) で G92
+                Pump(form, () => label("tGrblX").Text == "*X:0.000");
+                Harness.Click(form, "buttonG92_Click");
+                Harness.Control<TextBox>(form, "textBoxMoveLength").Text = "5";
+                Harness.Click(form, "buttonR_Click");
+                Pump(form, () => label("tGrblX").Text == "X:5.000");
+                Harness.Control<CheckBox>(form, "checkBoxDL").Checked = true;   // 左下 (5,0)
+                Pump(form, () => label("labeGrblD").Text.StartsWith("5.00,0.00 /"));
+                Harness.Click(form, "buttonUp_Click");
+                Pump(form, () => label("tGrblY").Text == "Y:5.000");
+                Harness.Click(form, "buttonR_Click");
+                Pump(form, () => label("tGrblX").Text == "X:10.000");
+                Harness.Control<CheckBox>(form, "checkBoxUR").Checked = true;   // 右上 (10,5)
+                Pump(form, () => label("labelGrblCenter").Text == "7.500 , 2.500");
+                Assert.True(Harness.Control<Button>(form, "buttonCenterGo").Enabled);
+
+                Harness.Click(form, "buttonCenterGo_Click");
+                System.Threading.Thread.Sleep(1000);   // 移動が終わってから位置を問い合わせる
+                Harness.Click(form, "buttonQ_Click");
+                Pump(form, () => label("tGrblX").Text == "*X:7.500");
+                Assert.Equal("*Y:2.500", label("tGrblY").Text);
+            });
+        }
+
+        [Fact]
         public void SendStreamsTheProgramToItsEndThenDisconnectIsAllowed()
         {
             Connected(form =>

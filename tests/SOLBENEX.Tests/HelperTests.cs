@@ -164,6 +164,48 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void ArcToLinesPutsG01PointsOnTheArc()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    var text = Harness.Control<TextBox>(form, "textBox1");
+                    text.Text = "G90\r\nG01 X50. Y0. F100\r\nG03 X60. Y10. I0. J10.\r\n";
+                    Harness.Click(form, "buttonAtoL_Click");
+                    Assert.DoesNotMatch(@"(?m)^G03", text.Text);   // 円弧は (コメント) だけに残る
+                    var points = Points(text.Text);
+                    Assert.True(points.Count > 10);
+                    Assert.All(points, p => Assert.Equal(10, Math.Sqrt((p[0] - 50) * (p[0] - 50) + (p[1] - 10) * (p[1] - 10)), 2));   // 中心 (50,10)
+                    Assert.EndsWith("X60.Y10.", text.Text.TrimEnd());
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void CommentAndUncommentTheSelectedLines()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    var text = Harness.Control<TextBox>(form, "textBox1");
+                    text.Text = "G01X1.\r\nG01Y2.\r\nM30";
+                    text.Select(0, 14);
+                    Harness.Click(form, "コメントToolStripMenuItem_Click");
+                    Assert.Equal("(G01X1.)\r\n(G01Y2.)\r\nM30", text.Text);
+                    text.Select(0, 18);
+                    Harness.Click(form, "コメントを解除ToolStripMenuItem_Click");
+                    Assert.Equal("G01X1.\r\nG01Y2.\r\nM30", text.Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void TheTimeEstimateCountsCutsAndArcsButNotRapids()
         {
             Harness.Sta(() =>

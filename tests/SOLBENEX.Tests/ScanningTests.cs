@@ -98,6 +98,30 @@ namespace SOLBENEX.Tests
             InOrder(program, first, second);
         }
 
+        [Fact]
+        public void G4142TurnsTheCompensatedCutIntoOffsetCoordinates()
+        {
+            // 長方形 (0,0)-(100,60)、開始点は原点の小円
+            string dxf = SaveDxf(L(0, 0, 100, 0), L(100, 0, 100, 60), L(100, 60, 0, 60), L(0, 60, 0, 0), new Circle(new Vector2(0, 0), 1));
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_F1tOfset = "0.5");
+                try
+                {
+                    Harness.Control<TabControl>(form, "tabControl2").SelectedTab = Harness.Get<TabPage>(form, "tabPage6");
+                    Harness.Set(form, "sDXFfileName", dxf);
+                    Harness.Click(form, "button1_Click");
+                    Harness.Click(form, "buttonG4142_Click");
+                    string program = Harness.Control<TextBox>(form, "textBox1").Text;
+                    Assert.Contains("G01X99.5Y0.5F100(G41)", program);   // 進行方向の左へ 0.5
+                    Assert.Contains("G01X99.5Y59.5", program);
+                    Assert.DoesNotMatch(@"G4[012](?!\))", program);     // 径補正はコメントだけに残る
+                    Assert.Contains("(G40)", program);
+                }
+                finally { form.Close(); }
+            });
+        }
+
         static string RunScanning3(string dxf, float offset, float pitch, params string[] check)
         {
             string program = null;
