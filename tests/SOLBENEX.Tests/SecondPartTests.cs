@@ -140,9 +140,9 @@ namespace SOLBENEX.Tests
             Harness.Sta(() =>
             {
                 // 新しいユーザーとして起動 (保存済みの user.config を消す)、歯車タブに触れずに終了
-                string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                foreach (string dir in Directory.GetDirectories(data).SelectMany(d => Directory.GetDirectories(d, "SOLBENEX.Tests*")))
-                    File.Delete(Path.Combine(dir, "user.config"));
+                var data = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+                foreach (var dir in data.GetDirectories().SelectMany(d => d.GetDirectories("SOLBENEX.Tests*")))
+                    File.Delete(Path.Combine(dir.FullName, "user.config"));
                 Restart().Close();
                 var form = Restart();
                 try
