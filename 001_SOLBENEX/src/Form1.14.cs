@@ -31,7 +31,7 @@ namespace SOLBENEX
 
         /// <summary>
         /// Returns one entry per newline of the input, joined with CRLF. A line is written only
-        /// when its newline is reached, so text after the last newline is never emitted. Position,
+        /// when its newline is reached; a last line without one is given one first. Position,
         /// G mode and absolute/relative mode carry over from line to line.
         /// </summary>
         private string NC_Affine(string NCtext)
@@ -39,6 +39,7 @@ namespace SOLBENEX
             // Normalising to LF lets every end-of-line test look for a single '\n'; LineCount is
             // then the number of '\n' characters.
             NCtext = NCtext.Replace("\r\n", "\n");
+            if (!NCtext.EndsWith("\n")) NCtext += "\n"; //最終行に改行がなければ加える
             int LineCount = NCtext.Length - NCtext.Replace("\n", "").Length;
 
             int Cnt = 0;
@@ -548,13 +549,13 @@ namespace SOLBENEX
                             ArrayNCtext[Cnt] = "";
                             i++;
                             Cnt++;
-                            progressBar1.Value = Cnt;
+                            progressBar1.Value = Math.Min(Cnt, progressBar1.Maximum);
                             Moji = Mid_A(NCtext, i, 1);
                             while (Moji == "\n")
                             {
-                                Cnt++;
-                                progressBar1.Value = Cnt;
                                 ArrayNCtext[Cnt] = "";
+                                Cnt++;
+                                progressBar1.Value = Math.Min(Cnt, progressBar1.Maximum);
                                 i++;
                                 Moji = Mid_A(NCtext, i, 1);
                             }

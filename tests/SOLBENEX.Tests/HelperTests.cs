@@ -185,6 +185,24 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void RotatingKeepsTheLastLineAndHalfCircleCentres()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_F1tSA = "-90");   // 回転 0°
+                try
+                {
+                    Func<string, string> affine = nc => (string)Harness.Call(form, "NC_Affine", nc);
+                    Assert.Equal("G01X1.\r\n\r\n", affine("G01X1.\r\n\r\n\r\n"));
+                    Assert.Equal("G01X1.\r\n(END)", affine("G01X1.\r\n(END)"));
+                    Assert.Equal("G01X1.\r\nG01X2.", affine("G01X1.\r\nG01X2."));
+                    Assert.EndsWith("X2.", affine(string.Concat(Enumerable.Repeat("G01X1.\r\n", 101)) + "\r\nG01X2.\r\n"));
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void CommentAndUncommentTheSelectedLines()
         {
             Harness.Sta(() =>
