@@ -560,7 +560,7 @@ namespace SOLBENEX
                                 Grr = R; // 半径値Rで計算
                                 if (G0 == 2)
                                 {
-                                    if ((Math.Abs(R) * 2 == (float)Math.Round(Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5), 2)))
+                                    if (((float)Math.Round(Math.Abs(R) * 2 - 0.001f, 3) == (float)Math.Round(Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5), 2)))
                                     {
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1, 2);
@@ -589,7 +589,7 @@ namespace SOLBENEX
                                 }
                                 else
                                 {
-                                    if ((Math.Abs(R) * 2 == (float)Math.Round(Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5), 2)))
+                                    if (((float)Math.Round(Math.Abs(R) * 2 - 0.001f, 3) == (float)Math.Round(Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5), 2)))
                                     {
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1, 2);

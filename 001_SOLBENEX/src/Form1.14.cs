@@ -615,14 +615,14 @@ namespace SOLBENEX
                                     RR = RR + 0.0005f;
                                 } //四捨五入入測定誤差減少
                                 // Example: "R5." becomes 5.0005 here, so the diameter test below
-                                // compares 10.001 with the chord rounded to two decimals.
+                                // takes 0.001 back off and compares 10 with the chord (2 decimals).
                                 RI = RR;
                                 if (Gmode == 2)
                                 {
                                     // If the diameter equals the chord length (rounded to two
                                     // decimals), the arc is a half circle and its centre is the
                                     // chord midpoint.
-                                    if (Math.Abs(RR) * 2 == (float)Math.Round(Math.Pow(Math.Pow((X - oldX), 2) + Math.Pow((Y - oldY), 2), 0.5), 2))
+                                    if ((float)Math.Round(Math.Abs(RR) * 2 - 0.001f, 3) == (float)Math.Round(Math.Pow(Math.Pow((X - oldX), 2) + Math.Pow((Y - oldY), 2), 0.5), 2))
                                     {   
                                         Sx = (float)Math.Round((0.5f * (X - oldX)) + oldX, 2);
                                         Sy = (float)Math.Round((0.5f * (Y - oldY)) + oldY, 2);
@@ -660,7 +660,7 @@ namespace SOLBENEX
                                 {
                                     // G3 mirrors G2: a positive R puts the centre on the left, a
                                     // negative R on the right.
-                                    if (Math.Abs(RR) * 2 == (float)Math.Round(Math.Pow(Math.Pow(X - oldX, 2) + Math.Pow(Y - oldY, 2), 0.5), 2))
+                                    if ((float)Math.Round(Math.Abs(RR) * 2 - 0.001f, 3) == (float)Math.Round(Math.Pow(Math.Pow(X - oldX, 2) + Math.Pow(Y - oldY, 2), 0.5), 2))
                                     {
                                         Sx = (float)Math.Round(0.5f * (X - oldX) + oldX, 2);
                                         Sy = (float)Math.Round(0.5f * (Y - oldY) + oldY, 2);

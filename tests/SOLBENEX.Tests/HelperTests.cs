@@ -197,6 +197,7 @@ namespace SOLBENEX.Tests
                     Assert.Equal("G01X1.\r\n(END)", affine("G01X1.\r\n(END)"));
                     Assert.Equal("G01X1.\r\nG01X2.", affine("G01X1.\r\nG01X2."));
                     Assert.EndsWith("X2.", affine(string.Concat(Enumerable.Repeat("G01X1.\r\n", 101)) + "\r\nG01X2.\r\n"));
+                    Assert.Equal("G01\r\nG02X10.I5.\r\nG03X0I-5.", affine("G01X0.Y0.\r\nG02X10.Y0.R5.\r\nG03X0.Y0.R5.\r\n"));
                 }
                 finally { form.Close(); }
             });
