@@ -21,6 +21,7 @@ namespace SOLBENEX
             NCtext = NCtext.Replace("\n\n\n", "\n");
             NCtext = NCtext.Replace("\n\n", "\n");
             NCtext = NCtext.Replace("\r", "");
+            if (!NCtext.EndsWith("\n")) NCtext += "\n"; // 最終行に改行がなければ加える
 
 
             // 該当なしは行数をそのまま使用（MAX行数）
@@ -490,14 +491,14 @@ namespace SOLBENEX
                                 k++;
                                 // 行数
                                 i++;
-                                progressBar1.Value = i;
+                                progressBar1.Value = Math.Min(i, progressBar1.Maximum);
                                 nsNCout = Mid_A(NCtext, k, 1);
 
                                 while (nsNCout == "\n")
                                 {
-                                    i++;
-                                    progressBar1.Value = i;
                                     NCout[i] = "";
+                                    i++;
+                                    progressBar1.Value = Math.Min(i, progressBar1.Maximum);
                                     k++;
                                     nsNCout = Mid_A(NCtext, k, 1);
                                 }
