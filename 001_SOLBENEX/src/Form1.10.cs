@@ -616,6 +616,7 @@ namespace SOLBENEX
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1 - perpX, 2);
                                     }
                                 }
+                                Grr = Math.Abs(Grr); // 負のRでも半径は正
 
                                 if (double.IsNaN(Gxx) || double.IsNaN(Gyy))
                                 {

@@ -185,6 +185,33 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void ArcToLinesKeepsTheLastLineAndFollowsRadiusArcs()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    var text = Harness.Control<TextBox>(form, "textBox1");
+                    Func<string, string> atoL = nc => { text.Text = nc; Harness.Click(form, "buttonAtoL_Click"); return text.Text; };
+                    Assert.Equal("G90\r\nG01X1.Y1.F100", atoL("G90\r\nG01X1.Y1.F100"));   // 最終行に改行なし
+                    Assert.Equal("G90\r\nG01X1.\r\n(END)", atoL("G90\r\nG01X1.\r\n(END)"));
+                    Assert.Equal("G90\r\nG28X0.Y0.", atoL("G90\r\nG28X0.Y0."));
+                    Assert.Equal("G90\r\nG01X1.\r\n\r\n", atoL("G90\r\nG01X1.\r\n\r\n\r\n"));
+                    Assert.EndsWith("X2.", atoL(string.Concat(Enumerable.Repeat("G01X1.\r\n", 101)) + "\r\nG01X2.\r\n"));
+
+                    // Half circles by R. (中心 (5,0)), and G03 with R- (中心 (3,-4), the long way round).
+                    var points = Points(atoL("G90\r\nG01X0.Y0.F100\r\nG02X10.Y0.R5.\r\nG03X0.Y0.R5.\r\n"));
+                    Assert.All(points, p => Assert.Equal(5, Math.Sqrt((p[0] - 5) * (p[0] - 5) + p[1] * p[1]), 2));
+                    points = Points(atoL("G90\r\nG01X0.Y0.F100\r\nG03X6.Y0.R-5.\r\n"));
+                    Assert.True(points.Count > 10);
+                    Assert.All(points, p => Assert.Equal(5, Math.Sqrt((p[0] - 3) * (p[0] - 3) + (p[1] + 4) * (p[1] + 4)), 2));
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void RotatingKeepsTheLastLineAndHalfCircleCentres()
         {
             Harness.Sta(() =>
