@@ -946,7 +946,7 @@ namespace SOLBENEX
             else
             {
                 // SとFの変更 (G38.2 の行の F はそのまま)
-                NCtext = Regex.Replace(NCtext, @"S\d+", "S" + S);
+                NCtext = Regex.Replace(NCtext, @"S\d+(\.\d+)?", "S" + S);
                 string[] lines = NCtext.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.None);
                 for (int i = 0; i < lines.Length; i++)
                 {

@@ -231,6 +231,24 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void SFReplacesAFractionalSpeedWhole()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Control<TextBox>(form, "textBox1").Text = "G01X1.S500.5F200";
+                    Harness.Control<TextBox>(form, "textBoxSendS").Text = "800";
+                    Harness.Control<TextBox>(form, "textBoxSendF").Text = "150";
+                    Harness.Click(form, "buttonSF_Click");
+                    Assert.Equal("G01X1.S800F150", Harness.Control<TextBox>(form, "textBox1").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void CommentAndUncommentTheSelectedLines()
         {
             Harness.Sta(() =>
