@@ -536,6 +536,7 @@ namespace SOLBENEX
                             }
                             else if (X == X1 && Y == Y1 && posI == false)
                             {
+                                Array.Resize(ref NCout, Math.Max(NCout.Length, i + 2)); // メッセージ2行分の枠
                                 NCout[i] = "(!!! ERROR !!!)";
                                 i += 1;
                                 NCout[i] = "(IJの値がないため計算出来ません。)";
@@ -620,6 +621,7 @@ namespace SOLBENEX
 
                                 if (double.IsNaN(Gxx) || double.IsNaN(Gyy))
                                 {
+                                    Array.Resize(ref NCout, Math.Max(NCout.Length, i + 2)); // メッセージ2行分の枠
                                     NCout[i] = "(!!! ERROR !!!)";
                                     i += 1;
                                     NCout[i] = "(R？ 円弧の中心が計算できません。)";
@@ -630,6 +632,7 @@ namespace SOLBENEX
                             else
                             {
                                 // IJが抜けている（エラー）
+                                Array.Resize(ref NCout, Math.Max(NCout.Length, i + 2)); // メッセージ2行分の枠
                                 NCout[i] = "(!!! ERROR !!!)";
                                 i += 1;
                                 NCout[i] = "(RIJの値がないため計算できません。)";

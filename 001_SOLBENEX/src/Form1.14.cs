@@ -593,6 +593,7 @@ namespace SOLBENEX
                             {
                                 // Two message lines are written, and setting len to i stops the
                                 // loop and suppresses this line's output.
+                                Array.Resize(ref ArrayNCtext, Math.Max(ArrayNCtext.Length, Cnt + 2)); //メッセージ2行分の枠
                                 ArrayNCtext[Cnt] = "(!!! ERROR !!!)";
                                 Cnt++;
                                 ArrayNCtext[Cnt] = "(IJの値がないため計算出来ません。)";
@@ -692,6 +693,7 @@ namespace SOLBENEX
                                 // takes the square root of a negative number.
                                 if (double.IsNaN(Sx) || double.IsNaN(Sy))
                                 {
+                                    Array.Resize(ref ArrayNCtext, Math.Max(ArrayNCtext.Length, Cnt + 2)); //メッセージ2行分の枠
                                     ArrayNCtext[Cnt] = "(!!! ERROR !!!)";
                                     Cnt++;
                                     ArrayNCtext[Cnt] = "(R？ 円弧の中心が計算できません。)";
@@ -701,6 +703,7 @@ namespace SOLBENEX
                             }
                             else
                             {
+                                Array.Resize(ref ArrayNCtext, Math.Max(ArrayNCtext.Length, Cnt + 2)); //メッセージ2行分の枠
                                 ArrayNCtext[Cnt] = "(!!! ERROR !!!)";
                                 Cnt++;
                                 ArrayNCtext[Cnt] = "(RIJの値がないため計算できません。)";
