@@ -291,11 +291,11 @@ namespace SOLBENEX
                             }
                             else
                             {
-                                // An open polyline drops any straight segment whose end equals the
+                                // An open polyline drops only its last straight segment, whose end equals the
                                 // first vertex; this removes the wrap-around edge made by the
-                                // modulo, and also an inner straight edge that returns exactly to
+                                // modulo, but not an inner straight edge that returns exactly to
                                 // the start point. Arc segments are not tested this way.
-                                if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv)
+                                if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv || ii < item.Vertexes.Count - 1)
                                 {
                                     GL.Vertex3(fx0 * .01f, fy0 * .01f, 0);
                                     GL.Vertex3(fx1 * .01f, fy1 * .01f, 0);
@@ -649,7 +649,7 @@ namespace SOLBENEX
                         }
                         else
                         {
-                            if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv)
+                            if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv || ii < item.Vertexes.Count - 1)
                             {
                                 GL.Vertex3(fx0 * .01, fy0 * .01, 0);
                                 GL.Vertex3(fx1 * .01, fy1 * .01, 0);

@@ -282,12 +282,12 @@ namespace SOLBENEX
                             }
                             else //非閉曲線で描画 ポインタを 終点にあわせていきます
                             {
-                                // Any straight segment that ends exactly at the recorded start is
+                                // Only the last straight segment, ending exactly at the recorded start, is
                                 // skipped, which drops the wrap-around edge of an open polyline.
                                 // For example, an open A-B-C draws A-B and B-C but not C-A. Exact
                                 // float equality works because both sides come from the same cast
                                 // and snap of the same vertex.
-                                if ((l_tmpX2 != startX) || (l_tmpY2 != startY))
+                                if ((l_tmpX2 != startX) || (l_tmpY2 != startY) || (sig < l_polyline2D.Vertexes.Count - 1))
                                 {
                                     GL.Vertex3((l_tmpX1 + DxfX) * 0.01f, (l_tmpY1 + DxfY) * 0.01f, (l_tmpZ1 + DxfZ) * 0.01f);
                                     GL.Vertex3((l_tmpX2 + DxfX) * 0.01f, (l_tmpY2 + DxfY) * 0.01f, (l_tmpZ2 + DxfZ) * 0.01f);

@@ -306,11 +306,11 @@ namespace SOLBENEX
                         }
                         else
                         {
-                            // For an open polyline, a straight segment that ends on the first
+                            // For an open polyline, the last straight segment, ending on the first
                             // vertex is dropped, which removes the wrap-around segment created by
                             // the modulo above. With vertices (0,0), (10,0) and (10,5), the
                             // segment from (10,5) to (0,0) is skipped.
-                            if (endX != firstX || endY != firstY)//終点と始点が違うとき
+                            if (endX != firstX || endY != firstY || i1 < polyline.Vertexes.Count - 1)//終点と始点が違うか最後の線分でないとき
                             {
                                 GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
                                 GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);

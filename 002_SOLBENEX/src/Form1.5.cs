@@ -333,7 +333,7 @@ namespace SOLBENEX
                         }
                         else
                         {
-                            if (Ex != StX || Ey != StY)
+                            if (Ex != StX || Ey != StY || i < LWP.Vertexes.Count - 1)
                             {
                                 GL.Vertex3((Sy + fD_DxfY) * 0.01f, (fZ + fD_DxfZ) * 0.01f, (Sx + fD_DxfX) * 0.01f);
                                 GL.Vertex3((Ey + fD_DxfY) * 0.01f, (fZZ + fD_DxfZ) * 0.01f, (Ex + fD_DxfX) * 0.01f);
