@@ -321,8 +321,8 @@ namespace SOLBENEX
                             // chord's own length; scaling it by sqrt(r² - (chord/2)²)/chord leaves
                             // the distance from the midpoint to the centre. Example: sqrt(39.0625
                             // - 25) = 3.75, giving the vector (0, 3.75).
-                            double dDirectionX = -(fy1 - fy0) * (Math.Sqrt((fradius) * (fradius) - (dChord / 2) * (dChord / 2)) / dChord) ;
-                            double dDirectionY = (fx1 - fx0) * (Math.Sqrt((fradius) * (fradius) - (dChord / 2) * (dChord / 2)) / dChord);
+                            double dDirectionX = -(fy1 - fy0) * (Math.Sqrt(Math.Max(0, (fradius) * (fradius) - (dChord / 2) * (dChord / 2))) / dChord) ;
+                            double dDirectionY = (fx1 - fx0) * (Math.Sqrt(Math.Max(0, (fradius) * (fradius) - (dChord / 2) * (dChord / 2))) / dChord);
                             // A positive bulge below a half circle keeps the centre on the left of
                             // the chord; |bulge| > 1 means more than a half circle and moves it to
                             // the other side, and a negative bulge mirrors both cases. The example
@@ -667,8 +667,8 @@ namespace SOLBENEX
 
                         double dMidPointX = (fx0 + fx1) / 2;
                         double dMidPointY = (fy0 + fy1) / 2;
-                        double dDirectionX = -(fy1 - fy0) * (Math.Sqrt(fradius * fradius - (dChord / 2) * (dChord / 2)) / dChord) ;
-                        double dDirectionY = (fx1 - fx0) * (Math.Sqrt(fradius * fradius - (dChord / 2) * (dChord / 2)) / dChord);
+                        double dDirectionX = -(fy1 - fy0) * (Math.Sqrt(Math.Max(0, fradius * fradius - (dChord / 2) * (dChord / 2))) / dChord) ;
+                        double dDirectionY = (fx1 - fx0) * (Math.Sqrt(Math.Max(0, fradius * fradius - (dChord / 2) * (dChord / 2))) / dChord);
                         double dSign = dBulge < 0 ? -1 : 1;
                         if (Math.Abs(dBulge) > 1) dSign = dSign * -1;
                         fsx = (float)(dMidPointX + dDirectionX * dSign);

@@ -318,7 +318,7 @@ namespace SOLBENEX
                             double midY = (l_tmpY1 + l_tmpY2) / 2;
 
                             // 弦の中点から円弧の中心までの周方向の距離を計算
-                            double delta = Math.Sqrt(l_tmpR1 * l_tmpR1 - distance / 2 * (distance / 2));
+                            double delta = Math.Sqrt(Math.Max(0, l_tmpR1 * l_tmpR1 - distance / 2 * (distance / 2)));
                             // (dx, dy) is the chord direction turned 90° counterclockwise and
                             // scaled to delta, the center's distance from the midpoint. In the 0.5
                             // example, delta = √(6.25² − 5²) = 3.75, so (dx, dy) = (0, 3.75).

@@ -337,8 +337,8 @@ namespace SOLBENEX
                         // sqrt(r² - (d/2)²) from the midpoint along the left normal (-dy, dx) / d.
                         // Continuing the example, sqrt(39.0625 - 25) = 3.75, so the offset is (0,
                         // 3.75).
-                        double perpendicularOffsetX = -(endY - startY) * (Math.Sqrt(radius * radius - ((distance / 2) * (distance / 2))) / distance);
-                        double perpendicularOffsetY = (endX - startX) * (Math.Sqrt(radius * radius - ((distance / 2) * (distance / 2))) / distance);
+                        double perpendicularOffsetX = -(endY - startY) * (Math.Sqrt(Math.Max(0, radius * radius - ((distance / 2) * (distance / 2)))) / distance);
+                        double perpendicularOffsetY = (endX - startX) * (Math.Sqrt(Math.Max(0, radius * radius - ((distance / 2) * (distance / 2)))) / distance);
                         // A positive bulge keeps the left side and a negative one the right. Above
                         // |bulge| 1 the arc exceeds a half circle and the centre moves to the
                         // other side of the chord. The example centre becomes (5, 3.75).

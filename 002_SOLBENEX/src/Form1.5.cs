@@ -357,8 +357,8 @@ namespace SOLBENEX
                         // 円弧の中心位置の計算
                         double mx = ((Sx + Ex) / 2);
                         double my = ((Sy + Ey) / 2);
-                        double offsetX = -(Ey - Sy) * (Math.Sqrt(RR * RR - dist / 2 * (dist / 2)) / dist);
-                        double offsetY = (Ex - Sx) * (Math.Sqrt(RR * RR - dist / 2 * (dist / 2)) / dist);
+                        double offsetX = -(Ey - Sy) * (Math.Sqrt(Math.Max(0, RR * RR - dist / 2 * (dist / 2))) / dist);
+                        double offsetY = (Ex - Sx) * (Math.Sqrt(Math.Max(0, RR * RR - dist / 2 * (dist / 2))) / dist);
                         double s = (dblBuldge < 0) ? -1 : 1;
 
                         if (Math.Abs(dblBuldge) > 1)
