@@ -179,6 +179,51 @@ namespace SOLBENEX.Tests
             });
         }
 
+        [Fact]
+        public void OpenOutlineEndingOnItsStartAndHalfCircleBulgeShowInEveryView()
+        {
+            // Open polylines: a square whose last vertex repeats the first, and a bulge 1 half circle on the
+            // chord (60,40), whose radius in float is a hair under half the chord; a marker circle at (0,80).
+            string file = System.IO.Path.GetTempFileName() + ".dxf";
+            System.IO.File.WriteAllLines(file, new[] { "0", "SECTION", "2", "HEADER", "9", "$ACADVER", "1", "AC1015", "0", "ENDSEC",
+                "0", "SECTION", "2", "ENTITIES", "0", "CIRCLE", "8", "ORIGIN", "10", "0", "20", "80", "40", "5",
+                "0", "LWPOLYLINE", "8", "0", "70", "0", "10", "20", "20", "-80", "10", "80", "20", "-80", "10", "80", "20", "-20",
+                "10", "20", "20", "-20", "10", "20", "20", "-80",
+                "0", "LWPOLYLINE", "8", "0", "70", "0", "10", "-80", "20", "-80", "42", "1", "10", "-20", "20", "-40", "0", "ENDSEC", "0", "EOF" });
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_DxfY = 150; s.D_F2OriginCheck = true; s.D_tOriginName = "ORIGIN"; });
+                try
+                {
+                    Pump();
+                    Harness.Set(form, "sDXFfileName", file);
+                    Harness.Set(form, "dotLen", 2);
+                    Harness.Call(form, "Graphic_OpenTK_DXF");   // zoom 1: ±200 in height
+                    var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
+                    Func<int, int, byte[]> at = (x, y) => Pixel(gl, gl.Width / 2 + x * gl.Height / 400, gl.Height / 2 + y * gl.Height / 400);
+                    byte[] pink = { 230, 128, 230 };
+                    // The square's last edge at x 20 and the half circle's lowest point (-30,-90):
+                    Assert.Equal(new byte[] { 178, 0, 0 }, at(20, -50));           // DxfFileOpen, red at the file's place
+                    Assert.Equal(new byte[] { 178, 0, 0 }, at(-30, -90));
+                    Assert.Equal(new byte[] { 255, 255, 255 }, at(20, -130));      // white, moved by the marker
+                    Assert.Equal(new byte[] { 255, 255, 255 }, at(-30, -170));
+                    Assert.Equal(pink, at(20, 100));                                // DxfOpenPinkG17 + D_DxfY
+                    Assert.Equal(pink, at(-30, 60));
+                    Harness.Set(form, "ShfitButton", true);
+                    Harness.Call(form, "GlControl1_DoubleClick", gl, EventArgs.Empty);   // DxfOpenPinkG18: Y across, X up
+                    Assert.Equal(pink, at(100, 20));
+                    Assert.Equal(pink, at(60, -30));
+                    Harness.Set(form, "ShfitButton", false);
+                    Harness.Set(form, "ContrlButton", true);
+                    Harness.Call(form, "GlControl1_DoubleClick", gl, EventArgs.Empty);   // DxfOpenPinkG19
+                    Assert.Equal(pink, at(20, 100));
+                    Assert.Equal(pink, at(-30, 60));
+                    Assert.Equal(ErrorCode.NoError, GL.GetError());
+                }
+                finally { form.Close(); System.IO.File.Delete(file); }
+            });
+        }
+
         // The first pixel that is not black around (x, y) from the bottom left, read back from the drawn frame.
         static byte[] Pixel(OpenTK.GLControl gl, int x, int y)
         {
