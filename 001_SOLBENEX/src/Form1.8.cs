@@ -282,12 +282,12 @@ namespace SOLBENEX
                             }
                             else //非閉曲線で描画 ポインタを 終点にあわせていきます
                             {
-                                // Any straight segment that ends exactly at the recorded start is
+                                // Only the last straight segment, ending exactly at the recorded start, is
                                 // skipped, which drops the wrap-around edge of an open polyline.
                                 // For example, an open A-B-C draws A-B and B-C but not C-A. Exact
                                 // float equality works because both sides come from the same cast
                                 // and snap of the same vertex.
-                                if ((l_tmpX2 != startX) || (l_tmpY2 != startY))
+                                if ((l_tmpX2 != startX) || (l_tmpY2 != startY) || (sig < l_polyline2D.Vertexes.Count - 1))
                                 {
                                     GL.Vertex3((l_tmpX1 + DxfX) * 0.01f, (l_tmpY1 + DxfY) * 0.01f, (l_tmpZ1 + DxfZ) * 0.01f);
                                     GL.Vertex3((l_tmpX2 + DxfX) * 0.01f, (l_tmpY2 + DxfY) * 0.01f, (l_tmpZ2 + DxfZ) * 0.01f);
@@ -318,7 +318,7 @@ namespace SOLBENEX
                             double midY = (l_tmpY1 + l_tmpY2) / 2;
 
                             // 弦の中点から円弧の中心までの周方向の距離を計算
-                            double delta = Math.Sqrt(l_tmpR1 * l_tmpR1 - distance / 2 * (distance / 2));
+                            double delta = Math.Sqrt(Math.Max(0, l_tmpR1 * l_tmpR1 - distance / 2 * (distance / 2)));
                             // (dx, dy) is the chord direction turned 90° counterclockwise and
                             // scaled to delta, the center's distance from the midpoint. In the 0.5
                             // example, delta = √(6.25² − 5²) = 3.75, so (dx, dy) = (0, 3.75).
