@@ -201,7 +201,7 @@ namespace SOLBENEX
             {
                 // Each circle's layer name is tested with a substring match against the origin
                 // name. Only the first match sets the offset. Every other circle is added here as
-                // two half arcs, shifted by whatever offset is known at that moment.
+                // two half arcs, shifted by the origin offset once it is found.
                 foreach (var ci in dxf.Entities.Circles)
                 {
                     if (ci.Layer.Name.Contains(Properties.Settings.Default.D_tOriginName) && !ofst)
@@ -216,6 +216,8 @@ namespace SOLBENEX
                         // decimals.
                         icx = float.Parse(Properties.Settings.Default.D_F1tMovX);
                         icy = float.Parse(Properties.Settings.Default.D_F1tMovY);
+                        // Circles added before this one are shifted by the same offset now.
+                        foreach (var d in Ld) { d.sx += icx; d.sy += icy; d.ex += icx; d.ey += icy; d.cx += icx; d.cy += icy; }
 
                         ofst = true;
                     }
@@ -246,6 +248,8 @@ namespace SOLBENEX
                     MessageBox.Show("原点レイヤ名： " + Properties.Settings.Default.D_tOriginName + " の円がありませんでした。");
                     Properties.Settings.Default.D_F1tMovX = "0";
                     Properties.Settings.Default.D_F1tMovY = "0";
+                    // The circles added above are dropped; the main circle pass adds them once.
+                    Ld.Clear();
                 }
             }
             else

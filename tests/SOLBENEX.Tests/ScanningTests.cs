@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -38,6 +39,57 @@ namespace SOLBENEX.Tests
                 Assert.True(i >= 0, "'" + line + "' not found after line " + at + " in:\n" + program);
                 at = i + 1;
             }
+        }
+
+        // ENTITIES だけの DXF を書いて読む (画層・ポリライン・スプラインを含められる)
+        static DxfDocument Dxf(params string[] entities)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "scan-" + Guid.NewGuid() + ".dxf");
+            File.WriteAllText(path, "0\nSECTION\n2\nHEADER\n9\n$ACADVER\n1\nAC1015\n0\nENDSEC\n0\nSECTION\n2\nENTITIES\n"
+                + string.Concat(entities) + "0\nENDSEC\n0\nEOF\n");
+            return DxfDocument.Load(path);
+        }
+
+        // 要素 1 つ: 種類と (グループコード, 値) の並び
+        static string E(string type, params object[] codeValues) =>
+            "0\n" + type + "\n" + string.Concat(codeValues.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture) + "\n"));
+
+        // Scanning1 (tabPage5) に文書を直接渡す。setup はフォーム表示後の操作
+        static string RunScanning1(DxfDocument dxf, Action<Form1> setup = null, Action<Properties.Settings> settings = null)
+        {
+            string program = null;
+            Harness.Sta(() =>
+            {
+                // 分岐を選ぶ設定も既定どおりに置く (オフセットなし、原点に近い要素から)
+                var form = Harness.Start(s =>
+                {
+                    s.D_textBoxCAM_L = "900"; s.D_textBoxCAM_F = "300"; s.D_textBoxCAM_Ps = "1"; s.D_textBoxCAM_Dw = "0";
+                    s.D_F1comboBoxIndexNum = 0; s.D_checkBoxOffset = false; s.D_radioButtonCAM_Cen = true; s.D_radioButtonCAM_Near = false; s.D_radioButtonCAM_Cir = false;
+                    settings?.Invoke(s);
+                });
+                try
+                {
+                    setup?.Invoke(form);
+                    form.Scanning1(dxf);
+                    program = Harness.Control<TextBox>(form, "textBox1").Text;
+                }
+                finally { form.Close(); }
+            });
+            return program;
+        }
+
+        [Fact]
+        public void Scanning1ShiftsEveryCircleByTheOriginCircleAndCutsEachOnce()
+        {
+            // 原点円 (5,5) より前の円 (10,0) も (-5,-5) 移動する
+            string program = RunScanning1(Dxf(E("CIRCLE", 8, "0", 10, 10, 20, 0, 40, 1), E("CIRCLE", 8, "ORIGIN", 10, 5, 20, 5, 40, 0.5),
+                E("LINE", 8, "0", 10, 5, 20, 5, 11, 15, 21, 5)), f => Harness.Control<CheckBox>(f, "checkBox2").Checked = true);
+            InOrder(program, "G00X0.0Y0.0", "G01X10.0F300", "G00X4.0Y-5.0", "G03X6.0Y-5.0I1.0F300", "G03X4.0Y-5.0I-1.0F300", "M30");
+            // 原点円が無ければ移動なし、円は 1 回だけ切る
+            program = RunScanning1(Dxf(E("CIRCLE", 8, "0", 10, 10, 20, 0, 40, 1)), f => Harness.Control<CheckBox>(f, "checkBox2").Checked = true);
+            Assert.Contains("原点レイヤ名： ORIGIN の円がありませんでした。", Harness.Messages);
+            InOrder(program, "G00X9.0Y0.0", "G03X11.0Y0.0I1.0F300", "G03X9.0Y0.0I-1.0F300", "M05");
+            Assert.Equal(2, program.Split(new[] { "\r\n" }, StringSplitOptions.None).Count(l => l.StartsWith("G02") || l.StartsWith("G03")));
         }
 
         static string RunScanning2(string dxf, params string[] check)
