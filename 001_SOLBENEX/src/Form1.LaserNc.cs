@@ -894,6 +894,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldp.Add(it);
                                 Ld.RemoveAt(i);
@@ -1503,6 +1505,8 @@ namespace SOLBENEX
                                 {
                                     lp.lac = 2;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 // Reversed copy: end and start swapped, angles passed in swapped
                                 // order, and lac 3 already turned into lac 2.
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
@@ -1536,6 +1540,8 @@ namespace SOLBENEX
                                 {
                                     di.lac = 2;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -1708,6 +1714,8 @@ namespace SOLBENEX
                                 {
                                     lp.lac = 2;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -1737,6 +1745,8 @@ namespace SOLBENEX
                                 {
                                     di.lac = 2;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -2198,6 +2208,8 @@ namespace SOLBENEX
                                     lp.ea = lp.sa;
                                     lp.sa = iex;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -2230,6 +2242,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -2408,6 +2422,8 @@ namespace SOLBENEX
                                     lp.ea = lp.sa;
                                     lp.sa = iex;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -2440,6 +2456,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);

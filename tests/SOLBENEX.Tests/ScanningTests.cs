@@ -92,6 +92,14 @@ namespace SOLBENEX.Tests
             Assert.Equal(2, program.Split(new[] { "\r\n" }, StringSplitOptions.None).Count(l => l.StartsWith("G02") || l.StartsWith("G03")));
         }
 
+        [Fact]
+        public void Scanning1CutsAReversedClockwiseBulgeCounterclockwise()
+        {
+            // 線 (1,0)-(10,0) の先に、(20,0) から (10,0) へ時計回りの半円 (下側)。逆向きにつなぐと G03
+            string program = RunScanning1(Dxf(E("LINE", 10, 1, 20, 0, 11, 10, 21, 0), E("LWPOLYLINE", 90, 2, 70, 0, 10, 20, 20, 0, 42, -1, 10, 10, 20, 0)));
+            InOrder(program, "G00X1.0Y0.0", "G01X10.0F300", "G03X20.0Y0.0I5.0F300", "M05");
+        }
+
         static string RunScanning2(string dxf, params string[] check)
         {
             string program = null;
