@@ -1360,7 +1360,7 @@ namespace SOLBENEX
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y) + "\r\n";
                                     else
                                     {
-                                        NCprB += "G0" + Ldp[j].lac
+                                        NCprB += "G0" + gLac
                                              + string.Format("X{0:0.0##}", cNCprXY.X)
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y)
                                              + (((float)(eNCprXY.X - Ldp[j].ex)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(eNCprXY.X - Ldp[j].ex)))
@@ -1392,7 +1392,7 @@ namespace SOLBENEX
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y) + "\r\n";
                                     else
                                     {
-                                        NCprB += "G0" + Ldc[Ldc.Count - 1].lac
+                                        NCprB += "G0" + gLac
                                              + string.Format("X{0:0.0##}", cNCprXY.X)
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y)
                                              + (((float)(eNCprXY.X - Ldp[j].ex)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(eNCprXY.X - Ldp[j].ex)))

@@ -100,6 +100,19 @@ namespace SOLBENEX.Tests
             InOrder(program, "G00X1.0Y0.0", "G01X10.0F300", "G03X20.0Y0.0I5.0F300", "M05");
         }
 
+        [Fact]
+        public void Scanning1OffsetCutsEachLoopsDeferredFirstArcAsAnArc()
+        {
+            // 正方形の後に長円 2 つ (最初の要素は円弧、閉じる要素は直線)。内側へ 0.5
+            string Stadium(int x) => E("LWPOLYLINE", 90, 4, 70, 1, 10, x + 10, 20, 0, 42, 1, 10, x + 10, 20, 10, 10, x, 20, 10, 42, 1, 10, x, 20, 0);
+            var dxf = Dxf(Stadium(20), Stadium(40));
+            foreach (var l in Square(0, 0, 10)) dxf.Entities.Add(l);
+            string program = RunScanning1(dxf, f => Harness.Control<CheckBox>(f, "checkBoxOffset").Checked = true, s => s.D_F1tOfset = "0.5");
+            // 各長円は (x+10, 9.5) へ早送りし、残りを切ってから、後回しの最初の円弧を G03 で切る
+            InOrder(program, "G01Y0.5", "M5", "G00X30.0Y9.5", "G01S900M3", "G01X20.0", "G03X20.0Y0.5J-4.5", "G01X30.0", "G03X30.0Y9.5J4.5",
+                "M5", "G00X50.0", "G01S900M3", "G01X40.0", "G03X40.0Y0.5J-4.5", "G01X50.0", "G03X50.0Y9.5J4.5", "M05");
+        }
+
         static string RunScanning2(string dxf, params string[] check)
         {
             string program = null;
