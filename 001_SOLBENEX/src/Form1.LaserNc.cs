@@ -255,10 +255,12 @@ namespace SOLBENEX
             else
             {
                 // Without the origin-layer option, the offsets come from the values just copied
-                // out of F1tMovX and F1tMovY. Text that is not a number makes float.Parse throw
-                // here.
-                icx = float.Parse(Properties.Settings.Default.D_F1tMovX);
-                icy = float.Parse(Properties.Settings.Default.D_F1tMovY);
+                // out of F1tMovX and F1tMovY. Text that is not a number counts as 0, and "0" is
+                // written back into its box.
+                if (!float.TryParse(Properties.Settings.Default.D_F1tMovX, out icx))
+                    F1tMovX.Text = "0";
+                if (!float.TryParse(Properties.Settings.Default.D_F1tMovY, out icy))
+                    F1tMovY.Text = "0";
             }
 
 
@@ -456,6 +458,8 @@ namespace SOLBENEX
                 List<Vector2> discretizedPoints = new List<Vector2>();
 
                 delta = double.Parse(Properties.Settings.Default.D_F1tSPL);
+                // A step of zero or less never reaches the end knot, so the default 1 is used.
+                if (delta <= 0) delta = 1;
 
 
                 // The walk runs from the first knot value to the last. EvaluateSplinePoint gives
@@ -472,7 +476,7 @@ namespace SOLBENEX
                 Vector3? lastPoint = currentPoint;
 
                 // Each step is clamped to the end, so the last sample is exactly the final knot. A
-                // step of zero leaves t unchanged, and this loop then does not end.
+                // step is always positive here, so this loop ends.
                 while (t < end)
                 {
                     t += delta; // ステップ幅を小さく設定

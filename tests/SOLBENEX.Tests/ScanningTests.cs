@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using netDxf;
 using netDxf.Entities;
@@ -111,6 +112,16 @@ namespace SOLBENEX.Tests
             // 各長円は (x+10, 9.5) へ早送りし、残りを切ってから、後回しの最初の円弧を G03 で切る
             InOrder(program, "G01Y0.5", "M5", "G00X30.0Y9.5", "G01S900M3", "G01X20.0", "G03X20.0Y0.5J-4.5", "G01X30.0", "G03X30.0Y9.5J4.5",
                 "M5", "G00X50.0", "G01S900M3", "G01X40.0", "G03X40.0Y0.5J-4.5", "G01X50.0", "G03X50.0Y9.5J4.5", "M05");
+        }
+
+        [Fact]
+        public async Task Scanning1ReadsAZeroSplineStepAsOneAndAnEmptyMoveOffsetAsZero()
+        {
+            // 刻み 0 では終わらないので、待つ時間を限る
+            var run = Task.Run(() => RunScanning1(Dxf(E("SPLINE", 71, 1, 40, 0, 40, 0, 40, 1, 40, 1, 10, 1, 20, 1, 10, 11, 20, 1)),
+                f => Harness.Control<TextBox>(f, "F1tMovX").Text = "", s => s.D_F1tSPL = "0"));
+            Assert.True(await Task.WhenAny(run, Task.Delay(60000)) == run, "Scanning1 did not end");
+            InOrder(await run, "G00X1.0Y1.0", "G01S900M3", "G01X11.0F300", "M05");
         }
 
         static string RunScanning2(string dxf, params string[] check)
