@@ -201,7 +201,7 @@ namespace SOLBENEX
             {
                 // Each circle's layer name is tested with a substring match against the origin
                 // name. Only the first match sets the offset. Every other circle is added here as
-                // two half arcs, shifted by whatever offset is known at that moment.
+                // two half arcs, shifted by the origin offset once it is found.
                 foreach (var ci in dxf.Entities.Circles)
                 {
                     if (ci.Layer.Name.Contains(Properties.Settings.Default.D_tOriginName) && !ofst)
@@ -216,6 +216,8 @@ namespace SOLBENEX
                         // decimals.
                         icx = float.Parse(Properties.Settings.Default.D_F1tMovX);
                         icy = float.Parse(Properties.Settings.Default.D_F1tMovY);
+                        // Circles added before this one are shifted by the same offset now.
+                        foreach (var d in Ld) { d.sx += icx; d.sy += icy; d.ex += icx; d.ey += icy; d.cx += icx; d.cy += icy; }
 
                         ofst = true;
                     }
@@ -246,15 +248,19 @@ namespace SOLBENEX
                     MessageBox.Show("原点レイヤ名： " + Properties.Settings.Default.D_tOriginName + " の円がありませんでした。");
                     Properties.Settings.Default.D_F1tMovX = "0";
                     Properties.Settings.Default.D_F1tMovY = "0";
+                    // The circles added above are dropped; the main circle pass adds them once.
+                    Ld.Clear();
                 }
             }
             else
             {
                 // Without the origin-layer option, the offsets come from the values just copied
-                // out of F1tMovX and F1tMovY. Text that is not a number makes float.Parse throw
-                // here.
-                icx = float.Parse(Properties.Settings.Default.D_F1tMovX);
-                icy = float.Parse(Properties.Settings.Default.D_F1tMovY);
+                // out of F1tMovX and F1tMovY. Text that is not a number counts as 0, and "0" is
+                // written back into its box.
+                if (!float.TryParse(Properties.Settings.Default.D_F1tMovX, out icx))
+                    F1tMovX.Text = "0";
+                if (!float.TryParse(Properties.Settings.Default.D_F1tMovY, out icy))
+                    F1tMovY.Text = "0";
             }
 
 
@@ -452,6 +458,8 @@ namespace SOLBENEX
                 List<Vector2> discretizedPoints = new List<Vector2>();
 
                 delta = double.Parse(Properties.Settings.Default.D_F1tSPL);
+                // A step of zero or less never reaches the end knot, so the default 1 is used.
+                if (delta <= 0) delta = 1;
 
 
                 // The walk runs from the first knot value to the last. EvaluateSplinePoint gives
@@ -468,7 +476,7 @@ namespace SOLBENEX
                 Vector3? lastPoint = currentPoint;
 
                 // Each step is clamped to the end, so the last sample is exactly the final knot. A
-                // step of zero leaves t unchanged, and this loop then does not end.
+                // step is always positive here, so this loop ends.
                 while (t < end)
                 {
                     t += delta; // ステップ幅を小さく設定
@@ -890,6 +898,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldp.Add(it);
                                 Ld.RemoveAt(i);
@@ -1354,7 +1364,7 @@ namespace SOLBENEX
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y) + "\r\n";
                                     else
                                     {
-                                        NCprB += "G0" + Ldp[j].lac
+                                        NCprB += "G0" + gLac
                                              + string.Format("X{0:0.0##}", cNCprXY.X)
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y)
                                              + (((float)(eNCprXY.X - Ldp[j].ex)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(eNCprXY.X - Ldp[j].ex)))
@@ -1386,7 +1396,7 @@ namespace SOLBENEX
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y) + "\r\n";
                                     else
                                     {
-                                        NCprB += "G0" + Ldc[Ldc.Count - 1].lac
+                                        NCprB += "G0" + gLac
                                              + string.Format("X{0:0.0##}", cNCprXY.X)
                                              + string.Format("Y{0:0.0##}", cNCprXY.Y)
                                              + (((float)(eNCprXY.X - Ldp[j].ex)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(eNCprXY.X - Ldp[j].ex)))
@@ -1499,6 +1509,8 @@ namespace SOLBENEX
                                 {
                                     lp.lac = 2;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 // Reversed copy: end and start swapped, angles passed in swapped
                                 // order, and lac 3 already turned into lac 2.
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
@@ -1532,6 +1544,8 @@ namespace SOLBENEX
                                 {
                                     di.lac = 2;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -1704,6 +1718,8 @@ namespace SOLBENEX
                                 {
                                     lp.lac = 2;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -1733,6 +1749,8 @@ namespace SOLBENEX
                                 {
                                     di.lac = 2;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -2194,6 +2212,8 @@ namespace SOLBENEX
                                     lp.ea = lp.sa;
                                     lp.sa = iex;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -2226,6 +2246,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);
@@ -2404,6 +2426,8 @@ namespace SOLBENEX
                                     lp.ea = lp.sa;
                                     lp.sa = iex;
                                 }
+                                else if (lp.lac == 2)
+                                    lp.lac = 3;
                                 var d1 = new DXFdata(lp.lac, lp.ex, lp.ey, lp.sx, lp.sy, lp.cx, lp.cy, lp.r, lp.ea, lp.sa);
                                 Ldn.Add(d1);
                                 Ld.RemoveAt(n_La);
@@ -2436,6 +2460,8 @@ namespace SOLBENEX
                                     di.ea = di.sa;
                                     di.sa = iex;
                                 }
+                                else if (di.lac == 2)
+                                    di.lac = 3;
                                 var it = new DXFdata(di.lac, di.ex, di.ey, di.sx, di.sy, di.cx, di.cy, di.r, di.ea, di.sa);
                                 Ldn.Add(it);
                                 Ld.RemoveAt(i);

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using netDxf;
 using netDxf.Entities;
@@ -38,6 +40,88 @@ namespace SOLBENEX.Tests
                 Assert.True(i >= 0, "'" + line + "' not found after line " + at + " in:\n" + program);
                 at = i + 1;
             }
+        }
+
+        // ENTITIES だけの DXF を書いて読む (画層・ポリライン・スプラインを含められる)
+        static DxfDocument Dxf(params string[] entities)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "scan-" + Guid.NewGuid() + ".dxf");
+            File.WriteAllText(path, "0\nSECTION\n2\nHEADER\n9\n$ACADVER\n1\nAC1015\n0\nENDSEC\n0\nSECTION\n2\nENTITIES\n"
+                + string.Concat(entities) + "0\nENDSEC\n0\nEOF\n");
+            return DxfDocument.Load(path);
+        }
+
+        // 要素 1 つ: 種類と (グループコード, 値) の並び
+        static string E(string type, params object[] codeValues) =>
+            "0\n" + type + "\n" + string.Concat(codeValues.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture) + "\n"));
+
+        // Scanning1 (tabPage5) に文書を直接渡す。setup はフォーム表示後の操作
+        static string RunScanning1(DxfDocument dxf, Action<Form1> setup = null, Action<Properties.Settings> settings = null)
+        {
+            string program = null;
+            Harness.Sta(() =>
+            {
+                // 分岐を選ぶ設定も既定どおりに置く (オフセットなし、原点に近い要素から)
+                var form = Harness.Start(s =>
+                {
+                    s.D_textBoxCAM_L = "900"; s.D_textBoxCAM_F = "300"; s.D_textBoxCAM_Ps = "1"; s.D_textBoxCAM_Dw = "0";
+                    s.D_F1comboBoxIndexNum = 0; s.D_checkBoxOffset = false; s.D_radioButtonCAM_Cen = true; s.D_radioButtonCAM_Near = false; s.D_radioButtonCAM_Cir = false;
+                    settings?.Invoke(s);
+                });
+                try
+                {
+                    setup?.Invoke(form);
+                    form.Scanning1(dxf);
+                    program = Harness.Control<TextBox>(form, "textBox1").Text;
+                }
+                finally { form.Close(); }
+            });
+            return program;
+        }
+
+        [Fact]
+        public void Scanning1ShiftsEveryCircleByTheOriginCircleAndCutsEachOnce()
+        {
+            // 原点円 (5,5) より前の円 (10,0) も (-5,-5) 移動する
+            string program = RunScanning1(Dxf(E("CIRCLE", 8, "0", 10, 10, 20, 0, 40, 1), E("CIRCLE", 8, "ORIGIN", 10, 5, 20, 5, 40, 0.5),
+                E("LINE", 8, "0", 10, 5, 20, 5, 11, 15, 21, 5)), f => Harness.Control<CheckBox>(f, "checkBox2").Checked = true);
+            InOrder(program, "G00X0.0Y0.0", "G01X10.0F300", "G00X4.0Y-5.0", "G03X6.0Y-5.0I1.0F300", "G03X4.0Y-5.0I-1.0F300", "M30");
+            // 原点円が無ければ移動なし、円は 1 回だけ切る
+            program = RunScanning1(Dxf(E("CIRCLE", 8, "0", 10, 10, 20, 0, 40, 1)), f => Harness.Control<CheckBox>(f, "checkBox2").Checked = true);
+            Assert.Contains("原点レイヤ名： ORIGIN の円がありませんでした。", Harness.Messages);
+            InOrder(program, "G00X9.0Y0.0", "G03X11.0Y0.0I1.0F300", "G03X9.0Y0.0I-1.0F300", "M05");
+            Assert.Equal(2, program.Split(new[] { "\r\n" }, StringSplitOptions.None).Count(l => l.StartsWith("G02") || l.StartsWith("G03")));
+        }
+
+        [Fact]
+        public void Scanning1CutsAReversedClockwiseBulgeCounterclockwise()
+        {
+            // 線 (1,0)-(10,0) の先に、(20,0) から (10,0) へ時計回りの半円 (下側)。逆向きにつなぐと G03
+            string program = RunScanning1(Dxf(E("LINE", 10, 1, 20, 0, 11, 10, 21, 0), E("LWPOLYLINE", 90, 2, 70, 0, 10, 20, 20, 0, 42, -1, 10, 10, 20, 0)));
+            InOrder(program, "G00X1.0Y0.0", "G01X10.0F300", "G03X20.0Y0.0I5.0F300", "M05");
+        }
+
+        [Fact]
+        public void Scanning1OffsetCutsEachLoopsDeferredFirstArcAsAnArc()
+        {
+            // 正方形の後に長円 2 つ (最初の要素は円弧、閉じる要素は直線)。内側へ 0.5
+            string Stadium(int x) => E("LWPOLYLINE", 90, 4, 70, 1, 10, x + 10, 20, 0, 42, 1, 10, x + 10, 20, 10, 10, x, 20, 10, 42, 1, 10, x, 20, 0);
+            var dxf = Dxf(Stadium(20), Stadium(40));
+            foreach (var l in Square(0, 0, 10)) dxf.Entities.Add(l);
+            string program = RunScanning1(dxf, f => Harness.Control<CheckBox>(f, "checkBoxOffset").Checked = true, s => s.D_F1tOfset = "0.5");
+            // 各長円は (x+10, 9.5) へ早送りし、残りを切ってから、後回しの最初の円弧を G03 で切る
+            InOrder(program, "G01Y0.5", "M5", "G00X30.0Y9.5", "G01S900M3", "G01X20.0", "G03X20.0Y0.5J-4.5", "G01X30.0", "G03X30.0Y9.5J4.5",
+                "M5", "G00X50.0", "G01S900M3", "G01X40.0", "G03X40.0Y0.5J-4.5", "G01X50.0", "G03X50.0Y9.5J4.5", "M05");
+        }
+
+        [Fact]
+        public async Task Scanning1ReadsAZeroSplineStepAsOneAndAnEmptyMoveOffsetAsZero()
+        {
+            // 刻み 0 では終わらないので、待つ時間を限る
+            var run = Task.Run(() => RunScanning1(Dxf(E("SPLINE", 71, 1, 40, 0, 40, 0, 40, 1, 40, 1, 10, 1, 20, 1, 10, 11, 20, 1)),
+                f => Harness.Control<TextBox>(f, "F1tMovX").Text = "", s => s.D_F1tSPL = "0"));
+            Assert.True(await Task.WhenAny(run, Task.Delay(60000)) == run, "Scanning1 did not end");
+            InOrder(await run, "G00X1.0Y1.0", "G01S900M3", "G01X11.0F300", "M05");
         }
 
         static string RunScanning2(string dxf, params string[] check)
