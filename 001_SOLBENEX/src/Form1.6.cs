@@ -643,7 +643,9 @@ namespace SOLBENEX
                 if (serialPort != null && serialPort.IsOpen)
                 {
                     serialPort.DataReceived -= new SerialDataReceivedEventHandler(SerialPort_DataReceived);
-                    serialPort.Close();
+                    // 受信処理が UI の Invoke で待っている間に UI スレッドで閉じると互いに待って止まるので、別スレッドで閉じ、その間も UI を回す
+                    System.Threading.Tasks.Task closing = System.Threading.Tasks.Task.Run(() => serialPort.Close());
+                    while (!closing.Wait(10)) Application.DoEvents();
                     serialPort.Dispose();
                     serialPort = null; // 解放後に null にセット
 
