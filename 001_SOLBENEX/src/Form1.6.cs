@@ -45,7 +45,7 @@ namespace SOLBENEX
 
                         this.Invoke(new Action(() =>
                         {
-                            receiveHistory.Enqueue(completeData);
+                            receiveHistory.Enqueue(completeData + "\r\n");
                             while (receiveHistory.Count > MaxHistory) receiveHistory.Dequeue();
                             textBoxGrblRe.Text = string.Join("",receiveHistory);
 
@@ -105,6 +105,8 @@ namespace SOLBENEX
                     {
                         completeData = receivedDataBuffer.ToString();
                         receivedDataBuffer.Clear();
+                        receivedDataBuffer.Append(completeData.Substring(completeData.LastIndexOf("\r\n") + 2));   // 続く応答の途中は次回へ残す
+                        completeData = completeData.Substring(0, completeData.LastIndexOf("\r\n") + 2);
 
                         this.Invoke(new Action(() =>
                         {
