@@ -474,6 +474,7 @@ namespace SOLBENEX
                 if (dialogResult == DialogResult.Yes)
                 {
                     string ncText = textBox1.Text;
+                    if (!float.TryParse(F1tOfset.Text, out _)) { MessageBox.Show("レーザ照射の補正量には数値を入力してください。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
                     float tdire = float.Parse(F1tOfset.Text);
                     textBox1.Text = OffsetNCProgram(ncText, tdire);
                 }
