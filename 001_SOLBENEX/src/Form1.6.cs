@@ -769,12 +769,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true; 
@@ -826,12 +833,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true;
@@ -883,12 +897,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true;

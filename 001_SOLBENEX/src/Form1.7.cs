@@ -29,8 +29,8 @@ namespace SOLBENEX
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
                 float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed < 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = 500; textBoxJog.Text = "500"; }
+                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -63,8 +63,8 @@ namespace SOLBENEX
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
                 float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed < 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = 500; textBoxJog.Text = "500"; }
+                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -96,8 +96,8 @@ namespace SOLBENEX
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
                 float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed < 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = 500; textBoxJog.Text = "500"; }
+                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -130,8 +130,8 @@ namespace SOLBENEX
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
                 float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed < 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = 500; textBoxJog.Text = "500"; }
+                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -163,8 +163,8 @@ namespace SOLBENEX
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
                 float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed < 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = 500; textBoxJog.Text = "500"; }
+                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;

@@ -46,6 +46,24 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void AnEmptyJogFeedJogsAt500()
+        {
+            Connected(form =>
+            {
+                Harness.Control<CheckBox>(form, "checkBoxJogON").Checked = true;
+                Harness.Control<TextBox>(form, "textBoxMoveLength").Text = "5";
+                var feed = Harness.Control<TextBox>(form, "textBoxJog");
+                feed.Text = "";
+                Harness.Click(form, "buttonR_Click");
+                Assert.Equal("指令：$J=G91X5.0F500", Harness.Control<Label>(form, "labelSend").Text);
+                feed.Text = "";
+                Harness.Click(form, "buttonUp_Click");
+                Assert.Equal("指令：$J=G91Y5.0F500", Harness.Control<Label>(form, "labelSend").Text);
+                Assert.Equal("500", feed.Text);
+            });
+        }
+
+        [Fact]
         public void CornersGiveTheCentreAndCentreGoMovesThere()
         {
             Connected(form =>
