@@ -351,6 +351,10 @@ namespace SOLBENEX
 
         private void textBoxCAM_FA_MouseLeave(object sender, EventArgs e)
         {
+            textBoxCAM_LA.BackColor = SystemColors.Window;
+            textBoxCAM_FA.BackColor = SystemColors.Window;
+            textBoxCAM_PsA.BackColor = SystemColors.Window;
+            textBoxCAM_DwA.BackColor = SystemColors.Window;
 
             try
             {
@@ -361,6 +365,7 @@ namespace SOLBENEX
             }
             catch
             {
+                textBoxCAM_LA.BackColor = Color.OrangeRed;
             }
 
             try
@@ -372,6 +377,7 @@ namespace SOLBENEX
             }
             catch
             {
+                textBoxCAM_FA.BackColor = Color.OrangeRed;
             }
 
             try
@@ -383,6 +389,7 @@ namespace SOLBENEX
             }
             catch
             {
+                textBoxCAM_PsA.BackColor = Color.OrangeRed;
             }
 
             try
@@ -396,6 +403,7 @@ namespace SOLBENEX
             }
             catch
             {
+                textBoxCAM_DwA.BackColor = Color.OrangeRed;
             }
 
             try
