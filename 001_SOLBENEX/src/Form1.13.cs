@@ -427,7 +427,7 @@ namespace SOLBENEX
             float TNcF;
             try
             {
-                TNcF = int.Parse(textBoxNcDistanceF.Text);
+                TNcF = float.Parse(textBoxNcDistanceF.Text);
                 if (TNcF <= 0.0f)
                 {
                     System.Windows.Forms.MessageBox.Show("送り　は　0　を超えて下さい");
