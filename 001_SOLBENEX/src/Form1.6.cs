@@ -45,7 +45,7 @@ namespace SOLBENEX
 
                         this.Invoke(new Action(() =>
                         {
-                            receiveHistory.Enqueue(completeData);
+                            receiveHistory.Enqueue(completeData + "\r\n");
                             while (receiveHistory.Count > MaxHistory) receiveHistory.Dequeue();
                             textBoxGrblRe.Text = string.Join("",receiveHistory);
 
@@ -105,6 +105,8 @@ namespace SOLBENEX
                     {
                         completeData = receivedDataBuffer.ToString();
                         receivedDataBuffer.Clear();
+                        receivedDataBuffer.Append(completeData.Substring(completeData.LastIndexOf("\r\n") + 2));   // 続く応答の途中は次回へ残す
+                        completeData = completeData.Substring(0, completeData.LastIndexOf("\r\n") + 2);
 
                         this.Invoke(new Action(() =>
                         {
@@ -472,6 +474,7 @@ namespace SOLBENEX
                 if (dialogResult == DialogResult.Yes)
                 {
                     string ncText = textBox1.Text;
+                    if (!float.TryParse(F1tOfset.Text, out _)) { MessageBox.Show("レーザ照射の補正量には数値を入力してください。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
                     float tdire = float.Parse(F1tOfset.Text);
                     textBox1.Text = OffsetNCProgram(ncText, tdire);
                 }
@@ -643,7 +646,9 @@ namespace SOLBENEX
                 if (serialPort != null && serialPort.IsOpen)
                 {
                     serialPort.DataReceived -= new SerialDataReceivedEventHandler(SerialPort_DataReceived);
-                    serialPort.Close();
+                    // 受信処理が UI の Invoke で待っている間に UI スレッドで閉じると互いに待って止まるので、別スレッドで閉じ、その間も UI を回す
+                    System.Threading.Tasks.Task closing = System.Threading.Tasks.Task.Run(() => serialPort.Close());
+                    while (!closing.Wait(10)) Application.DoEvents();
                     serialPort.Dispose();
                     serialPort = null; // 解放後に null にセット
 
@@ -764,12 +769,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true; 
@@ -821,12 +833,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true;
@@ -878,12 +897,19 @@ namespace SOLBENEX
                 try
                 {
                     fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed < 0) { fFeed = 500; textBoxJog.Text = "500"; }
+                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
                 }
                 catch
                 {
-                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                    fFeed = 500; textBoxJog.Text = "500";
+                    try
+                    {
+                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                        fFeed = float.Parse(textBoxJog.Text);
+                    }
+                    catch
+                    {
+                        fFeed = 500; textBoxJog.Text = "500";
+                    }
                 }
 
                 bJogON = true;
