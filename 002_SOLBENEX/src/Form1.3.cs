@@ -375,10 +375,11 @@ namespace SOLBENEX
             float textWidth = (maxLineLength > 0) ? (W_F1tTextW / maxLineLength) : 0f;
             // だいたいの文字高さ（行ごとの総高さ／行数）
             float textHeight = (rowCount > 0) ? (outH / rowCount) : 0f;
+            textHeight *= c1.scaleXY;
 
             // 全体の高さ・半分
             float totalHeight = rowCount * textHeight + (rowCount - 1) * W_F1tTextH;
-            // textHeight is outH, measured in path units before scaleXY, divided by the row count.
+            // textHeight is outH, divided by the row count and scaled by scaleXY into drawing units.
             // With 2 rows, textHeight 30 and F1tTextH 5, totalHeight is 65 and halfTotalHeight is
             // 32.5, which centres the rows on y = 0.
             float halfTotalHeight = totalHeight / 2f;
@@ -514,6 +515,7 @@ namespace SOLBENEX
                                 {
                                     if (i + 1 < gp7.Length)
                                     {
+                                        PointF p0 = RotatePoint(gp7[i], ref c1, ref beziPointR);
                                         PointF p1 = RotatePoint(gp7[i + 1], ref c1, ref beziPointR);
                                         PointF p2 = RotatePoint(gp7[i + 2], ref c1, ref beziPointR);
 
@@ -528,11 +530,11 @@ namespace SOLBENEX
                                             float t = (float)r / div;
                                             float wt0 = 1 - t;
 
-                                            // Quadratic Bézier from penPoint through control p1 to
-                                            // p2: at t = 0.5 the weights are 0.25, 0.5 and 0.25.
+                                            // Cubic Bézier from penPoint through controls p0 and p1
+                                            // to p2: at t = 0.5 the weights are 1/8, 3/8, 3/8 and 1/8.
                                             PointF next = new PointF(
-                                                wt0 * wt0 * cur.X + 2 * wt0 * t * p1.X + t * t * p2.X,
-                                                wt0 * wt0 * cur.Y + 2 * wt0 * t * p1.Y + t * t * p2.Y
+                                                wt0 * wt0 * wt0 * cur.X + 3 * wt0 * wt0 * t * p0.X + 3 * wt0 * t * t * p1.X + t * t * t * p2.X,
+                                                wt0 * wt0 * wt0 * cur.Y + 3 * wt0 * wt0 * t * p0.Y + 3 * wt0 * t * t * p1.Y + t * t * t * p2.Y
                                             );
 
                                             dxfAText.Entities.Add(new Line(

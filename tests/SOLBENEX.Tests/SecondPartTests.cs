@@ -93,6 +93,30 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void TextOutlinePerGlyphKeepsRowsAndCurves()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => { s.D_F1tTextW = "20"; s.D_F1tTextA = "0"; s.D_F1tTextH = "0"; s.D_F1tTextHB = "100"; });
+                try
+                {
+                    // 2 行の "L": 行の間隔は文字の高さと同じ単位 (重ならず、離れすぎない)
+                    var lines = Outline(form, "L\nL", true, false);
+                    int half = lines.Count / 2;
+                    Func<System.Collections.Generic.IEnumerable<netDxf.Entities.Line>, double> minY = ls => ls.Min(l => Math.Min(l.StartPoint.Y, l.EndPoint.Y));
+                    Func<System.Collections.Generic.IEnumerable<netDxf.Entities.Line>, double> maxY = ls => ls.Max(l => Math.Max(l.StartPoint.Y, l.EndPoint.Y));
+                    double h = maxY(lines.Take(half)) - minY(lines.Take(half));
+                    double pitch = minY(lines.Take(half)) - minY(lines.Skip(half));
+                    Assert.InRange(pitch, h, 1.5 * h);
+                    // 曲線を分割した "O" は 1 文字でも全体モードと同じ形 (3 次ベジェ)
+                    Func<System.Collections.Generic.List<netDxf.Entities.Line>, double> length = ls => ls.Sum(l => Math.Sqrt(Math.Pow(l.EndPoint.X - l.StartPoint.X, 2) + Math.Pow(l.EndPoint.Y - l.StartPoint.Y, 2)));
+                    Assert.Equal(length(Outline(form, "O", false, true)), length(Outline(form, "O", true, true)), 2);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
         public void SFReplaceLeavesTheTouchLineFeed()
         {
             Harness.Sta(() =>
