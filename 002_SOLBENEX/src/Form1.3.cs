@@ -137,6 +137,7 @@ namespace SOLBENEX
                     MessageBox.Show("楕円の分割は、36 ～ 360 程度にして下さい。");
                     F1tELL.BackColor = Color.OrangeRed;
                     F1tELL.Text = "36";
+                    Properties.Settings.Default.D_F1tELL = F1tELL.Text;
                 }
             }
             catch (Exception)
@@ -155,6 +156,7 @@ namespace SOLBENEX
                     MessageBox.Show("スプラインの分割は、1 ～ 0.1 程度にして下さい。");
                     F1tSPL.BackColor = Color.OrangeRed;
                     F1tSPL.Text = "1";
+                    Properties.Settings.Default.D_F1tSPL = F1tSPL.Text;
                 }
             }
             catch (Exception)
@@ -175,6 +177,7 @@ namespace SOLBENEX
                     MessageBox.Show("ベジェ曲線の分割数は、2 ～ 10 程度にして下さい。");
                     textBoxBezierV.BackColor = Color.OrangeRed;
                     textBoxBezierV.Text = "5";
+                    Properties.Settings.Default.D_textBoxBezierV = textBoxBezierV.Text;
                 }
             }
             catch (Exception)
@@ -358,6 +361,7 @@ namespace SOLBENEX
             textPath.AddString(text1, textFont.FontFamily, 0, textFont.Size, new PointF(0, 0), StringFormat.GenericDefault);
             PointF[] gp1 = textPath.PathPoints;
             var boundsAll = CalculateBounds(gp1);
+            textPath.Dispose();
 
             // 追加間隔・行間を読み取り
             float W_F1tTextS = float.Parse(F1tTextS.Text);  // 文字送り
@@ -668,6 +672,8 @@ namespace SOLBENEX
                     }
                 }
             }
+            textFont.Dispose();
+            fontFamily.Dispose();
         }
         /// <summary>
         /// Fits the whole text, all lines together, to the width in F1tTextW and converts the
@@ -708,11 +714,13 @@ namespace SOLBENEX
             {
                 MessageBox.Show("アウトラインを作成されるデータがありませんでした。\r\nフォントが対応してない場合もあります。",
                                   "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                textPath.Dispose();
                 return;
             }
 
             gp1 = textPath.PathPoints;
             pt1 = textPath.PathTypes;
+            textPath.Dispose();
 
             var bounds = CalculateBounds(gp1);
             float InW = Math.Abs((bounds.right - bounds.left));

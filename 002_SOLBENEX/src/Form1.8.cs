@@ -159,6 +159,15 @@ namespace SOLBENEX
 
         private void buttonRetract_Click(object sender, EventArgs e)
         {
+            ///////////// パラメータの数式入力処理 ///////////////
+            try
+            {
+                F1tMovRX.Text = String.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovRX.Text)));
+                F1tMovRY.Text = String.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovRY.Text)));
+            }
+            catch
+            { }
+
             // 数値かどうか確認
             if (!double.TryParse(F1tMovRX.Text.Trim(), out double retractx))
             {
@@ -178,10 +187,6 @@ namespace SOLBENEX
                 F1tMovRY.SelectAll(); // 入力しやすいように文字列を選択状態に
                 return;
             }
-
-            ///////////// パラメータの数式入力処理 ///////////////
-            F1tMovRX.Text = String.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovRX.Text)));
-            F1tMovRY.Text = String.Format("{0:0.0##}", Convert.ToDouble(EvaluateExpression(F1tMovRY.Text)));
 
             // 退避する場合
             if (!bRetractON)
