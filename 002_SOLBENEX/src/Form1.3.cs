@@ -137,6 +137,7 @@ namespace SOLBENEX
                     MessageBox.Show("楕円の分割は、36 ～ 360 程度にして下さい。");
                     F1tELL.BackColor = Color.OrangeRed;
                     F1tELL.Text = "36";
+                    Properties.Settings.Default.D_F1tELL = F1tELL.Text;
                 }
             }
             catch (Exception)
@@ -155,6 +156,7 @@ namespace SOLBENEX
                     MessageBox.Show("スプラインの分割は、1 ～ 0.1 程度にして下さい。");
                     F1tSPL.BackColor = Color.OrangeRed;
                     F1tSPL.Text = "1";
+                    Properties.Settings.Default.D_F1tSPL = F1tSPL.Text;
                 }
             }
             catch (Exception)
@@ -175,6 +177,7 @@ namespace SOLBENEX
                     MessageBox.Show("ベジェ曲線の分割数は、2 ～ 10 程度にして下さい。");
                     textBoxBezierV.BackColor = Color.OrangeRed;
                     textBoxBezierV.Text = "5";
+                    Properties.Settings.Default.D_textBoxBezierV = textBoxBezierV.Text;
                 }
             }
             catch (Exception)
@@ -358,6 +361,7 @@ namespace SOLBENEX
             textPath.AddString(text1, textFont.FontFamily, 0, textFont.Size, new PointF(0, 0), StringFormat.GenericDefault);
             PointF[] gp1 = textPath.PathPoints;
             var boundsAll = CalculateBounds(gp1);
+            textPath.Dispose();
 
             // 追加間隔・行間を読み取り
             float W_F1tTextS = float.Parse(F1tTextS.Text);  // 文字送り
@@ -375,10 +379,11 @@ namespace SOLBENEX
             float textWidth = (maxLineLength > 0) ? (W_F1tTextW / maxLineLength) : 0f;
             // だいたいの文字高さ（行ごとの総高さ／行数）
             float textHeight = (rowCount > 0) ? (outH / rowCount) : 0f;
+            textHeight *= c1.scaleXY;
 
             // 全体の高さ・半分
             float totalHeight = rowCount * textHeight + (rowCount - 1) * W_F1tTextH;
-            // textHeight is outH, measured in path units before scaleXY, divided by the row count.
+            // textHeight is outH, divided by the row count and scaled by scaleXY into drawing units.
             // With 2 rows, textHeight 30 and F1tTextH 5, totalHeight is 65 and halfTotalHeight is
             // 32.5, which centres the rows on y = 0.
             float halfTotalHeight = totalHeight / 2f;
@@ -514,6 +519,7 @@ namespace SOLBENEX
                                 {
                                     if (i + 1 < gp7.Length)
                                     {
+                                        PointF p0 = RotatePoint(gp7[i], ref c1, ref beziPointR);
                                         PointF p1 = RotatePoint(gp7[i + 1], ref c1, ref beziPointR);
                                         PointF p2 = RotatePoint(gp7[i + 2], ref c1, ref beziPointR);
 
@@ -528,11 +534,11 @@ namespace SOLBENEX
                                             float t = (float)r / div;
                                             float wt0 = 1 - t;
 
-                                            // Quadratic Bézier from penPoint through control p1 to
-                                            // p2: at t = 0.5 the weights are 0.25, 0.5 and 0.25.
+                                            // Cubic Bézier from penPoint through controls p0 and p1
+                                            // to p2: at t = 0.5 the weights are 1/8, 3/8, 3/8 and 1/8.
                                             PointF next = new PointF(
-                                                wt0 * wt0 * cur.X + 2 * wt0 * t * p1.X + t * t * p2.X,
-                                                wt0 * wt0 * cur.Y + 2 * wt0 * t * p1.Y + t * t * p2.Y
+                                                wt0 * wt0 * wt0 * cur.X + 3 * wt0 * wt0 * t * p0.X + 3 * wt0 * t * t * p1.X + t * t * t * p2.X,
+                                                wt0 * wt0 * wt0 * cur.Y + 3 * wt0 * wt0 * t * p0.Y + 3 * wt0 * t * t * p1.Y + t * t * t * p2.Y
                                             );
 
                                             dxfAText.Entities.Add(new Line(
@@ -666,6 +672,8 @@ namespace SOLBENEX
                     }
                 }
             }
+            textFont.Dispose();
+            fontFamily.Dispose();
         }
         /// <summary>
         /// Fits the whole text, all lines together, to the width in F1tTextW and converts the
@@ -706,11 +714,13 @@ namespace SOLBENEX
             {
                 MessageBox.Show("アウトラインを作成されるデータがありませんでした。\r\nフォントが対応してない場合もあります。",
                                   "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                textPath.Dispose();
                 return;
             }
 
             gp1 = textPath.PathPoints;
             pt1 = textPath.PathTypes;
+            textPath.Dispose();
 
             var bounds = CalculateBounds(gp1);
             float InW = Math.Abs((bounds.right - bounds.left));
