@@ -554,6 +554,7 @@ namespace SOLBENEX
 
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(endPoint.X)
                                         + "Y" + FormatCustom(endPoint.Y)
+                                        + pendingTail
                                         + otherKV + comments_ + "(G40)");
                                 }
                                 else
@@ -565,6 +566,7 @@ namespace SOLBENEX
                                     + "Y" + FormatCustom(a3.Y)
                                     + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
                                     + (Math.Abs(prevCenter.Y - lastOffsetpoint.Y) > 1e-6 ? "J" + FormatCustom(prevCenter.Y - lastOffsetpoint.Y) : "")
+                                    + pendingTail
                                     + otherKV + comments_ + "(G40)");
                                 }
 
