@@ -544,11 +544,11 @@ namespace SOLBENEX
                             else
                             {
                                 // The G40 block has no XY movement. The waiting move is closed at
-                                // last shifted by GetNormal(last, now), and this block's words and
+                                // its end on the offset side; its tail, this block's words and
                                 // comments are attached to it.
                                 if (prevMoveType <= 1)
                                 {
-                                    Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
+                                    Vector2 normalNext = GetNormal(beforelast, last, offset, prevOffsetDirection);
 
                                     PointF endPoint = new PointF(last.X + normalNext.X, last.Y + normalNext.Y);
 
@@ -559,7 +559,9 @@ namespace SOLBENEX
                                 }
                                 else
                                 {
-                                    Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
+                                    // 円弧の終点は中心から半径方向にオフセット
+                                    float sign = ArcOuterSideCheck(prevMoveType, prevOffsetDirection) ? offset : -offset;
+                                    Vector2 normalNext = Vector2.Normalize(new Vector2(last.X - prevCenter.X, last.Y - prevCenter.Y)) * sign;
 
                                     PointF a3 = new PointF(last.X + normalNext.X, last.Y + normalNext.Y);
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(a3.X)
