@@ -583,7 +583,11 @@ namespace SOLBENEX
                         // While compensation is on, blocks with no XY change and no I/J are queued
                         // behind the waiting move on their own lines, for example a block holding
                         // only F, M or Z words. They leave the point history untouched.
-                        pendingTail = pendingTail + "\r\n" + line;
+                        // Before the first compensated move they are written at once.
+                        if (!isKeyVlaue)
+                            output.AppendLine(line);
+                        else
+                            pendingTail = pendingTail + "\r\n" + line;
                         insertWrite = false;
                     }
 
