@@ -295,7 +295,7 @@ namespace SOLBENEX
             int hisory_G41_G42 = 0;        // オフセット方向: 1 = G41, -1 = G42
             int prevOffsetDirection = 0;   // 前行のオフセット方向
 
-            // k_g0123 is modal: it keeps the last G0–G4 seen, so a block with only X or Y
+            // k_g0123 is modal: it keeps the last G0–G3 seen, so a block with only X or Y
             // continues the previous motion type.
             int prevMoveType = 0;          // 0 = 直線, 2 = CW, 3 = CCW
             int k_g0123 = 0;               // 直線(0, 1)、円弧(2, 3)
@@ -385,9 +385,9 @@ namespace SOLBENEX
                         else
                         {
                             // Gコードの数値を取得
-                            if (Regex.IsMatch(equal, @"^G0?[0-4]$"))
+                            if (Regex.IsMatch(equal, @"^G0?[0-3]$"))
                             {
-                                k_g0123 = int.Parse(equal.Substring(1)); // G00～G04 を取得
+                                k_g0123 = int.Parse(equal.Substring(1)); // G00～G03 を取得
                             }
                             if (int.Parse(equal.Substring(1)) < MaxHistory)
                                 nowKVClastOffsetG += "G0" + int.Parse(equal.Substring(1)).ToString();
@@ -400,6 +400,7 @@ namespace SOLBENEX
                     // absolute and modal. Example: after X10.Y5., a block "Y8." gives now = (10,
                     // 8).
                     now = new PointF(ExtractValue(hozonKV, 'X', last.X), ExtractValue(hozonKV, 'Y', last.Y));
+                    if (nowKVClastOffsetG.Contains("G04")) now = last; // G04 の X は休止時間
 
                     if (k_g0123 == 2 || k_g0123 == 3)
                     {
