@@ -235,9 +235,13 @@ namespace SOLBENEX
         private void buttonG4142_Click(object sender, EventArgs e)
         {
             string str = textBox1.Text;
-            // float.Parse throws on text that is not a number. An offset of exactly zero takes the
+            // A non-number ends the click after a message. An offset of exactly zero takes the
             // branch that only moves the compensation codes into comments.
-            float fOffset = float.Parse(F1tOfset.Text);
+            if (!float.TryParse(F1tOfset.Text, out float fOffset))
+            {
+                MessageBox.Show("入力設定が不完全です。");
+                return;
+            }
             if (fOffset != 0)
                 this.textBox1.Text = OffsetNCProgram(str, fOffset);
             else
