@@ -860,7 +860,11 @@ namespace SOLBENEX
                     // A block with no G/X/Y/I/J/R word while compensation is off is rebuilt from
                     // its upper-cased words with spaces dropped. Example: "m03 s1000 (on)" becomes
                     // "M03S1000(ON)", and a blank line stays blank.
-                    output.AppendLine(otherKV + comments_);
+                    // A line with no word or comment, such as "%", is kept as it stands.
+                    if (otherKV + comments_ == "")
+                        output.AppendLine(line);
+                    else
+                        output.AppendLine(otherKV + comments_);
                     insertWrite = false;
                 }
 
