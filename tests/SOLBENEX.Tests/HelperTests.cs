@@ -279,5 +279,49 @@ namespace SOLBENEX.Tests
                 finally { form.Close(); }
             });
         }
+
+        [Fact]
+        public void CompensationKeepsTheWordsOfBlocksWithoutAMoveAndReadsG04AsADwell()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start(s => s.D_checkBoxE_Cr = false);
+                try
+                {
+                    Func<string, string> offset = nc => ((string)Harness.Call(form, "OffsetNCProgram", nc, 1f)).Replace("\r\n", "\n");
+                    // G40 on a block of its own: the waiting move keeps its F word and the queued M08,
+                    // and ends 1 to its left, on the line as on the arc (radius 10 + 1).
+                    Assert.EndsWith("\nX10.Y11.F200\nM08(G40)\n",
+                        offset("G01X0.Y0.\r\nG41G01X0.Y10.\r\nX10.Y10.F200\r\nM08\r\nG40"));
+                    Assert.EndsWith("\nG02X11.Y0I1.J-10.954F200\nM08(G40)\n",
+                        offset("G01X0.Y0.\r\nG41G01X0.Y10.\r\nG02X10.Y0.I0.J-10.F200\r\nM08\r\nG40"));
+                    // G41 with a D word on a block of its own: the word stays, ahead of the first move.
+                    Assert.StartsWith("G01X0.Y0.\nD01\nG01X-1.Y11.F100(G41)\n",
+                        offset("G01X0.Y0.\r\nG41D01\r\nG01X0.Y10.F100\r\nX10.Y10.\r\nG40X10.Y20."));
+                    // A G04 dwell waits with the queued blocks: its X is a time, and G01 stays modal.
+                    Assert.Equal("G01X0.Y0.\nG01X-1.Y11.(G41)\nG04X1.\nX9.Y11.\nX10.Y20.(G40)\n",
+                        offset("G01X0.Y0.\r\nG41G01X0.Y10.\r\nG04X1.\r\nX10.Y10.\r\nG40X10.Y20."));
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        [Fact]
+        public void TheG41G42ButtonRefusesAnOffsetThatIsNotANumber()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Control<TextBox>(form, "textBox1").Text = "G41G01X0.Y10.";
+                    Harness.Control<TextBox>(form, "F1tOfset").Text = "0.1*2";
+                    Harness.Click(form, "buttonG4142_Click");
+                    Assert.Contains("入力設定が不完全です。", Harness.Messages);
+                    Assert.Equal("G41G01X0.Y10.", Harness.Control<TextBox>(form, "textBox1").Text);
+                }
+                finally { form.Close(); }
+            });
+        }
     }
 }
