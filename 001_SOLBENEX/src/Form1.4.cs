@@ -235,9 +235,13 @@ namespace SOLBENEX
         private void buttonG4142_Click(object sender, EventArgs e)
         {
             string str = textBox1.Text;
-            // float.Parse throws on text that is not a number. An offset of exactly zero takes the
+            // A non-number ends the click after a message. An offset of exactly zero takes the
             // branch that only moves the compensation codes into comments.
-            float fOffset = float.Parse(F1tOfset.Text);
+            if (!float.TryParse(F1tOfset.Text, out float fOffset))
+            {
+                MessageBox.Show("入力設定が不完全です。");
+                return;
+            }
             if (fOffset != 0)
                 this.textBox1.Text = OffsetNCProgram(str, fOffset);
             else
@@ -295,7 +299,7 @@ namespace SOLBENEX
             int hisory_G41_G42 = 0;        // オフセット方向: 1 = G41, -1 = G42
             int prevOffsetDirection = 0;   // 前行のオフセット方向
 
-            // k_g0123 is modal: it keeps the last G0–G4 seen, so a block with only X or Y
+            // k_g0123 is modal: it keeps the last G0–G3 seen, so a block with only X or Y
             // continues the previous motion type.
             int prevMoveType = 0;          // 0 = 直線, 2 = CW, 3 = CCW
             int k_g0123 = 0;               // 直線(0, 1)、円弧(2, 3)
@@ -385,9 +389,9 @@ namespace SOLBENEX
                         else
                         {
                             // Gコードの数値を取得
-                            if (Regex.IsMatch(equal, @"^G0?[0-4]$"))
+                            if (Regex.IsMatch(equal, @"^G0?[0-3]$"))
                             {
-                                k_g0123 = int.Parse(equal.Substring(1)); // G00～G04 を取得
+                                k_g0123 = int.Parse(equal.Substring(1)); // G00～G03 を取得
                             }
                             if (int.Parse(equal.Substring(1)) < MaxHistory)
                                 nowKVClastOffsetG += "G0" + int.Parse(equal.Substring(1)).ToString();
@@ -400,6 +404,7 @@ namespace SOLBENEX
                     // absolute and modal. Example: after X10.Y5., a block "Y8." gives now = (10,
                     // 8).
                     now = new PointF(ExtractValue(hozonKV, 'X', last.X), ExtractValue(hozonKV, 'Y', last.Y));
+                    if (nowKVClastOffsetG.Contains("G04")) now = last; // G04 の X は休止時間
 
                     if (k_g0123 == 2 || k_g0123 == 3)
                     {
@@ -544,27 +549,31 @@ namespace SOLBENEX
                             else
                             {
                                 // The G40 block has no XY movement. The waiting move is closed at
-                                // last shifted by GetNormal(last, now), and this block's words and
+                                // its end on the offset side; its tail, this block's words and
                                 // comments are attached to it.
                                 if (prevMoveType <= 1)
                                 {
-                                    Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
+                                    Vector2 normalNext = GetNormal(beforelast, last, offset, prevOffsetDirection);
 
                                     PointF endPoint = new PointF(last.X + normalNext.X, last.Y + normalNext.Y);
 
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(endPoint.X)
                                         + "Y" + FormatCustom(endPoint.Y)
+                                        + pendingTail
                                         + otherKV + comments_ + "(G40)");
                                 }
                                 else
                                 {
-                                    Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
+                                    // 円弧の終点は中心から半径方向にオフセット
+                                    float sign = ArcOuterSideCheck(prevMoveType, prevOffsetDirection) ? offset : -offset;
+                                    Vector2 normalNext = Vector2.Normalize(new Vector2(last.X - prevCenter.X, last.Y - prevCenter.Y)) * sign;
 
                                     PointF a3 = new PointF(last.X + normalNext.X, last.Y + normalNext.Y);
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(a3.X)
                                     + "Y" + FormatCustom(a3.Y)
                                     + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
                                     + (Math.Abs(prevCenter.Y - lastOffsetpoint.Y) > 1e-6 ? "J" + FormatCustom(prevCenter.Y - lastOffsetpoint.Y) : "")
+                                    + pendingTail
                                     + otherKV + comments_ + "(G40)");
                                 }
 
@@ -579,7 +588,11 @@ namespace SOLBENEX
                         // While compensation is on, blocks with no XY change and no I/J are queued
                         // behind the waiting move on their own lines, for example a block holding
                         // only F, M or Z words. They leave the point history untouched.
-                        pendingTail = pendingTail + "\r\n" + line;
+                        // Before the first compensated move they are written at once.
+                        if (!isKeyVlaue)
+                            output.AppendLine(line);
+                        else
+                            pendingTail = pendingTail + "\r\n" + line;
                         insertWrite = false;
                     }
 
@@ -847,7 +860,11 @@ namespace SOLBENEX
                     // A block with no G/X/Y/I/J/R word while compensation is off is rebuilt from
                     // its upper-cased words with spaces dropped. Example: "m03 s1000 (on)" becomes
                     // "M03S1000(ON)", and a blank line stays blank.
-                    output.AppendLine(otherKV + comments_);
+                    // A line with no word or comment, such as "%", is kept as it stands.
+                    if (otherKV + comments_ == "")
+                        output.AppendLine(line);
+                    else
+                        output.AppendLine(otherKV + comments_);
                     insertWrite = false;
                 }
 
