@@ -53,10 +53,18 @@ namespace SOLBENEX
             else
             {
                 this.textBox1.Clear();
-                StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                this.textBox1.Text = streamReader.ReadToEnd();
-                streamReader.Close();
-                this.上書き保存ToolStripMenuItem.Enabled = true;
+                try
+                {
+                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
+                    this.textBox1.Text = streamReader.ReadToEnd();
+                    streamReader.Close();
+                    this.上書き保存ToolStripMenuItem.Enabled = true;
+                }
+                catch
+                {
+                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
+                    this.sDXFfileName = "";
+                }
             }
         }
 
@@ -144,10 +152,18 @@ namespace SOLBENEX
             else if (this.dotLen == 1)
             {
                 this.textBox1.Clear();
-                StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                this.textBox1.Text = streamReader.ReadToEnd();
-                streamReader.Close();
-                this.上書き保存ToolStripMenuItem.Enabled = true;
+                try
+                {
+                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
+                    this.textBox1.Text = streamReader.ReadToEnd();
+                    streamReader.Close();
+                    this.上書き保存ToolStripMenuItem.Enabled = true;
+                }
+                catch
+                {
+                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
+                    this.sDXFfileName = "";
+                }
             }
             if (this.LdxfOffset == null)
                 return;

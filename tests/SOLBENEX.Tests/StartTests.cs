@@ -1,3 +1,6 @@
+using System;
+using System.ComponentModel;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,6 +18,49 @@ namespace SOLBENEX.Tests
                 {
                     Assert.Equal("777", Harness.Control<TextBox>(form, "textBoxCAM_L").Text);
                     Assert.NotEmpty(Harness.Control<ComboBox>(form, "comboBoxAlign").Items);
+                }
+                finally { form.Close(); }
+            });
+        }
+
+        // Answers the next file dialog the program shows with the given file, as a user picks it.
+        static void Choose(Form1 form, string dialog, string file)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "DialogForm")
+                    {
+                        var d = Harness.Get<FileDialog>(form, dialog);
+                        d.FileName = file;
+                        // as the Open/Save button does, so that closing is not taken as Cancel
+                        typeof(FileDialog).GetField("disable_form_closed_event", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(d, true);
+                        f.DialogResult = DialogResult.OK;
+                        timer.Stop();
+                        break;
+                    }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void AProgramGoneBeforeItIsReadIsReportedWhenOpenedOrDropped()
+        {
+            string gone = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N") + ".nc");
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Choose(form, "openFileDialog1", gone);
+                    Harness.Click(form, "開くToolStripMenuItem_Click");
+                    Assert.Contains(Harness.Messages, m => m.Contains("アクセスできませんでした"));
+
+                    Harness.Messages.Clear();
+                    Harness.Call(form, "textBox1_DragDrop", form,
+                        new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { gone }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Assert.Contains(Harness.Messages, m => m.Contains("アクセスできませんでした"));
                 }
                 finally { form.Close(); }
             });
