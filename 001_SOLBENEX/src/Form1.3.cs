@@ -85,8 +85,11 @@ namespace SOLBENEX
                 if (MessageBox.Show(Path.GetFileName(this.sSavefileName) + " に上書きします。", "上書き確認", MessageBoxButtons.OKCancel) != DialogResult.OK)
                     return;
                 StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
-                streamWriter.Write(this.textBox1.Text);
-                streamWriter.Close();
+                using (streamWriter)
+                {
+                    streamWriter.Write(this.textBox1.Text);
+                    streamWriter.Close();
+                }
             }
             catch
             {
@@ -108,9 +111,19 @@ namespace SOLBENEX
                 this.sSavefileName = this.saveFileDialog1.FileName;
                 this.Text = !(this.sDXFfileName != "") ? "LGrbl - " + Path.GetFileName(this.sSavefileName) : "LGrbl - " + Path.GetFileName(this.sDXFfileName) + "->" + Path.GetFileName(this.sSavefileName);
                 this.上書き保存ToolStripMenuItem.Enabled = true;
-                StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
-                streamWriter.Write(this.textBox1.Text);
-                streamWriter.Close();
+                try
+                {
+                    StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
+                    using (streamWriter)
+                    {
+                        streamWriter.Write(this.textBox1.Text);
+                        streamWriter.Close();
+                    }
+                }
+                catch
+                {
+                    MessageBox.Show(Path.GetFileName(this.sSavefileName) + " は、アクセス中のため、保存に失敗しました。");
+                }
             }
         }
 

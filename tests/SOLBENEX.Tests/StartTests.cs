@@ -65,5 +65,23 @@ namespace SOLBENEX.Tests
                 finally { form.Close(); }
             });
         }
+
+        [Fact]
+        public void SaveAsIntoAFolderThatIsGoneIsReported()
+        {
+            string target = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"), "out.nc");
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Control<TextBox>(form, "textBox1").Text = "G01X1.\r\n";
+                    Choose(form, "saveFileDialog1", target);
+                    Harness.Click(form, "名前を付けて保存ToolStripMenuItem_Click");
+                    Assert.Contains(Harness.Messages, m => m.Contains("out.nc") && m.Contains("失敗"));
+                }
+                finally { form.Close(); }
+            });
+        }
     }
 }
