@@ -321,6 +321,8 @@ namespace SOLBENEX
                 {
                     input = Form1.sSecondPart.Substring(0, length);
                     int num = input.LastIndexOf("\r\n");
+                    if (num < 0)    // 区切りに改行が無い: 次の改行まで、無ければ残り全部を 1 片にする
+                        num = Form1.sSecondPart.IndexOf("\r\n", length) < 0 ? Form1.sSecondPart.Length - 2 : Form1.sSecondPart.IndexOf("\r\n", length);
                     input = Form1.sSecondPart.Substring(0, num + 2);
                     Form1.sSecondPart = Form1.sSecondPart.Substring(num + 2);
                 }

@@ -83,5 +83,26 @@ namespace SOLBENEX.Tests
                 finally { form.Close(); }
             });
         }
+
+        [Fact]
+        public void ALongProgramWithLfLineEndsIsAnalysedWhole()
+        {
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    var program = new System.Text.StringBuilder();
+                    for (int i = 1; i <= 2000; i++) program.Append("G01X" + i + ".Y2.\n");
+                    Harness.Control<TextBox>(form, "textBox1").Text = program.ToString();
+                    var worker = Harness.Get<BackgroundWorker>(form, "backgroundWorker1");
+                    for (DateTime end = DateTime.Now.AddSeconds(20); worker.IsBusy && DateTime.Now < end;) Application.DoEvents();
+                    Assert.False(worker.IsBusy);
+                    Assert.Equal(2000, Harness.Get<NcAnalyzer>(form, "NCpFanuc").Path.Count);
+                    Assert.Equal(2000f, Form1.MaxV.x);
+                }
+                finally { form.Close(); }
+            });
+        }
     }
 }
