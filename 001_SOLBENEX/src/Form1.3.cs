@@ -285,7 +285,7 @@ namespace SOLBENEX
                 this.text1Copy = this.textBox1.Text.Replace("M30\r", "M02\r");
                 this.text1Copy = Regex.Replace(this.text1Copy, "\\( PASS-(\\d+)[^)]*\\)", match => "G00Z-" + match.Groups[1].Value + ".");
                 this.text1CopyPre = this.text1Copy;
-                this.backgroundWorker1.RunWorkerAsync();
+                this.backgroundWorker1.RunWorkerAsync(this.text1Copy);
             }
             else
             {
@@ -313,6 +313,7 @@ namespace SOLBENEX
             if (this.text1Copy.Length > 2000000)
                 length = 15000;
             Form1.sSecondPart = this.text1Copy;
+            Form1.sSecondPart = e.Argument as string ?? Form1.sSecondPart;   // TextCheng が渡した全文 (text1Copy は UI 側で書き換わる)
             Form1.bSplitText = false;
             do
             {
