@@ -53,10 +53,18 @@ namespace SOLBENEX
             else
             {
                 this.textBox1.Clear();
-                StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                this.textBox1.Text = streamReader.ReadToEnd();
-                streamReader.Close();
-                this.上書き保存ToolStripMenuItem.Enabled = true;
+                try
+                {
+                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
+                    this.textBox1.Text = streamReader.ReadToEnd();
+                    streamReader.Close();
+                    this.上書き保存ToolStripMenuItem.Enabled = true;
+                }
+                catch
+                {
+                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
+                    this.sDXFfileName = "";
+                }
             }
         }
 
@@ -77,8 +85,11 @@ namespace SOLBENEX
                 if (MessageBox.Show(Path.GetFileName(this.sSavefileName) + " に上書きします。", "上書き確認", MessageBoxButtons.OKCancel) != DialogResult.OK)
                     return;
                 StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
-                streamWriter.Write(this.textBox1.Text);
-                streamWriter.Close();
+                using (streamWriter)
+                {
+                    streamWriter.Write(this.textBox1.Text);
+                    streamWriter.Close();
+                }
             }
             catch
             {
@@ -100,9 +111,19 @@ namespace SOLBENEX
                 this.sSavefileName = this.saveFileDialog1.FileName;
                 this.Text = !(this.sDXFfileName != "") ? "LGrbl - " + Path.GetFileName(this.sSavefileName) : "LGrbl - " + Path.GetFileName(this.sDXFfileName) + "->" + Path.GetFileName(this.sSavefileName);
                 this.上書き保存ToolStripMenuItem.Enabled = true;
-                StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
-                streamWriter.Write(this.textBox1.Text);
-                streamWriter.Close();
+                try
+                {
+                    StreamWriter streamWriter = new StreamWriter(this.sSavefileName, false, Encoding.GetEncoding(932));
+                    using (streamWriter)
+                    {
+                        streamWriter.Write(this.textBox1.Text);
+                        streamWriter.Close();
+                    }
+                }
+                catch
+                {
+                    MessageBox.Show(Path.GetFileName(this.sSavefileName) + " は、アクセス中のため、保存に失敗しました。");
+                }
             }
         }
 
@@ -144,10 +165,18 @@ namespace SOLBENEX
             else if (this.dotLen == 1)
             {
                 this.textBox1.Clear();
-                StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                this.textBox1.Text = streamReader.ReadToEnd();
-                streamReader.Close();
-                this.上書き保存ToolStripMenuItem.Enabled = true;
+                try
+                {
+                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
+                    this.textBox1.Text = streamReader.ReadToEnd();
+                    streamReader.Close();
+                    this.上書き保存ToolStripMenuItem.Enabled = true;
+                }
+                catch
+                {
+                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
+                    this.sDXFfileName = "";
+                }
             }
             if (this.LdxfOffset == null)
                 return;
@@ -256,7 +285,7 @@ namespace SOLBENEX
                 this.text1Copy = this.textBox1.Text.Replace("M30\r", "M02\r");
                 this.text1Copy = Regex.Replace(this.text1Copy, "\\( PASS-(\\d+)[^)]*\\)", match => "G00Z-" + match.Groups[1].Value + ".");
                 this.text1CopyPre = this.text1Copy;
-                this.backgroundWorker1.RunWorkerAsync();
+                this.backgroundWorker1.RunWorkerAsync(this.text1Copy);
             }
             else
             {
@@ -284,6 +313,7 @@ namespace SOLBENEX
             if (this.text1Copy.Length > 2000000)
                 length = 15000;
             Form1.sSecondPart = this.text1Copy;
+            Form1.sSecondPart = e.Argument as string ?? Form1.sSecondPart;   // TextCheng が渡した全文 (text1Copy は UI 側で書き換わる)
             Form1.bSplitText = false;
             do
             {
@@ -292,6 +322,8 @@ namespace SOLBENEX
                 {
                     input = Form1.sSecondPart.Substring(0, length);
                     int num = input.LastIndexOf("\r\n");
+                    if (num < 0)    // 区切りに改行が無い: 次の改行まで、無ければ残り全部を 1 片にする
+                        num = Form1.sSecondPart.IndexOf("\r\n", length) < 0 ? Form1.sSecondPart.Length - 2 : Form1.sSecondPart.IndexOf("\r\n", length);
                     input = Form1.sSecondPart.Substring(0, num + 2);
                     Form1.sSecondPart = Form1.sSecondPart.Substring(num + 2);
                 }
