@@ -424,6 +424,8 @@ namespace SOLBENEX
                     {
                         fst_angle = (float)((double)i / numPoints * 360);
                         fed_angle = (float)((double)(i + 1) / numPoints * 360);
+                        // 楕円弧では、その 0〜360° を弧の始点〜終点へ写す
+                        fst_angle = EllipseAngle(item, fst_angle); fed_angle = EllipseAngle(item, fed_angle);
                         // Both ends of each chord come from GetEllipsePoint, given the centre,
                         // both axes, the angle in degrees and item.Rotation.
                         netDxf.Vector2 point1 = GetEllipsePoint(center, item.MajorAxis, item.MinorAxis, fst_angle, item.Rotation);
@@ -750,6 +752,7 @@ namespace SOLBENEX
                 {
                     fst_angle = (float)((double)i / numPoints * 360);
                     fed_angle = (float)((double)(i + 1) / numPoints * 360);
+                    fst_angle = EllipseAngle(item, fst_angle); fed_angle = EllipseAngle(item, fed_angle);
                     netDxf.Vector2 point1 = GetEllipsePoint(center, item.MajorAxis, item.MinorAxis, fst_angle, item.Rotation);
                     netDxf.Vector2 point2 = GetEllipsePoint(center, item.MajorAxis, item.MinorAxis, fed_angle, item.Rotation);
 

@@ -648,7 +648,8 @@ namespace SOLBENEX
                     serialPort.DataReceived -= new SerialDataReceivedEventHandler(SerialPort_DataReceived);
                     // 受信処理が UI の Invoke で待っている間に UI スレッドで閉じると互いに待って止まるので、別スレッドで閉じ、その間も UI を回す
                     System.Threading.Tasks.Task closing = System.Threading.Tasks.Task.Run(() => serialPort.Close());
-                    while (!closing.Wait(10)) Application.DoEvents();
+                    while (!((IAsyncResult)closing).AsyncWaitHandle.WaitOne(10)) Application.DoEvents();
+                    closing.GetAwaiter().GetResult();   // 失敗はポート自身の例外のまま伝える
                     serialPort.Dispose();
                     serialPort = null; // 解放後に null にセット
 

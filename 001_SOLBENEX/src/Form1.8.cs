@@ -462,6 +462,8 @@ namespace SOLBENEX
                     // slices. int.Parse throws on a non-integer setting, and a value of 0 or less
                     // draws nothing for the ellipse.
                     float l_tmpEndAng = (float)((sig + 1) * 360.0 / num_divisions);  // 次の角度（degree）
+                    // 楕円弧では、その 0〜360° を弧の始点〜終点へ写す
+                    l_tmpStaAng = EllipseAngle(l_Ellipse, l_tmpStaAng); l_tmpEndAng = EllipseAngle(l_Ellipse, l_tmpEndAng);
 
                     // 楕円の点をラジアンから計算（回転した場合はRotationプロパティを考慮）
                     netDxf.Vector2 point1 = GetEllipsePoint(center, l_Ellipse.MajorAxis, l_Ellipse.MinorAxis, l_tmpStaAng, l_Ellipse.Rotation);

@@ -434,8 +434,8 @@ namespace SOLBENEX
             //楕円
             foreach (Ellipse ellipse in doc.Entities.Ellipses)
             {
-                // Ellipses are always flattened over a full 0-360 sweep into D_F1tELL chords of
-                // equal angle; the entity's own start and end parameters are not read here.
+                // Ellipses are flattened into D_F1tELL chords of equal angle, from the entity's
+                // start parameter to its end (0-360 for a full ellipse).
                 Vector2 center = new Vector2(ellipse.Center.X, ellipse.Center.Y);
                 // int.Parse throws a FormatException if the setting is not an integer, and a count
                 // of 0 or less draws nothing. With 72, each chord spans 5 degrees.
@@ -443,6 +443,7 @@ namespace SOLBENEX
                 {
                     start_angle = (float)(k7 * 360d / j7);
                     end_angle = (float)((k7 + 1) * 360d / j7);
+                    start_angle = EllipseAngle(ellipse, start_angle); end_angle = EllipseAngle(ellipse, end_angle);
                     // GetEllipsePoint receives the centre, both axes, the angle in degrees and the
                     // rotation; the returned points go through the same snapping and mapping as
                     // lines.

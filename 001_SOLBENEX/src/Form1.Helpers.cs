@@ -61,6 +61,14 @@ namespace SOLBENEX
             return new netDxf.Vector2(center.X + x * Math.Cos(rot) - y * Math.Sin(rot), center.Y + x * Math.Sin(rot) + y * Math.Cos(rot));
         }
 
+        //-- 楕円弧: 0〜360 の角を始点〜終点の媒介変数角(度)へ写す (両端が同じなら全周)
+        private float EllipseAngle(netDxf.Entities.Ellipse ellipse, float angleDeg)
+        {
+            double sweep = ellipse.EndAngle - ellipse.StartAngle;
+            if (sweep <= 0) sweep += 360;
+            return (float)(ellipse.StartAngle + angleDeg * sweep / 360);
+        }
+
         //-- B-スプライン上の点 (de Boor): 次数・ノット・制御点から媒介変数 t の位置
         private netDxf.Vector3 EvaluateSplinePoint(Spline spline, double t)
         {

@@ -441,6 +441,8 @@ namespace SOLBENEX
                 {
                     sa = (float)(j * 360.0 / resolution);
                     ea = (float)((j + 1) * 360.0 / resolution);
+                    // 楕円弧では、その 0〜360° を弧の始点〜終点へ写す
+                    sa = EllipseAngle(ei, sa); ea = EllipseAngle(ei, ea);
 
                     Vector2 start = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, sa, ei.Rotation);
                     Vector2 end = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, ea, ei.Rotation);

@@ -361,8 +361,8 @@ namespace SOLBENEX
                 int resolution = int.Parse(Properties.Settings.Default.D_F1tELL);
                 for (int j = 0; j < resolution; j++)
                 {
-                    Vector2 start = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, (float)(j * 360.0 / resolution), ei.Rotation);
-                    Vector2 end = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, (float)((j + 1) * 360.0 / resolution), ei.Rotation);
+                    Vector2 start = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, EllipseAngle(ei, (float)(j * 360.0 / resolution)), ei.Rotation);
+                    Vector2 end = GetEllipsePoint(center, ei.MajorAxis, ei.MinorAxis, EllipseAngle(ei, (float)((j + 1) * 360.0 / resolution)), ei.Rotation);
                     Ld.Add(new DXFdata(0, (float)start.X + icx, (float)start.Y + icy, (float)end.X + icx, (float)end.Y + icy, 0, 0, 0, 0, 0));
                 }
             }

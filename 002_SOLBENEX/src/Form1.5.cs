@@ -461,6 +461,7 @@ namespace SOLBENEX
                 {
                     StA = (float)(iii * 360.0 / iaa);
                     EdA = (float)((iii + 1) * 360.0 / iaa);
+                    StA = EllipseAngle(Elea, StA); EdA = EllipseAngle(Elea, EdA);   // 楕円弧は始点〜終点
 
                     netDxf.Vector2 startPoint = GetEllipsePoint(Center, Elea.MajorAxis, Elea.MinorAxis, StA, Elea.Rotation);
 

@@ -114,7 +114,8 @@ namespace netDxf
                         {
                             double ax = Num(e, 11), ay = Num(e, 21);
                             double major = 2 * Math.Sqrt(ax * ax + ay * ay);
-                            entity = new Ellipse(Point(e, 10), major, major * Num(e, 40), Math.Atan2(ay, ax) * 180 / Math.PI);
+                            entity = new Ellipse(Point(e, 10), major, major * Num(e, 40), Math.Atan2(ay, ax) * 180 / Math.PI,
+                                                 Num(e, 41) * 180 / Math.PI, Num(e, 42) * 180 / Math.PI);
                         }
                         break;
                     case "LWPOLYLINE":
@@ -241,8 +242,8 @@ namespace netDxf
                     point(10, ellipse.Center);
                     point(11, new Vector3(half * Math.Cos(angle), half * Math.Sin(angle), 0));
                     w(40, ellipse.MinorAxis / ellipse.MajorAxis);
-                    w(41, 0.0);
-                    w(42, 2 * Math.PI);
+                    w(41, ellipse.StartAngle * Math.PI / 180);
+                    w(42, ellipse.EndAngle * Math.PI / 180);
                 }
                 else if (polyline != null)
                 {

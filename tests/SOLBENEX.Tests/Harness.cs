@@ -15,6 +15,7 @@ namespace SOLBENEX.Tests
         /// <summary>Settings from their defaults, then the window created and shown (Load runs).</summary>
         public static Form1 Start(Action<Properties.Settings> settings = null)
         {
+            _ = Properties.Settings.Default.D_DxfX;   // Mono's Reset only resets what was loaded: load first
             Properties.Settings.Default.Reset();
             settings?.Invoke(Properties.Settings.Default);
             var form = new Form1();

@@ -82,6 +82,28 @@ namespace SOLBENEX.Tests
         }
 
         [Fact]
+        public void AnEllipticalArcIsCutFromItsStartToItsEndOnly()
+        {
+            // The upper half (parameters 0 to π) of an ellipse about (50,50), 20 by 10.
+            string dxf = WriteDxf("AC1015",
+                "0", "ELLIPSE", "8", "0", "10", "50", "20", "50", "30", "0", "11", "10", "21", "0", "31", "0", "40", "0.5", "41", "0", "42", "3.141592654");
+            Harness.Sta(() =>
+            {
+                var form = Harness.Start();
+                try
+                {
+                    Harness.Set(form, "sDXFfileName", dxf);
+                    Harness.Click(form, "button1_Click");
+                    string program = Harness.Control<TextBox>(form, "textBox1").Text;
+                    List<double[]> points = Points(program).Where(p => p[0] != 0 || p[1] != 0).ToList();
+                    Assert.All(points, p => Assert.True(p[1] >= 50 - 1e-3, program));
+                    Assert.Contains(points, p => p[0] == 50 && p[1] == 55);
+                }
+                finally { form.Close(); File.Delete(dxf); }
+            });
+        }
+
+        [Fact]
         public void AnR12DrawingIsReadThroughTheVersionFallback()
         {
             // The line is drawn from (30,40) to (1,2); the end nearest the origin is cut from.

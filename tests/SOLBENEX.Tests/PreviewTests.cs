@@ -183,13 +183,16 @@ namespace SOLBENEX.Tests
         public void OpenOutlineEndingOnItsStartAndHalfCircleBulgeShowInEveryView()
         {
             // Open polylines: a square whose last vertex repeats the first, and a bulge 1 half circle on the
-            // chord (60,40), whose radius in float is a hair under half the chord; a marker circle at (0,80).
+            // chord (60,40), whose radius in float is a hair under half the chord; a marker circle at (0,80);
+            // the upper half of an ellipse about (-120,-10), 15 by 7.5, whose lower half is not drawn.
             string file = System.IO.Path.GetTempFileName() + ".dxf";
             System.IO.File.WriteAllLines(file, new[] { "0", "SECTION", "2", "HEADER", "9", "$ACADVER", "1", "AC1015", "0", "ENDSEC",
                 "0", "SECTION", "2", "ENTITIES", "0", "CIRCLE", "8", "ORIGIN", "10", "0", "20", "80", "40", "5",
                 "0", "LWPOLYLINE", "8", "0", "70", "0", "10", "20", "20", "-80", "10", "80", "20", "-80", "10", "80", "20", "-20",
                 "10", "20", "20", "-20", "10", "20", "20", "-80",
-                "0", "LWPOLYLINE", "8", "0", "70", "0", "10", "-80", "20", "-80", "42", "1", "10", "-20", "20", "-40", "0", "ENDSEC", "0", "EOF" });
+                "0", "LWPOLYLINE", "8", "0", "70", "0", "10", "-80", "20", "-80", "42", "1", "10", "-20", "20", "-40",
+                "0", "ELLIPSE", "8", "0", "10", "-120", "20", "-10", "30", "0", "11", "15", "21", "0", "31", "0", "40", "0.5", "41", "0", "42", "3.14159265",
+                "0", "ENDSEC", "0", "EOF" });
             Harness.Sta(() =>
             {
                 var form = Harness.Start(s => { s.D_DxfY = 150; s.D_F2OriginCheck = true; s.D_tOriginName = "ORIGIN"; });
@@ -207,17 +210,27 @@ namespace SOLBENEX.Tests
                     Assert.Equal(new byte[] { 178, 0, 0 }, at(-30, -90));
                     Assert.Equal(new byte[] { 255, 255, 255 }, at(20, -130));      // white, moved by the marker
                     Assert.Equal(new byte[] { 255, 255, 255 }, at(-30, -170));
+                    Assert.Equal(new byte[] { 178, 0, 0 }, at(-120, -3));
+                    Assert.Equal(new byte[3], at(-120, -17));
+                    Assert.Equal(new byte[] { 255, 255, 255 }, at(-120, -83));
+                    Assert.Equal(new byte[3], at(-120, -97));
+                    Assert.Equal(pink, at(-120, 147));
+                    Assert.Equal(new byte[3], at(-120, 133));
                     Assert.Equal(pink, at(20, 100));                                // DxfOpenPinkG17 + D_DxfY
                     Assert.Equal(pink, at(-30, 60));
                     Harness.Set(form, "ShfitButton", true);
                     Harness.Call(form, "GlControl1_DoubleClick", gl, EventArgs.Empty);   // DxfOpenPinkG18: Y across, X up
                     Assert.Equal(pink, at(100, 20));
                     Assert.Equal(pink, at(60, -30));
+                    Assert.Equal(pink, at(147, -120));
+                    Assert.Equal(new byte[3], at(133, -120));
                     Harness.Set(form, "ShfitButton", false);
                     Harness.Set(form, "ContrlButton", true);
                     Harness.Call(form, "GlControl1_DoubleClick", gl, EventArgs.Empty);   // DxfOpenPinkG19
                     Assert.Equal(pink, at(20, 100));
                     Assert.Equal(pink, at(-30, 60));
+                    Assert.Equal(pink, at(-120, 147));
+                    Assert.Equal(new byte[3], at(-120, 133));
                     Assert.Equal(ErrorCode.NoError, GL.GetError());
                 }
                 finally { form.Close(); System.IO.File.Delete(file); }

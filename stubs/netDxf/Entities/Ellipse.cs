@@ -4,8 +4,10 @@ namespace netDxf.Entities
     /// <summary>An ellipse, read from a file only.</summary>
     public sealed class Ellipse : EntityObject
     {
-        internal Ellipse(Vector3 center, double majorAxis, double minorAxis, double rotation)
+        internal Ellipse(Vector3 center, double majorAxis, double minorAxis, double rotation, double startAngle, double endAngle)
         {
+            StartAngle = startAngle;
+            EndAngle = endAngle;
             Center = center;
             MajorAxis = majorAxis;
             MinorAxis = minorAxis;
@@ -22,5 +24,11 @@ namespace netDxf.Entities
 
         /// <summary>Angle of the major axis from the X axis, in degrees.</summary>
         public double Rotation { get; }
+
+        /// <summary>Start and end of an elliptical arc: parameter angles in degrees (DXF codes 41
+        /// and 42); equal ends mean the full ellipse.</summary>
+        public double StartAngle { get; }
+
+        public double EndAngle { get; }
     }
 }
