@@ -54,13 +54,13 @@ namespace SOLBENEX
             bool DXFfileB = true;
             if (!string.IsNullOrEmpty(sDXFfileName) && (dxfAText.Entities.Lines.Count() != 0 || dxfAText.Entities.Arcs.Count() != 0 || dxfAText.Entities.Circles.Count() != 0))
             {
-                DialogResult dxfData = MessageBox.Show("「読み込んだファイル」と「作成した歯車 or 文字」のデータが選択可能\n[はい] → 読み込んだファイル\n[いいえ] → 作成した歯車 or 文字", "DXFデータの選択", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult sourceReply = MessageBox.Show("「読み込んだファイル」と「作成した歯車 or 文字」のデータが選択可能\n[はい] → 読み込んだファイル\n[いいえ] → 作成した歯車 or 文字", "DXFデータの選択", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 // A YesNo box returns only Yes or No, so exactly one of the two assignments runs.
-                if (dxfData == DialogResult.Yes)
+                if (sourceReply == DialogResult.Yes)
                 {
                     DXFfileB = true;
                 }
-                if (dxfData == DialogResult.No)
+                if (sourceReply == DialogResult.No)
                 {
                     DXFfileB = false;
                 }
@@ -283,28 +283,28 @@ namespace SOLBENEX
             // A compensated end point depends on the following move, so output runs one move
             // behind. A motion block is written while the next motion block is processed, using
             // the prevGCodes and pendingTail saved from it. beforelast, last and now are the last
-            // three programmed end points; center/prevCenter and r/k_g0123_Offset are the current
+            // three programmed end points; center/prevCenter and r/prevRadius are the current
             // and previous arc geometry.
             var lines = ncText.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
             var output = new System.Text.StringBuilder();
 
-            // offsetActive follows G41/G42/G40. isKeyVlaue becomes true on the first compensated
+            // offsetActive follows G41/G42/G40. offsetStarted becomes true on the first compensated
             // block and false when the G40 block is written, and it tells whether a deferred move
             // is waiting.
             bool offsetActive = false;                // G41 or G42 の有効フラグ
-            bool isKeyVlaue = false;                  // オフセット開始済みフラグ
+            bool offsetStarted = false;                  // オフセット開始済みフラグ
 
             // The direction is 1 for G41 and -1 for G42. Offset normals are multiplied by it, so 1
             // selects the left normal (-y, x) of the travel direction and -1 the right one.
-            int hisory_G41_G42 = 0;        // オフセット方向: 1 = G41, -1 = G42
+            int nowOffsetDirection = 0;        // オフセット方向: 1 = G41, -1 = G42
             int prevOffsetDirection = 0;   // 前行のオフセット方向
 
-            // k_g0123 is modal: it keeps the last G0–G3 seen, so a block with only X or Y
+            // nowMoveType is modal: it keeps the last G0–G3 seen, so a block with only X or Y
             // continues the previous motion type.
             int prevMoveType = 0;          // 0 = 直線, 2 = CW, 3 = CCW
-            int k_g0123 = 0;               // 直線(0, 1)、円弧(2, 3)
+            int nowMoveType = 0;               // 直線(0, 1)、円弧(2, 3)
 
-            float k_g0123_Offset = 0;      // 前回の円弧半径
+            float prevRadius = 0;      // 前回の円弧半径
             float r = 0;                   // 今回の円弧半径
 
             PointF beforelast = new PointF(0, 0);          // 2つ前の最終座標
@@ -321,8 +321,8 @@ namespace SOLBENEX
 
             for (int j = 0; j < lines.Length; j++)
             {
-                bool insertWrite = true;
-                string nowKVClastOffsetG = ""; // 今回のG値
+                bool advanceHistory = true;
+                string nowGCodes = ""; // 今回のG値
                 // Parsing works on an upper-cased copy. line keeps the original text, and that
                 // text is echoed for pass-through and queued blocks.
                 string line = lines[j].Trim();
@@ -352,7 +352,7 @@ namespace SOLBENEX
                 string otherKV = string.Join("", KVL.Where(code => !"GXYIJR".Contains(code[0])));
 
                 // コメントを行に戻す
-                string comments_ = string.Join(" ", comments);
+                string commentText = string.Join(" ", comments);
 
 
                 //keyVlaue（補間値）がある場合、またはオフセット有効中
@@ -363,7 +363,7 @@ namespace SOLBENEX
                     MatchCollection match = Regex.Matches(hozonKV, @"G\d+");
                     // G words update the state in the order they appear. G40/G41/G42 set the side
                     // and are stripped from line. Any other G number is rewritten into
-                    // nowKVClastOffsetG, with numbers below MaxHistory given a "G0" prefix, so G1
+                    // nowGCodes, with numbers below MaxHistory given a "G0" prefix, so G1
                     // becomes G01.
                     foreach (Match ma in match)
                     {
@@ -371,19 +371,19 @@ namespace SOLBENEX
                         if (equal == "G40")
                         {
                             offsetActive = false;
-                            hisory_G41_G42 = 0;
+                            nowOffsetDirection = 0;
                             line = line.Replace("G40", "");
                         }
                         else if (equal == "G41")
                         {
                             offsetActive = true;
-                            hisory_G41_G42 = 1;
+                            nowOffsetDirection = 1;
                             line = line.Replace("G41", "");
                         }
                         else if (equal == "G42")
                         {
                             offsetActive = true;
-                            hisory_G41_G42 = -1;
+                            nowOffsetDirection = -1;
                             line = line.Replace("G42", "");
                         }
                         else
@@ -391,12 +391,12 @@ namespace SOLBENEX
                             // Gコードの数値を取得
                             if (Regex.IsMatch(equal, @"^G0?[0-3]$"))
                             {
-                                k_g0123 = int.Parse(equal.Substring(1)); // G00～G03 を取得
+                                nowMoveType = int.Parse(equal.Substring(1)); // G00～G03 を取得
                             }
                             if (int.Parse(equal.Substring(1)) < MaxHistory)
-                                nowKVClastOffsetG += "G0" + int.Parse(equal.Substring(1)).ToString();
+                                nowGCodes += "G0" + int.Parse(equal.Substring(1)).ToString();
                             else
-                                nowKVClastOffsetG += "G" + int.Parse(equal.Substring(1)).ToString();
+                                nowGCodes += "G" + int.Parse(equal.Substring(1)).ToString();
                         }
                     }
 
@@ -404,9 +404,9 @@ namespace SOLBENEX
                     // absolute and modal. Example: after X10.Y5., a block "Y8." gives now = (10,
                     // 8).
                     now = new PointF(ExtractValue(hozonKV, 'X', last.X), ExtractValue(hozonKV, 'Y', last.Y));
-                    if (nowKVClastOffsetG.Contains("G04")) now = last; // G04 の X は休止時間
+                    if (nowGCodes.Contains("G04")) now = last; // G04 の X は休止時間
 
-                    if (k_g0123 == 2 || k_g0123 == 3)
+                    if (nowMoveType == 2 || nowMoveType == 3)
                     {
                         // Arc words are read only while the modal motion type is G02 or G03.
                         // Values follow ExtractValue's units, so I5 without a point is read as
@@ -416,7 +416,7 @@ namespace SOLBENEX
                         float jj = ExtractValue(hozonKV, 'J', 0);
                         if (hozonKV.Contains("R"))
                         {
-                            center = CalculateArcCenterFromRadius(last, now, r, k_g0123 == 2);
+                            center = CalculateArcCenterFromRadius(last, now, r, nowMoveType == 2);
                         }
                         else
                         {
@@ -426,25 +426,25 @@ namespace SOLBENEX
                     }
 
                     // オフセット無効時の処理
-                    if (hisory_G41_G42 == 0 && !offsetActive)
+                    if (nowOffsetDirection == 0 && !offsetActive)
                     {
                         // No compensation is pending, so the block is written as read, minus any
                         // G40 text.
-                        if (!isKeyVlaue)
+                        if (!offsetStarted)
                         {
                             output.AppendLine(line);
                         }
                         else//G40 によるオフセット終了
                         {
-                            // isKeyVlaue still being set here means this block carries G40 while a
-                            // compensated move is waiting. hisory_G41_G42 is already 0, so
+                            // offsetStarted still being set here means this block carries G40 while a
+                            // compensated move is waiting. nowOffsetDirection is already 0, so
                             // prevOffsetDirection supplies the side for closing the waiting move.
                             if (last != now)
                             {
                                 // Line followed by a straight cancel move: the waiting move gets
                                 // its corner by the same line-to-line rule as in the active
                                 // branch.
-                                if (prevMoveType <= 1 && k_g0123 <= 1)//移動コードG0 G1で、直線の場合
+                                if (prevMoveType <= 1 && nowMoveType <= 1)//移動コードG0 G1で、直線の場合
                                 {
                                     Vector2 d1 = new Vector2(last.X - beforelast.X, last.Y - beforelast.Y); // 前直線方向ベクトル
                                     Vector2 d2 = new Vector2(now.X - last.X, now.Y - last.Y); // 今回の直線方向ベクトル
@@ -483,13 +483,13 @@ namespace SOLBENEX
                                         OffsetLine(last.X, last.Y, now.X, now.Y, offset * prevOffsetDirection, out float oSt1aX2, out float oSt1aY2, out float oEn1aX2, out float oEn1aY2);
 
                                         // 現在の直線と次の直線の間のジグザグの角度計算
-                                        float acalculation = GetAcuteAngle(
+                                        float acuteAngle = GetAcuteAngle(
                                             oSt1aX, oSt1aY, oEn1aX, oEn1aY,
                                             oSt1aX2, oSt1aY2, oEn1aX2, oEn1aY2);
 
-                                        if (!float.IsNaN(acalculation))
+                                        if (!float.IsNaN(acuteAngle))
                                         {
-                                            float extendLength = offset * (float)Math.Tan(0.25 * (Math.PI - acalculation));
+                                            float extendLength = offset * (float)Math.Tan(0.25 * (Math.PI - acuteAngle));
 
                                             this.ExtendLineEndPoint(oSt1aX, oSt1aY, oEn1aX, oEn1aY, extendLength, out float extendedEndX, out float extendedEndY);
                                             this.ExtendLineStartPoint(oSt1aX2, oSt1aY2, oEn1aX2, oEn1aY2, extendLength, out float extendedStartX, out float extendedStartY);
@@ -510,24 +510,24 @@ namespace SOLBENEX
                                 }
 
 
-                                else if (prevMoveType <= 3 && k_g0123 <= 1)
+                                else if (prevMoveType <= 3 && nowMoveType <= 1)
                                 {
                                     // Arc followed by a straight cancel move: the waiting arc ends
                                     // where it meets the shifted cancel line, as in the active
                                     // branch.
-                                    bool isGCode = prevMoveType == 2;
+                                    bool arcCW = prevMoveType == 2;
                                     float offsetRadius;
                                     if (ArcOuterSideCheck(prevMoveType, prevOffsetDirection))
-                                        offsetRadius = k_g0123_Offset + offset;
+                                        offsetRadius = prevRadius + offset;
                                     else
-                                        offsetRadius = k_g0123_Offset - offset;
+                                        offsetRadius = prevRadius - offset;
 
                                     Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
 
                                     PointF a1 = new PointF(last.X + normalNext.X, last.Y + normalNext.Y);
                                     PointF a2 = new PointF(now.X + normalNext.X, now.Y + normalNext.Y);
 
-                                    if (IntersectLineAndArc(a1, a2, prevCenter, offsetRadius, isGCode, out fixedPoint, false))
+                                    if (IntersectLineAndArc(a1, a2, prevCenter, offsetRadius, arcCW, out fixedPoint, false))
                                         output.AppendLine(prevGCodes + "X" + FormatCustom(fixedPoint.X)
                                                                         + "Y" + FormatCustom(fixedPoint.Y)
                                                                         + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
@@ -538,12 +538,12 @@ namespace SOLBENEX
                                 // The cancel block itself goes to its programmed, uncompensated
                                 // point with its own G codes, other words and comments, tagged
                                 // (G40).
-                                output.AppendLine(nowKVClastOffsetG + "X" + FormatCustom(now.X)
+                                output.AppendLine(nowGCodes + "X" + FormatCustom(now.X)
                                                                 + "Y" + FormatCustom(now.Y)
-                                                                + otherKV + comments_ + "(G40)");
-                                // Clearing isKeyVlaue returns the following blocks to plain
+                                                                + otherKV + commentText + "(G40)");
+                                // Clearing offsetStarted returns the following blocks to plain
                                 // pass-through.
-                                isKeyVlaue = false;
+                                offsetStarted = false;
                             }
 
                             else
@@ -560,7 +560,7 @@ namespace SOLBENEX
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(endPoint.X)
                                         + "Y" + FormatCustom(endPoint.Y)
                                         + pendingTail
-                                        + otherKV + comments_ + "(G40)");
+                                        + otherKV + commentText + "(G40)");
                                 }
                                 else
                                 {
@@ -574,10 +574,10 @@ namespace SOLBENEX
                                     + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
                                     + (Math.Abs(prevCenter.Y - lastOffsetpoint.Y) > 1e-6 ? "J" + FormatCustom(prevCenter.Y - lastOffsetpoint.Y) : "")
                                     + pendingTail
-                                    + otherKV + comments_ + "(G40)");
+                                    + otherKV + commentText + "(G40)");
                                 }
 
-                                isKeyVlaue = false;
+                                offsetStarted = false;
                             }
                         }
                     }
@@ -589,17 +589,17 @@ namespace SOLBENEX
                         // behind the waiting move on their own lines, for example a block holding
                         // only F, M or Z words. They leave the point history untouched.
                         // Before the first compensated move they are written at once.
-                        if (!isKeyVlaue)
+                        if (!offsetStarted)
                             output.AppendLine(line);
                         else
                             pendingTail = pendingTail + "\r\n" + line;
-                        insertWrite = false;
+                        advanceHistory = false;
                     }
 
-                    else if (offsetActive && isKeyVlaue)//オフセット適用
+                    else if (offsetActive && offsetStarted)//オフセット適用
                     {
                         //for a cube（直線-直線） ---------------------------------
-                        if (prevMoveType <= 1 && k_g0123 <= 1)
+                        if (prevMoveType <= 1 && nowMoveType <= 1)
                         {
                             // Line-to-line corner at last. alpha starts as the angle between the
                             // two directions: 0 for straight on, π for a full reversal. For a
@@ -662,17 +662,17 @@ namespace SOLBENEX
                                 OffsetLine(last.X, last.Y, now.X, now.Y, offset * prevOffsetDirection, out float oSt1aX2, out float oSt1aY2, out float oEn1aX2, out float oEn1aY2);
 
                                 // 現在の直線と次の直線の間のジグザグの角度計算
-                                float acalculation = GetAcuteAngle(
+                                float acuteAngle = GetAcuteAngle(
                                     oSt1aX, oSt1aY, oEn1aX, oEn1aY,
                                     oSt1aX2, oSt1aY2, oEn1aX2, oEn1aY2);
 
-                                if (!float.IsNaN(acalculation))
+                                if (!float.IsNaN(acuteAngle))
                                 {
                                     // The extension is offset × tan((π − angle)/4), with the angle
                                     // taken from GetAcuteAngle. Example: an angle of π/2 gives
                                     // tan(π/8) ≈ 0.414, so with offset 1 each segment is stretched
                                     // by about 0.414.
-                                    float extendLength = offset * (float)Math.Tan(0.25 * (Math.PI - acalculation));
+                                    float extendLength = offset * (float)Math.Tan(0.25 * (Math.PI - acuteAngle));
 
                                     this.ExtendLineEndPoint(oSt1aX, oSt1aY, oEn1aX, oEn1aY, extendLength, out float extendedEndX, out float extendedEndY);
                                     this.ExtendLineStartPoint(oSt1aX2, oSt1aY2, oEn1aX2, oEn1aY2, extendLength, out float extendedStartX, out float extendedStartY);
@@ -697,7 +697,7 @@ namespace SOLBENEX
                         //end for a cube（直線-直線） ---------------------------------
 
                         //for fan（直線-円 : 0cube 1fan / 2fan 3cube） ---------------------------------
-                        else if (prevMoveType <= 1 && k_g0123 <= 3)
+                        else if (prevMoveType <= 1 && nowMoveType <= 3)
                         {
                             // GetNormalを使用して法線ベクトルを取得
                             Vector2 normal1 = GetNormal(beforelast, last, offset, prevOffsetDirection);
@@ -710,16 +710,16 @@ namespace SOLBENEX
                             // under G41 gives 6, and a G03 arc under G41 gives 4.
                             PointF a2 = new PointF(last.X + normal1.X, last.Y + normal1.Y);
 
-                            bool isGCode = k_g0123 == 2;
+                            bool arcCW = nowMoveType == 2;
 
                             float offsetRadius;
-                            if (ArcOuterSideCheck(k_g0123, hisory_G41_G42))
+                            if (ArcOuterSideCheck(nowMoveType, nowOffsetDirection))
                                 offsetRadius = r + offset;
                             else
                                 offsetRadius = r - offset;
 
                             // オフセットされた線分と円弧の交点を計算
-                            if (IntersectLineAndArc(a1, a2, center, offsetRadius, isGCode, out fixedPoint, true))
+                            if (IntersectLineAndArc(a1, a2, center, offsetRadius, arcCW, out fixedPoint, true))
                             {
                                 // With lineToArc set, the intersection nearest the shifted line's
                                 // end is taken. It ends the waiting line and is kept as
@@ -732,15 +732,15 @@ namespace SOLBENEX
                         //end for fan（直線-円 : 0cube 1fan / 2fan 3cube） ---------------------------------
 
                         //for fan（円-直線 : 0cube 1fan / 2fan 3cube） ---------------------------------
-                        else if (prevMoveType <= 3 && k_g0123 <= 1)
+                        else if (prevMoveType <= 3 && nowMoveType <= 1)
                         {
-                            bool isGCode = prevMoveType == 2;
+                            bool arcCW = prevMoveType == 2;
 
                             float offsetRadius;
                             if (ArcOuterSideCheck(prevMoveType, prevOffsetDirection))
-                                offsetRadius = k_g0123_Offset + offset;
+                                offsetRadius = prevRadius + offset;
                             else
-                                offsetRadius = k_g0123_Offset - offset;
+                                offsetRadius = prevRadius - offset;
 
                             Vector2 normalNext = GetNormal(last, now, offset, prevOffsetDirection);
 
@@ -748,7 +748,7 @@ namespace SOLBENEX
                             PointF a2 = new PointF(now.X + normalNext.X, now.Y + normalNext.Y);
 
                             // オフセットされた線分と円弧の交点を計算
-                            if (IntersectLineAndArc(a1, a2, prevCenter, offsetRadius, isGCode, out fixedPoint, false))
+                            if (IntersectLineAndArc(a1, a2, prevCenter, offsetRadius, arcCW, out fixedPoint, false))
                                 output.AppendLine(prevGCodes + "X" + FormatCustom(fixedPoint.X)
                                                                 + "Y" + FormatCustom(fixedPoint.Y)
                                                                 + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
@@ -762,17 +762,17 @@ namespace SOLBENEX
                         {
                             // Arc into arc: each arc gets its own offset radius from its own
                             // motion direction and side.
-                            bool isGCode1 = prevMoveType == 2;
-                            bool isGCode2 = k_g0123 == 2;
+                            bool arcCW1 = prevMoveType == 2;
+                            bool arcCW2 = nowMoveType == 2;
 
                             float offsetRadius1;
                             if (ArcOuterSideCheck(prevMoveType, prevOffsetDirection))
-                                offsetRadius1 = k_g0123_Offset + offset;
+                                offsetRadius1 = prevRadius + offset;
                             else
-                                offsetRadius1 = k_g0123_Offset - offset;
+                                offsetRadius1 = prevRadius - offset;
 
                             float offsetRadius2;
-                            if (ArcOuterSideCheck(k_g0123, hisory_G41_G42))
+                            if (ArcOuterSideCheck(nowMoveType, nowOffsetDirection))
                                 offsetRadius2 = r + offset;
                             else
                                 offsetRadius2 = r - offset;
@@ -820,7 +820,7 @@ namespace SOLBENEX
                                 // Otherwise the two offset circles are intersected by
                                 // IntersectArcs, and an error comment is written when that reports
                                 // false.
-                                if (IntersectArcs(prevCenter, offsetRadius1, isGCode1, center, offsetRadius2, isGCode2, out fixedPoint))
+                                if (IntersectArcs(prevCenter, offsetRadius1, arcCW1, center, offsetRadius2, arcCW2, out fixedPoint))
                                     output.AppendLine(prevGCodes + "X" + FormatCustom(fixedPoint.X)
                                                                     + "Y" + FormatCustom(fixedPoint.Y)
                                                                     + (Math.Abs(prevCenter.X - lastOffsetpoint.X) > 1e-6 ? "I" + FormatCustom(prevCenter.X - lastOffsetpoint.X) : "")
@@ -835,8 +835,8 @@ namespace SOLBENEX
 
                         // The current block becomes the waiting move: its G codes, other words and
                         // comments are written with its end point on the next motion block.
-                        prevGCodes = nowKVClastOffsetG;
-                        pendingTail = otherKV + comments_;
+                        prevGCodes = nowGCodes;
+                        pendingTail = otherKV + commentText;
                     }
 
 
@@ -845,13 +845,13 @@ namespace SOLBENEX
                     else//はじめ
                     {
                         // オフセット開始行は次の行で出力
-                        prevGCodes = nowKVClastOffsetG;
+                        prevGCodes = nowGCodes;
                         // First compensated motion block: nothing is written yet. Its G codes, its
                         // words and a (G41) or (G42) marker wait until the next block fixes where
                         // the compensated start ends.
-                        pendingTail = otherKV + comments_ + (hisory_G41_G42 == 1 ? "(G41)" : "(G42)");
+                        pendingTail = otherKV + commentText + (nowOffsetDirection == 1 ? "(G41)" : "(G42)");
 
-                        isKeyVlaue = true;
+                        offsetStarted = true;
                     }
                 }
 
@@ -861,28 +861,28 @@ namespace SOLBENEX
                     // its upper-cased words with spaces dropped. Example: "m03 s1000 (on)" becomes
                     // "M03S1000(ON)", and a blank line stays blank.
                     // A line with no word or comment, such as "%", is kept as it stands.
-                    if (otherKV + comments_ == "")
+                    if (otherKV + commentText == "")
                         output.AppendLine(line);
                     else
-                        output.AppendLine(otherKV + comments_);
-                    insertWrite = false;
+                        output.AppendLine(otherKV + commentText);
+                    advanceHistory = false;
                 }
 
-                if (insertWrite)
+                if (advanceHistory)
                 {
                     // Only blocks that were written or held as moves shift the history. The three
                     // end points, the arc center, the motion type, the side and the last
-                    // compensated point advance together, and k_g0123_Offset keeps the radius of
+                    // compensated point advance together, and prevRadius keeps the radius of
                     // the latest arc.
                     beforelast = last;
                     last = now;
                     prevCenter = center;
-                    prevMoveType = k_g0123;
-                    prevOffsetDirection = hisory_G41_G42;
+                    prevMoveType = nowMoveType;
+                    prevOffsetDirection = nowOffsetDirection;
                     lastOffsetpoint = fixedPoint;
 
-                    if (k_g0123 == 2 || k_g0123 == 3)
-                        k_g0123_Offset = r;
+                    if (nowMoveType == 2 || nowMoveType == 3)
+                        prevRadius = r;
                 }
             }
 
@@ -910,13 +910,13 @@ namespace SOLBENEX
         //-- 直線と直線の判定　 終了--
 
         //--円　始め --
-        private bool ArcOuterSideCheck(int g01234, int offsetDirection)
+        private bool ArcOuterSideCheck(int arcMoveType, int offsetDirection)
         {
             // The tool is outside an arc when the compensation side faces away from the center:
             // left (1) on a clockwise G02, or right (-1) on a counter-clockwise G03. Callers then
             // use radius + offset.
-            if (g01234 == 2) return offsetDirection == 1; // G02 CW
-            if (g01234 == 3) return offsetDirection == -1; // G03 CCW
+            if (arcMoveType == 2) return offsetDirection == 1; // G02 CW
+            if (arcMoveType == 3) return offsetDirection == -1; // G03 CCW
             return false; // 直線（G01）などはそもそもこのメソッドは通らない想定！
         }
 

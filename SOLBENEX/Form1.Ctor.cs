@@ -49,7 +49,7 @@ namespace SOLBENEX
         //CAM
         private string sDXFfileName = "", sSavefileName = "";
         private bool bDragStart, bottan1ON;
-        private int dotLen;
+        private int fileKind;
         private List<DXFdata> LdxfOffset;
         private bool preXChecked, preYChecked, preAChecked;
         private readonly float PIs180I = (float)(Math.PI / 180.0);
@@ -90,8 +90,8 @@ namespace SOLBENEX
             if (args.Length > 1 && System.IO.File.Exists(args[1]))
             {
                 sDXFfileName = args[1];
-                dotLen = FileCheck(sDXFfileName);
-                bDragStart = dotLen == 2;   //DXF は Load で変換、それ以外はテキストとして開く
+                fileKind = FileCheck(sDXFfileName);
+                bDragStart = fileKind == 2;   //DXF は Load で変換、それ以外はテキストとして開く
                 if (!bDragStart) textBox1.Text = System.IO.File.ReadAllText(sDXFfileName, Encoding.GetEncoding(932));
             }
         }

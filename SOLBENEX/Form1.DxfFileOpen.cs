@@ -33,7 +33,7 @@ namespace SOLBENEX
         public void DxfFileOpen (string sFileName)
         {
             //DXFファイルを開く
-            if (sFileName == "" || dotLen != 2) return;
+            if (sFileName == "" || fileKind != 2) return;
             // iFor serves both as the count of whole 10-degree steps and as the loop counter, and
             // the arc code reads its value after the loop ends, so it must stay a single variable
             // shared by both roles.

@@ -33,11 +33,11 @@ namespace SOLBENEX
                 this.sDXFfileName = "";
             }
             this.buttonOLsD.Visible = false;
-            this.dotLen = FileCheck(this.sDXFfileName);
-            if (this.dotLen == 2)
+            this.fileKind = FileCheck(this.sDXFfileName);
+            if (this.fileKind == 2)
             {
-                DialogResult num1 = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num1 == DialogResult.Yes)
+                DialogResult convertReply = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (convertReply == DialogResult.Yes)
                 {
                     this.bottan1ON = true;
                     if (this.tabControl1.SelectedTab == this.tabPage8)
@@ -145,11 +145,11 @@ namespace SOLBENEX
                 this.sDXFfileName = "";
             }
             this.Text = "LGrbl - " + Path.GetFileName(this.sDXFfileName);
-            this.dotLen = FileCheck(this.sDXFfileName);
-            if (this.dotLen == 2)
+            this.fileKind = FileCheck(this.sDXFfileName);
+            if (this.fileKind == 2)
             {
-                DialogResult num1 = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (num1 == DialogResult.Yes)
+                DialogResult convertReply = MessageBox.Show("DXFデータに対して、\r\n変換 を実行しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (convertReply == DialogResult.Yes)
                 {
                     this.bottan1ON = true;
                     if (this.tabControl1.SelectedTab == this.tabPage8)
@@ -162,7 +162,7 @@ namespace SOLBENEX
                 else
                     this.Graphic_OpenTK_DXF();
             }
-            else if (this.dotLen == 1)
+            else if (this.fileKind == 1)
             {
                 this.textBox1.Clear();
                 try

@@ -33,7 +33,7 @@ namespace SOLBENEX
             GL.LoadMatrix(ref view);
 
             //読み込んだ DXF (ピンクを先に)
-            if (sDXFfileName != "" && dotLen == 2)
+            if (sDXFfileName != "" && fileKind == 2)
             {
                 if (iViewG17_19 == 18) DxfOpenPinkG18(sDXFfileName);
                 else if (iViewG17_19 == 19) DxfOpenPinkG19(sDXFfileName);

@@ -98,10 +98,10 @@ namespace SOLBENEX
 
                         this.Text = "LGrbl - " + Path.GetFileName(sDXFfileName);
 
-                        // dotLen keeps the FileCheck result. Any value other than 2 makes the
+                        // fileKind keeps the FileCheck result. Any value other than 2 makes the
                         // method show the file's raw text instead of converting it.
-                        dotLen = FileCheck(sDXFfileName);
-                        if (dotLen != 2)
+                        fileKind = FileCheck(sDXFfileName);
+                        if (fileKind != 2)
                         {
                             /////////////////////Dxfテキの表示
 

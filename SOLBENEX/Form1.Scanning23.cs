@@ -262,8 +262,8 @@ namespace SOLBENEX
                     if (openFileDialog1.ShowDialog() != DialogResult.OK) return null;
                     sDXFfileName = openFileDialog1.FileName;
                     this.Text = "LGrbl - " + Path.GetFileName(sDXFfileName);
-                    dotLen = FileCheck(sDXFfileName);
-                    if (dotLen != 2)
+                    fileKind = FileCheck(sDXFfileName);
+                    if (fileKind != 2)
                     {
                         textBox1.Clear();
                         using (StreamReader sr2 = new StreamReader(sDXFfileName, System.Text.Encoding.GetEncoding(932)))

@@ -163,7 +163,7 @@ namespace SOLBENEX.Tests
                     doc.Save(file);
                     Pump();
                     Harness.Set(form, "sDXFfileName", file);
-                    Harness.Set(form, "dotLen", 2);
+                    Harness.Set(form, "fileKind", 2);
                     Harness.Get<netDxf.DxfDocument>(form, "dxfAText").Entities.Add(new netDxf.Entities.Line(new netDxf.Vector2(0, -50), new netDxf.Vector2(100, -50)));
                     Harness.Get<List<DXFdata>>(form, "LdxfOffset").Add(new DXFdata(1, 0, -100, 100, -100, 0, 0, 0, 0, 0));
                     Harness.Call(form, "Graphic_OpenTK_DXF");   // zoom 1: ±200 in height
@@ -200,7 +200,7 @@ namespace SOLBENEX.Tests
                 {
                     Pump();
                     Harness.Set(form, "sDXFfileName", file);
-                    Harness.Set(form, "dotLen", 2);
+                    Harness.Set(form, "fileKind", 2);
                     Harness.Call(form, "Graphic_OpenTK_DXF");   // zoom 1: ±200 in height
                     var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
                     Func<int, int, byte[]> at = (x, y) => Pixel(gl, gl.Width / 2 + x * gl.Height / 400, gl.Height / 2 + y * gl.Height / 400);

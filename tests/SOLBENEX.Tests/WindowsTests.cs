@@ -109,7 +109,7 @@ namespace SOLBENEX.Tests
                     doc.Entities.Add(new netDxf.Entities.Line(new netDxf.Vector2(0, -90), new netDxf.Vector2(0, 90)));
                     doc.Save(file);
                     Harness.Set(form, "sDXFfileName", file);
-                    Harness.Set(form, "dotLen", 2);
+                    Harness.Set(form, "fileKind", 2);
                     var gl = Harness.Control<OpenTK.GLControl>(form, "glControl1");
                     // zoom 1: 高さ ±200、X+50 は高さの 1/8 だけ右
                     int x = gl.Width / 2 + gl.Height / 8, y = gl.Height / 2 + gl.Height / 10;
