@@ -48,10 +48,10 @@ namespace SOLBENEX
             bool posX = false, posY = false, posZ = false;
             bool posI = false, posJ = false, posK = false, posR = false;
             int G0 = 0;
-            float chord, maxL, perpX, perpY;
+            float chord, apothem, perpX, perpY;
             float Gxx = 0, Gyy = 0, Grr = 0;
             string NCend = "";
-            float degStart, degEnd, totalDeg, DIVGen;
+            float degStart, degEnd, zStep, DIVGen;
             int divGeneration = 0;
             int kasa;
             bool dBX = true, dBY = true, dBZ = true;
@@ -570,9 +570,9 @@ namespace SOLBENEX
                                     else if (R > 0)
                                     {
                                         chord = (float)Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5); // 直線距離
-                                        maxL = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
-                                        perpX = (X - X1) * (maxL / chord);
-                                        perpY = (Y - Y1) * (maxL / chord);  // 中心から線分までの垂直線分
+                                        apothem = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
+                                        perpX = (X - X1) * (apothem / chord);
+                                        perpY = (Y - Y1) * (apothem / chord);  // 中心から線分までの垂直線分
 
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1 + perpY, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1 - perpX, 2);
@@ -580,9 +580,9 @@ namespace SOLBENEX
                                     else
                                     {
                                         chord = (float)Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5); // 直線距離
-                                        maxL = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
-                                        perpX = (X - X1) * (maxL / chord);
-                                        perpY = (Y - Y1) * (maxL / chord);// 中心から線分までの垂直線分
+                                        apothem = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
+                                        perpX = (X - X1) * (apothem / chord);
+                                        perpY = (Y - Y1) * (apothem / chord);// 中心から線分までの垂直線分
 
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1 - perpY, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1 + perpX, 2);
@@ -599,9 +599,9 @@ namespace SOLBENEX
                                     else if (R > 0)
                                     {
                                         chord = (float)Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5); // 直線距離
-                                        maxL = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
-                                        perpX = (X - X1) * (maxL / chord);
-                                        perpY = (Y - Y1) * (maxL / chord);// 中心から線分までの垂直線分
+                                        apothem = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
+                                        perpX = (X - X1) * (apothem / chord);
+                                        perpY = (Y - Y1) * (apothem / chord);// 中心から線分までの垂直線分
 
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1 - perpY, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1 + perpX, 2);
@@ -609,9 +609,9 @@ namespace SOLBENEX
                                     else
                                     {
                                         chord = (float)Math.Pow((Math.Pow((X - X1), 2) + Math.Pow((Y - Y1), 2)), 0.5); // 直線距離
-                                        maxL = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
-                                        perpX = (X - X1) * (maxL / chord);
-                                        perpY = (Y - Y1) * (maxL / chord);  // 中心から線分までの垂直線分
+                                        apothem = (float)Math.Pow((Math.Pow(R, 2) - Math.Pow((0.5f * chord), 2)), 0.5); // 中心から線分まで距離
+                                        perpX = (X - X1) * (apothem / chord);
+                                        perpY = (Y - Y1) * (apothem / chord);  // 中心から線分までの垂直線分
 
                                         Gxx = (float)Math.Round(0.5f * (X - X1) + X1 + perpY, 2);
                                         Gyy = (float)Math.Round(0.5f * (Y - Y1) + Y1 - perpX, 2);
@@ -671,16 +671,16 @@ namespace SOLBENEX
                                 {
                                     divGeneration = (int)((360 - degEnd + degStart) * 3.14159F / 180 / DIVGen);
                                 }
-                                totalDeg = (Z - Z1) / divGeneration;
-                                if (totalDeg != 0)
+                                zStep = (Z - Z1) / divGeneration;
+                                if (zStep != 0)
                                 {
                                     if (divGeneration != 0)
                                     {
-                                        NCend = "G01X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 - DIVGen) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 - DIVGen) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + totalDeg).ToString()) + "\n";
+                                        NCend = "G01X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 - DIVGen) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 - DIVGen) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + zStep).ToString()) + "\n";
                                         kasa = 2;
                                         while (kasa < divGeneration)       // 残りの分割
                                         {
-                                            NCend += "X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 - DIVGen * kasa) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 - DIVGen * kasa) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + (totalDeg * kasa)).ToString()) + "\n";
+                                            NCend += "X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 - DIVGen * kasa) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 - DIVGen * kasa) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + (zStep * kasa)).ToString()) + "\n";
                                             kasa = kasa + 1;
                                         }
                                         NCend += "X" + numerical_check(1, X.ToString()) + "Y" + numerical_check(1, Y.ToString()) + "Z" + numerical_check(1, Z.ToString());   // 終点座標
@@ -727,16 +727,16 @@ namespace SOLBENEX
                                 {
                                     divGeneration = (int)((360 + degEnd - degStart) * 3.14159F / 180 / DIVGen);
                                 }
-                                totalDeg = (Z - Z1) / divGeneration;
-                                if (totalDeg != 0)
+                                zStep = (Z - Z1) / divGeneration;
+                                if (zStep != 0)
                                 {
                                     if (divGeneration != 0)
                                     {
-                                        NCend = "G01X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 + DIVGen) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 + DIVGen) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + totalDeg).ToString()) + "\n";
+                                        NCend = "G01X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 + DIVGen) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 + DIVGen) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + zStep).ToString()) + "\n";
                                         kasa = 2;
                                         while (kasa < divGeneration)       // 残りの分割
                                         {
-                                            NCend += "X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 + DIVGen * kasa) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 + DIVGen * kasa) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + (totalDeg * kasa)).ToString()) + "\n";
+                                            NCend += "X" + numerical_check(1, (Grr * (float)Math.Cos(degStart * 3.14159F / 180 + DIVGen * kasa) + Gxx).ToString()) + "Y" + numerical_check(1, (Grr * (float)Math.Sin(degStart * 3.14159F / 180 + DIVGen * kasa) + Gyy).ToString()) + "Z" + numerical_check(1, (Z1 + (zStep * kasa)).ToString()) + "\n";
                                             kasa = kasa + 1;
                                         }
                                         NCend += "X" + numerical_check(1, X.ToString()) + "Y" + numerical_check(1, Y.ToString()) + "Z" + numerical_check(1, Z.ToString());   // 終点座標
@@ -871,7 +871,7 @@ namespace SOLBENEX
             return NCcomb.Replace("\n", "\r\n");
         }
 
-        private string numerical_check(int count_i, string numerical)
+        private string numerical_check(int keepDot, string numerical)
         {
             if (Math.Abs(float.Parse(numerical)) <= 0.0001)
             {
@@ -892,7 +892,7 @@ namespace SOLBENEX
                 {
                     if (Mid_A(numerical, decA1 + 1, 3) == "000")
                     {
-                        if (count_i == 1) numerical = String.Format("{0:f0}", float.Parse(numerical)) + "."; else  numerical = String.Format("{0:f0}", float.Parse(numerical));
+                        if (keepDot == 1) numerical = String.Format("{0:f0}", float.Parse(numerical)) + "."; else  numerical = String.Format("{0:f0}", float.Parse(numerical));
                     }
                     else if (Mid_A(numerical, decA1 + 2, 2) == "00")
                     {

@@ -65,17 +65,17 @@ namespace SOLBENEX
             float preX = 0; //前回出力した座標（回転後）
             float preY = 0;
             float preR = 0;
-            // besetX/Y/R are the rotated copy of the current position that is actually written
+            // rotX/Y/R are the rotated copy of the current position that is actually written
             // out.
-            float besetX = 0;
-            float besetY = 0;
-            float besetR = 0;
-            float XXX = 0;
-            float YYY = 0;
+            float rotX = 0;
+            float rotY = 0;
+            float rotR = 0;
+            float iOff = 0;
+            float jOff = 0;
             float RIJ = 0;
             float RI = 0;
             float RR = 0;
-            float UNUSED = 0;
+            float codeNum = 0;
             //出力用
             string tX = "";
             string tY = "";
@@ -100,14 +100,14 @@ namespace SOLBENEX
             bool XIJ_ON = true; //絶対:XIJ_ON,相対:!XIJ_ON
             bool gokan_flag = false; //行内で命令を処理したか
 
-            bool arcIJR = false; //G15 G92 G54-59ならTrue（XYZを必ず出力）
+            bool forceXYZ = false; //G15 G92 G54-59ならTrue（XYZを必ず出力）
 
             int Gmode = 0; //トレースする軌跡のモードの判定
-            float Dااrad = 0; //回転シマスタンス
+            float rotDeg = 0; //回転シマスタンス
             // The angle is in degrees: the setting plus 90. A setting of "0" rotates by 90°, and
             // "-90" gives 0, which skips rotation entirely. float.Parse throws if the setting is
             // not a number.
-            Dااrad = float.Parse(SOLBENEX.Properties.Settings.Default.D_F1tSA) + 90;
+            rotDeg = float.Parse(SOLBENEX.Properties.Settings.Default.D_F1tSA) + 90;
 
             //計算できない円弧指定ELSEこの時点適応
             float Sx = 0;
@@ -353,11 +353,11 @@ namespace SOLBENEX
                         {
                             if (kaiperiod == 0)
                             {
-                                XXX = float.Parse(tmpNum) * 0.001f;
+                                iOff = float.Parse(tmpNum) * 0.001f;
                             }
                             else
                             {
-                                XXX = float.Parse(tmpNum);
+                                iOff = float.Parse(tmpNum);
                             }
                         }
                         catch
@@ -379,11 +379,11 @@ namespace SOLBENEX
                         {
                             if (kaiperiod == 0)
                             {
-                                YYY = float.Parse(tmpNum) * 0.001f;
+                                jOff = float.Parse(tmpNum) * 0.001f;
                             }
                             else
                             {
-                                YYY = float.Parse(tmpNum);
+                                jOff = float.Parse(tmpNum);
                             }
                         }
                         catch
@@ -458,60 +458,60 @@ namespace SOLBENEX
                         try
                         {
                             // The number is parsed as a float, so "G01" and "G1" both match 1.
-                            UNUSED = float.Parse(tmpNum);
-                            if (UNUSED == 0)
+                            codeNum = float.Parse(tmpNum);
+                            if (codeNum == 0)
                             {
                                 tG = tG + "G00";
                                 Gmode = 0;
-                                arcIJR = false;
+                                forceXYZ = false;
                             }
-                            else if (UNUSED == 1)
+                            else if (codeNum == 1)
                             {
                                 tG = tG + "G01";
                                 Gmode = 1;
-                                arcIJR = false;
+                                forceXYZ = false;
                             }
-                            else if (UNUSED == 2)
+                            else if (codeNum == 2)
                             {
                                 tG = tG + "G02";
                                 Gmode = 2;
-                                arcIJR = false;
+                                forceXYZ = false;
 
                             }
-                            else if (UNUSED == 3)
+                            else if (codeNum == 3)
                             {
                                 tG = tG + "G03";
                                 Gmode = 3;
-                                arcIJR = false;
+                                forceXYZ = false;
                             }
-                            else if (UNUSED == 92)
+                            else if (codeNum == 92)
                             {
                                 tG = tG + "G92";
-                                arcIJR = true;
+                                forceXYZ = true;
                             }
-                            else if (54 <= UNUSED && UNUSED <= 59)
+                            else if (54 <= codeNum && codeNum <= 59)
                             {
-                                tG = tG + "G" + UNUSED.ToString();
-                                arcIJR = true;
+                                tG = tG + "G" + codeNum.ToString();
+                                forceXYZ = true;
                             }
-                            else if (UNUSED == 15)
+                            else if (codeNum == 15)
                             {
                                 tG = tG + "G15";
-                                arcIJR = true;
+                                forceXYZ = true;
                             }
                             else
                             {
-                                if (UNUSED == 90)
+                                if (codeNum == 90)
                                 {
                                     XIJ_ON = true;
                                 }
-                                else if (UNUSED == 91)
+                                else if (codeNum == 91)
                                 {
                                     XIJ_ON = false;
-                                    UNUSED = 90;
+                                    codeNum = 90;
                                 }
                                 // With forceDot false no point is appended, so "G17" stays "G17".
-                                tG = tG + "G" + numerical_check(false, UNUSED.ToString());
+                                tG = tG + "G" + numerical_check(false, codeNum.ToString());
                             }
                         }
                         catch
@@ -529,7 +529,7 @@ namespace SOLBENEX
                         i++;
                         try
                         {
-                            UNUSED = float.Parse(tmpNum);
+                            codeNum = float.Parse(tmpNum);
                             tO = "O" + tmpNum;
                         }
                         catch
@@ -586,8 +586,8 @@ namespace SOLBENEX
                             // the centre is given by I/J.
                             if (X == oldX && Y == oldY && I_flag)
                             {
-                                Sx = oldX + XXX;
-                                Sy = oldY + YYY;
+                                Sx = oldX + iOff;
+                                Sy = oldY + jOff;
                             }
                             else if (X == oldX && Y == oldY && !I_flag)
                             {
@@ -602,8 +602,8 @@ namespace SOLBENEX
                             }
                             else if (I_flag) //IJで円中心座標が取れる
                             {
-                                Sx = oldX + XXX;
-                                Sy = oldY + YYY;
+                                Sx = oldX + iOff;
+                                Sy = oldY + jOff;
                             }
                             else if (R_flag) //Ｒで部分座標が取れる
                             {
@@ -713,12 +713,12 @@ namespace SOLBENEX
                         }
                         // Only the copies are rotated, so X, Y and R stay unrotated for
                         // incremental words and for the next arc's start point.
-                        besetX = X;
-                        besetY = Y;
-                        besetR = R;
+                        rotX = X;
+                        rotY = Y;
+                        rotR = R;
 
                         /*+++++++++++回転アフィンNCですの++++++++++++*/
-                        if (Dااrad != 0) PointAffine_Zrote(ref besetX, ref besetY, ref besetR, Dااrad);
+                        if (rotDeg != 0) PointAffine_Zrote(ref rotX, ref rotY, ref rotR, rotDeg);
                         /*++++++++++++++++++++++++++++++++++++++++++++*/
 
                         if (Gmode >= 2)
@@ -728,27 +728,27 @@ namespace SOLBENEX
                             // left out.
                             float OFFx = Sx;
                             float OFFy = Sy;
-                            float OFFz = besetR;
-                            if (Dااrad != 0) PointAffine_Zrote(ref OFFx, ref OFFy, ref OFFz, Dااrad);
+                            float OFFz = rotR;
+                            if (rotDeg != 0) PointAffine_Zrote(ref OFFx, ref OFFy, ref OFFz, rotDeg);
                             if (OFFx - preX > 0.0005f || OFFx - preX < -0.0005f) tI = "I" + numerical_check(true, (OFFx - preX).ToString());
                             if (OFFy - preY > 0.0005f || OFFy - preY < -0.0005f) tJ = "J" + numerical_check(true, (OFFy - preY).ToString());
                         }
 
                         // Under G92, G54–G59 or G15 an axis is written whenever it was given, even
                         // if unchanged, so the coordinate setting keeps its operands.
-                        if (arcIJR == true) //G15 G92 G54-59
+                        if (forceXYZ == true) //G15 G92 G54-59
                         {
-                            if (X_flag || !(besetX == preX)) tX = "X" + numerical_check(true, besetX.ToString());
-                            if (Y_flag || !(besetY == preY)) tY = "Y" + numerical_check(true, besetY.ToString());
-                            if (Z_flag || !(besetR == preR)) tZ = "Z" + numerical_check(true, besetR.ToString());
+                            if (X_flag || !(rotX == preX)) tX = "X" + numerical_check(true, rotX.ToString());
+                            if (Y_flag || !(rotY == preY)) tY = "Y" + numerical_check(true, rotY.ToString());
+                            if (Z_flag || !(rotR == preR)) tZ = "Z" + numerical_check(true, rotR.ToString());
                         }
                         else //XYZd空白補間
                         {
                             // Otherwise an axis is written only when its rotated value changed
                             // since the last output line.
-                            if (!(besetX == preX)) tX = "X" + numerical_check(true, besetX.ToString());
-                            if (!(besetY == preY)) tY = "Y" + numerical_check(true, besetY.ToString());
-                            if (!(besetR == preR)) tZ = "Z" + numerical_check(true, besetR.ToString());
+                            if (!(rotX == preX)) tX = "X" + numerical_check(true, rotX.ToString());
+                            if (!(rotY == preY)) tY = "Y" + numerical_check(true, rotY.ToString());
+                            if (!(rotR == preR)) tZ = "Z" + numerical_check(true, rotR.ToString());
                         }
                     }
 
@@ -774,13 +774,13 @@ namespace SOLBENEX
                         oldX = X;
                         oldY = Y;
                         oldR = R;
-                        preX = besetX;
-                        preY = besetY;
-                        preR = besetR;
+                        preX = rotX;
+                        preY = rotY;
+                        preR = rotR;
                         // Flags and offsets are cleared so they do not carry into the next line;
                         // the R radius only matters while R_flag is set.
                         X_flag = Y_flag = Z_flag = I_flag = J_flag = K_flag = R_flag = false;
-                        XXX = YYY = RIJ = 0;
+                        iOff = jOff = RIJ = 0;
                         ////////////////////////NC生成初期化
                     }
                 } //改行→位置合わせ
