@@ -52,9 +52,9 @@ namespace SOLBENEX
             string strO, strC;
             int L_nPass, F_nFre, nPass;
             float Dw;
-            bool offN, ofst;
+            bool offN, originFound;
             float offX;
-            int offLac;
+            int laserPower;
             // NCprXY is the current chain end during linking and the start of the current loop
             // during output. cNCprXY is the previous chain end, used to choose the next chain.
             // eNCprXY holds an arc centre kept for a deferred move.
@@ -191,9 +191,9 @@ namespace SOLBENEX
             Properties.Settings.Default.D_F1tMovY = F1tMovY.Text;
             icx = 0;
             icy = 0;
-            // ofst becomes true once an origin circle has set the offset. It also stops the main
+            // originFound becomes true once an origin circle has set the offset. It also stops the main
             // circle loop, so circles are never added twice.
-            ofst = false;  ///原点情報の移動済み情報
+            originFound = false;  ///原点情報の移動済み情報
 
             //////原点位置が「原点レイヤー」にある場合は、取込みcsvのP2相対位置になるように
             //////「原点レイヤー」が円の場合は、RawDxfデータの原点を算出し、P2の座標になるよう移動
@@ -204,7 +204,7 @@ namespace SOLBENEX
                 // two half arcs, shifted by the origin offset once it is found.
                 foreach (var ci in dxf.Entities.Circles)
                 {
-                    if (ci.Layer.Name.Contains(Properties.Settings.Default.D_tOriginName) && !ofst)
+                    if (ci.Layer.Name.Contains(Properties.Settings.Default.D_tOriginName) && !originFound)
                     {
                         // The offset is the negated centre, so that centre lands on (0,0). A
                         // centre at (12.5, -3) stores -12.50000 and 3.00000. A coordinate within
@@ -219,7 +219,7 @@ namespace SOLBENEX
                         // Circles added before this one are shifted by the same offset now.
                         foreach (var d in Ld) { d.sx += icx; d.sy += icy; d.ex += icx; d.ey += icy; d.cx += icx; d.cy += icy; }
 
-                        ofst = true;
+                        originFound = true;
                     }
                     else
                     {
@@ -243,7 +243,7 @@ namespace SOLBENEX
 
                 // No matching circle: the user is told and both stored offsets become 0. icx and
                 // icy also stay 0 from their initial values.
-                if (!ofst)
+                if (!originFound)
                 {
                     MessageBox.Show("原点レイヤ名： " + Properties.Settings.Default.D_tOriginName + " の円がありませんでした。");
                     Properties.Settings.Default.D_F1tMovX = "0";
@@ -528,7 +528,7 @@ namespace SOLBENEX
             // because the origin-layer loop has already added the other circles.
             foreach (var ci in dxf.Entities.Circles)
             {
-                if (!ofst)
+                if (!originFound)
                 {
                     xs1 = (Math.Abs(ci.Center.X) <= 0.000001 ? 0f : (float)ci.Center.X);
                     ys1 = (Math.Abs(ci.Center.Y) <= 0.000001 ? 0f : (float)ci.Center.Y);
@@ -563,17 +563,17 @@ namespace SOLBENEX
                 {
                     // Laser power below 2 is refused with a message and replaced by 50. Text that
                     // does not parse also becomes 50, without a message.
-                    offLac = int.Parse(textBoxCAM_L.Text);
-                    if (offLac < 2)
+                    laserPower = int.Parse(textBoxCAM_L.Text);
+                    if (laserPower < 2)
                     {
                         MessageBox.Show("レーザ出力　は　2 ( ～1000 )　を超えて下さい");
-                        offLac = 50;
+                        laserPower = 50;
                         textBoxCAM_L.Text = "50";
                     }
                 }
                 catch
                 {
-                    offLac = 50;
+                    laserPower = 50;
                     textBoxCAM_L.Text = "50";
                 }
 
@@ -650,17 +650,17 @@ namespace SOLBENEX
                 // A-suffixed boxes.
                 try
                 {
-                    offLac = int.Parse(textBoxCAM_LA.Text);
-                    if (offLac < 2)
+                    laserPower = int.Parse(textBoxCAM_LA.Text);
+                    if (laserPower < 2)
                     {
                         MessageBox.Show("レーザ出力　は　2 ( ～1000 )　を超えて下さい");
-                        offLac = 50;
+                        laserPower = 50;
                         textBoxCAM_LA.Text = "50";
                     }
                 }
                 catch
                 {
-                    offLac = 50;
+                    laserPower = 50;
                     textBoxCAM_LA.Text = "50";
                 }
 
@@ -724,7 +724,7 @@ namespace SOLBENEX
             }
 
             // Pass count copied for the output loops of all three branches.
-            int n_L_nPassOffset = L_nPass;
+            int passCount = L_nPass;
             // Header: absolute mode with a starting feed, then G92 declares the current position
             // to be X0 Y0. Footer: laser off, rapid back to X0 Y0, program end.
             strO = "G90F100\r\nG92X0Y0\r\n";
@@ -1269,7 +1269,7 @@ namespace SOLBENEX
                 {
                     // Each pass starts with a "( PASS-n )" line and walks the whole of Ldp from
                     // its first element.
-                    while (nPass < n_L_nPassOffset)
+                    while (nPass < passCount)
                     {
                         nPass++;
                         NCprB += "( PASS-" + nPass + " )\r\n";
@@ -1309,7 +1309,7 @@ namespace SOLBENEX
                                     NCprB += string.Format("M5\r\nG00X{0:0.0##}", Ldp[j].ex)
                                          + string.Format("Y{0:0.0##}", Ldp[j].ey) + "\r\n"
                                          + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                                         + "G01S" + offLac + "M3\r\n";
+                                         + "G01S" + laserPower + "M3\r\n";
                                     n2 = false;
                                 }
                             }
@@ -1327,10 +1327,10 @@ namespace SOLBENEX
                                     NCprXY.Y = Ldp[j].sy;
                                 }
 
-                                // Dwell if one is set, then laser on at power offLac with M3,
+                                // Dwell if one is set, then laser on at power laserPower with M3,
                                 // before the first cut.
                                 NCprB += ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "");
-                                NCprB += "G01S" + offLac + "M3\r\n";
+                                NCprB += "G01S" + laserPower + "M3\r\n";
 
                                 if (Ldp[j].lac == 0)
                                 {
@@ -1786,7 +1786,7 @@ namespace SOLBENEX
                         NCprB += string.Format("M5\r\nG00X{0:0.0##}", zx1)
                                           + string.Format("Y{0:0.0##}", zy1) + "\r\n"
                             + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                            + "G01S" + offLac + "M3\r\n"
+                            + "G01S" + laserPower + "M3\r\n"
                             + string.Format("G01X{0:0.0##}", (float)zx2)
                             + string.Format("Y{0:0.0##}", (float)zy2) + string.Format("F{0}", F_nFre);
                     }
@@ -1802,7 +1802,7 @@ namespace SOLBENEX
                             string.Format("G00X{0:0.0##}", zx1)
                             + string.Format("Y{0:0.0##}", zy1) + "\r\n"
                             + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                            + "G01S" + offLac + "M3\r\n"
+                            + "G01S" + laserPower + "M3\r\n"
                             + string.Format("G0{0}", Ldn[1].lac) + string.Format("X{0:0.0##}", (float)zx2)
                             + string.Format("Y{0:0.0##}", (float)zy2)
                             + (((float)(Ldn[1].cx - zx1)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(Ldn[1].cx - zx1)))
@@ -2051,7 +2051,7 @@ namespace SOLBENEX
 
                 try
                 {
-                    while (nPass < n_L_nPassOffset)
+                    while (nPass < passCount)
                     {
                         nPass++;
                         NCprB += "( PASS-" + nPass + " )\r\n";
@@ -2082,7 +2082,7 @@ namespace SOLBENEX
                                     NCprB += string.Format("M5\r\nG00X{0:0.0##}", Ldp[j].ex)
                                          + string.Format("Y{0:0.0##}", Ldp[j].ey) + "\r\n"
                                          + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                                         + "G01S" + offLac + "M3\r\n";
+                                         + "G01S" + laserPower + "M3\r\n";
                                     n2 = false;
                                 }
                             }
@@ -2100,7 +2100,7 @@ namespace SOLBENEX
                                 }
                                 NCprB += ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "");
 
-                                NCprB += "G01S" + offLac + "M3\r\n";
+                                NCprB += "G01S" + laserPower + "M3\r\n";
 
                                 if (Ldp[j].lac <= 1)
                                 {
@@ -2484,13 +2484,13 @@ namespace SOLBENEX
 
                 try
                 {
-                    while (nPass < n_L_nPassOffset)
+                    while (nPass < passCount)
                     {
                         nPass++;
                         NCprB += "( PASS-" + nPass + " )\r\n";
 
                         // Every lac 0 rapid turns the laser off, moves with G00, dwells if set,
-                        // and turns the laser on at offLac. Lac 1 cuts with G01, and arcs cut with
+                        // and turns the laser on at laserPower. Lac 1 cuts with G01, and arcs cut with
                         // G02/G03; each cut carries the feed.
                         for (int j = 0; j < Ldn.Count; j++)
                         {
@@ -2501,7 +2501,7 @@ namespace SOLBENEX
                                 NCprB += "M5\r\nG0" + Ldn[j].lac + string.Format("X{0:0.0##}", Ldn[j].ex)
                                  + string.Format("Y{0:0.0##}", Ldn[j].ey) + "\r\n"
                                  + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                                 + "G01S" + offLac + "M3\r\n";
+                                 + "G01S" + laserPower + "M3\r\n";
                             }
                             else if (Ldn[j].lac == 1)
                             {

@@ -47,7 +47,7 @@ namespace SOLBENEX
             if (radioButtonCSm.Checked) starts = starts.OrderBy(c => c.r).ToList();
             else if (radioButtonOri.Checked) starts = starts.OrderBy(c => Distance1(c.cx, c.cy)).ToList();
 
-            CamValues(textBoxCAM_L, textBoxCAM_F, textBoxCAM_Ps, textBoxCAM_Dw, out int offLac, out float F_nFre, out int L_nPass, out float Dw);
+            CamValues(textBoxCAM_L, textBoxCAM_F, textBoxCAM_Ps, textBoxCAM_Dw, out int laserPower, out float F_nFre, out int L_nPass, out float Dw);
 
             List<List<DXFdata>> paths = new List<List<DXFdata>>();
             float px = 0, py = 0;
@@ -104,7 +104,7 @@ namespace SOLBENEX
                 NCprB += "( PASS-" + nPass + " )\r\n";
                 foreach (var path in paths)
                 {
-                    NCprB += LaserOnAt(path[0].sx, path[0].sy, Dw, offLac);
+                    NCprB += LaserOnAt(path[0].sx, path[0].sy, Dw, laserPower);
                     for (int j = 0; j < path.Count; j++)
                         NCprB += (j == 0 ? (radioButtonG41.Checked ? "G41" : "G42") : "") + NcMove(path[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
                     NCprB += "G40\r\n";
@@ -124,7 +124,7 @@ namespace SOLBENEX
             if (Ld == null) return;
             foreach (var c in Lc) Ld.AddRange(CircleHalves(c));
 
-            CamValues(textBoxCAM_LB, textBoxCAM_FB, textBoxCAM_PsB, textBoxCAM_DwB, out int offLac, out float F_nFre, out int L_nPass, out float Dw);
+            CamValues(textBoxCAM_LB, textBoxCAM_FB, textBoxCAM_PsB, textBoxCAM_DwB, out int laserPower, out float F_nFre, out int L_nPass, out float Dw);
             float pitch = CamValue(F1tSXYB, 1.0f, v => v > 0, "走査線間隔　は　0　を超えて下さい");
             float offB = CamValue(F1tOfsetB, 0.17f, v => true, "");
             float nextTol = CamValue(F1tNextToleranceB, 1.0f, v => v > 0, "次点範囲　は　0　を超えて下さい");
@@ -233,11 +233,11 @@ namespace SOLBENEX
                     if (i > 0 && radioButtonTwo.Checked && Math.Sqrt(gx * gx + gy * gy) <= pitch * nextTol)
                         NCprB += string.Format("G01X{0:0.0##}Y{1:0.0##}", s.x1, s.y1) + "\r\n" + string.Format("X{0:0.0##}Y{1:0.0##}", s.x2, s.y2) + "\r\n";
                     else
-                        NCprB += LaserOnAt(s.x1, s.y1, Dw, offLac) + string.Format("G01X{0:0.0##}Y{1:0.0##}F{2}", s.x2, s.y2, F_nFre) + "\r\n";
+                        NCprB += LaserOnAt(s.x1, s.y1, Dw, laserPower) + string.Format("G01X{0:0.0##}Y{1:0.0##}F{2}", s.x2, s.y2, F_nFre) + "\r\n";
                 }
                 foreach (var lp in contours)
                 {
-                    NCprB += LaserOnAt(lp[0].sx, lp[0].sy, Dw, offLac);
+                    NCprB += LaserOnAt(lp[0].sx, lp[0].sy, Dw, laserPower);
                     for (int j = 0; j < lp.Count; j++)
                         NCprB += NcMove(lp[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
                 }
@@ -442,11 +442,11 @@ namespace SOLBENEX
         }
 
         // M5 で位置決めし、ドウェルの後にレーザ ON
-        private static string LaserOnAt(float x, float y, float Dw, int offLac)
+        private static string LaserOnAt(float x, float y, float Dw, int laserPower)
         {
             return string.Format("M5\r\nG00X{0:0.0##}", x) + string.Format("Y{0:0.0##}", y) + "\r\n"
                 + ((Dw > 0.0) ? ("G04P" + Dw.ToString("0.0") + "\r\n") : "")
-                + "G01S" + offLac + "M3\r\n";
+                + "G01S" + laserPower + "M3\r\n";
         }
 
         // レーザ出力・送り・加工回数・ドウェル (Scanning1 と同じ下限と既定値)
