@@ -253,10 +253,10 @@ namespace SOLBENEX
                 // itself.
                 foreach (Polyline2D item in polylines)
                 {
-                    float fxpolyl_conv = 0;
-                    float fypolyl_conv = 0;
-                    bool bFlg0 = true; // set true when closed LWPOLYLINE
-                    if (item.IsClosed == false) bFlg0 = false;
+                    float fxpolyl_start = 0;
+                    float fypolyl_start = 0;
+                    bool bClosed = true; // set true when closed LWPOLYLINE
+                    if (item.IsClosed == false) bClosed = false;
 
                     for (int ii = 0; ii < item.Vertexes.Count; ii++)
                     {
@@ -270,19 +270,19 @@ namespace SOLBENEX
 
                         // For an open polyline the first vertex is remembered at ii == 0, before
                         // any segment is compared with it.
-                        if (bFlg0 == false)
+                        if (bClosed == false)
                         {
                             if (ii == 0)
                             {
-                                fxpolyl_conv = fx0;
-                                fypolyl_conv = fy0;
+                                fxpolyl_start = fx0;
+                                fypolyl_start = fy0;
                             }
                         }
                         // A bulge of 0 is a straight segment; any other value makes the segment
                         // from this vertex to the next an arc.
                         if (vertex.Bulge == 0)
                         {
-                            if (bFlg0 == true)
+                            if (bClosed == true)
                             {
                                 // A closed polyline draws every straight segment, including the
                                 // closing edge from the last vertex back to the first.
@@ -295,7 +295,7 @@ namespace SOLBENEX
                                 // first vertex; this removes the wrap-around edge made by the
                                 // modulo, but not an inner straight edge that returns exactly to
                                 // the start point. Arc segments are not tested this way.
-                                if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv || ii < item.Vertexes.Count - 1)
+                                if (fx1 != fxpolyl_start || fy1 != fypolyl_start || ii < item.Vertexes.Count - 1)
                                 {
                                     GL.Vertex3(fx0 * .01f, fy0 * .01f, 0);
                                     GL.Vertex3(fx1 * .01f, fy1 * .01f, 0);
@@ -617,10 +617,10 @@ namespace SOLBENEX
             // Same vertex pairing and open/closed handling as the red polyline pass.
             foreach (Polyline2D item in polylines2)
             {
-                float fxpolyl_conv = 0;
-                float fypolyl_conv = 0;
-                bool bFlg0 = true; // set true when closed LWPOLYLINE
-                if (item.IsClosed == false) bFlg0 = false;
+                float fxpolyl_start = 0;
+                float fypolyl_start = 0;
+                bool bClosed = true; // set true when closed LWPOLYLINE
+                if (item.IsClosed == false) bClosed = false;
 
                 for (int ii = 0; ii < item.Vertexes.Count; ii++)
                 {
@@ -635,24 +635,24 @@ namespace SOLBENEX
                     // straight-segment branch compares shifted values with shifted values.
                     fx0 = fx0 + fofx; fy0 = fy0 + fofy; fx1 = fx1 + fofx; fy1 = fy1 + fofy;
 
-                    if (bFlg0 == false)
+                    if (bClosed == false)
                     {
                         if (ii == 0)
                         {
-                            fxpolyl_conv = fx0;
-                            fypolyl_conv = fy0;
+                            fxpolyl_start = fx0;
+                            fypolyl_start = fy0;
                         }
                     }
                     if (vertex.Bulge == 0)
                     {
-                        if (bFlg0 == true)
+                        if (bClosed == true)
                         {
                             GL.Vertex3(fx0 * .01, fy0 * .01, 0);
                             GL.Vertex3(fx1 * .01, fy1 * .01, 0);
                         }
                         else
                         {
-                            if (fx1 != fxpolyl_conv || fy1 != fypolyl_conv || ii < item.Vertexes.Count - 1)
+                            if (fx1 != fxpolyl_start || fy1 != fypolyl_start || ii < item.Vertexes.Count - 1)
                             {
                                 GL.Vertex3(fx0 * .01, fy0 * .01, 0);
                                 GL.Vertex3(fx1 * .01, fy1 * .01, 0);

@@ -350,9 +350,9 @@ namespace SOLBENEX
                         double dist = Math.Sqrt(Math.Pow(Ex - Sx, 2) + Math.Pow(Ey - Sy, 2));
 
                         // バルジの絶対値から円弧の中心からの距離を計算
-                        double gosa = (Math.Abs(dblBuldge) * dist) / 2;
+                        double arcHeight = (Math.Abs(dblBuldge) * dist) / 2;
 
-                        RR = (float)((Math.Pow(dist, 2) / (8.0 * gosa)) + (gosa * 0.5));
+                        RR = (float)((Math.Pow(dist, 2) / (8.0 * arcHeight)) + (arcHeight * 0.5));
 
                         // 円弧の中心位置の計算
                         double mx = ((Sx + Ex) / 2);
@@ -455,12 +455,12 @@ namespace SOLBENEX
             foreach (netDxf.Entities.Ellipse Elea in dxf.Entities.Ellipses)
             {
                 netDxf.Vector2 Center = new netDxf.Vector2(Elea.Center.X, Elea.Center.Y);
-                int iaa = int.Parse(Settings.Default.D_F1tELL);
+                int iDivisions = int.Parse(Settings.Default.D_F1tELL);
 
-                for (int iii = 0; iii < iaa; iii++)
+                for (int iii = 0; iii < iDivisions; iii++)
                 {
-                    StA = (float)(iii * 360.0 / iaa);
-                    EdA = (float)((iii + 1) * 360.0 / iaa);
+                    StA = (float)(iii * 360.0 / iDivisions);
+                    EdA = (float)((iii + 1) * 360.0 / iDivisions);
                     StA = EllipseAngle(Elea, StA); EdA = EllipseAngle(Elea, EdA);   // 楕円弧は始点〜終点
 
                     netDxf.Vector2 startPoint = GetEllipsePoint(Center, Elea.MajorAxis, Elea.MinorAxis, StA, Elea.Rotation);

@@ -61,7 +61,7 @@ namespace SOLBENEX
             float radius, start_angle, end_angle;
             // Never reassigned, so GL X is always R_offsetZ * 0.01 and the whole preview lies in
             // one plane.
-            float save_x = 0.0F;
+            float drawZ = 0.0F;
             // Offsets are in drawing units and are added before the 0.01 scale; R_offsetX moves
             // drawing X, which lands on GL Y, and R_offsetY moves drawing Y, which lands on GL Z.
             float R_offsetX = Properties.Settings.Default.D_DxfX;
@@ -113,10 +113,10 @@ namespace SOLBENEX
                 if (Math.Abs(endY) <= 0.000001f) endY = 0.0f;
 
                 //256段階の255 = Z0 の計算式↓
-                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
+                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
                 // Each Lines-mode segment takes exactly two vertices. With all offsets 0, a line
                 // from (100, 50) to (200, 50) becomes GL (0, 1.0, 0.5) to (0, 2.0, 0.5).
-                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
+                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
 
 
             }
@@ -162,22 +162,22 @@ namespace SOLBENEX
                     {
                         // Angles are turned into radians with 3.14159F, and 0.17453290 rad is one
                         // 10-degree step, which is added j times.
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
                         //途中の1回目以降
                         for (j = 1; j < i; j++)
                         {
                             // Chord j runs from start + 10j to start + 10(j+1) degrees; the loop
                             // leaves j equal to i, which the closing chord below reuses.
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
                         }
                         //1周し終わったら同じ終点で終了
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
                         // Closing chord from the last whole step to the true end angle. When the
                         // sweep is an exact multiple of 10 it has zero length, but it still keeps
                         // the vertex count even.
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                     }
                     //----------------------------------------------------------------------------------------------------
                     //インクリメントしたときに終点が計算するまでもなく0なら（開始角度も0でないと成立しない）
@@ -185,8 +185,8 @@ namespace SOLBENEX
                     {
                         // A sweep under 10 degrees, such as 30 to 35, makes i zero and is drawn as
                         // one straight chord from start to end.
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                     }
                 }//左右回りの場合
                 else
@@ -200,24 +200,24 @@ namespace SOLBENEX
                     //----------------------------------------------------------------------------------------------------
                     if (i != 0)//≒10°未満の角度の場合1回目
                     {
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
                         //途中の1回目以降
                         for (j = 1; j < i; j++)
                         {
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
                         }
                         //1周し終わったら同じ終点で終了
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                     }
                     //----------------------------------------------------------------------------------------------------
                     //インクリメントしたときに終点が計算するまでもなく0なら（開始角度も0でないと成立しない）
                     else
                     {
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                        GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                        GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                     }
                 }
 
@@ -245,8 +245,8 @@ namespace SOLBENEX
                 for (j = 0; j < 36; j++)
                 {
                     //入れ子対策で頭5桁の+alphaを設定（%cos値は360周の角度で10°刻み）
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
                 }
 
             }
@@ -301,8 +301,8 @@ namespace SOLBENEX
                         //始点と終点が同じならisClosed==false(開いている)
                         if (isClosed)
                         {
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
-                            GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
+                            GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
                         }
                         else
                         {
@@ -312,8 +312,8 @@ namespace SOLBENEX
                             // segment from (10,5) to (0,0) is skipped.
                             if (endX != firstX || endY != firstY || i1 < polyline.Vertexes.Count - 1)//終点と始点が違うか最後の線分でないとき
                             {
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
                             }
                         }
                     }
@@ -380,24 +380,24 @@ namespace SOLBENEX
                             //----------------------------------------------------------------------------------------------------
                             if (i != 0)//≒10°未満の角度の場合1回目
                             {
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
                                 //途中の1回目以降
                                 for (j = 1; j < i; j++)
                                 {
-                                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
+                                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
                                 }
                                 //1周し終わったら同じ終点で終了
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                             }
                             //----------------------------------------------------------------------------------------------------
                             //インクリメントしたときに終点が計算するまでもなく0なら（開始角度も0でないと成立しない）
                             else
                             {
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                             }
                         }//左右回りの場合
                         else
@@ -408,24 +408,24 @@ namespace SOLBENEX
                             //----------------------------------------------------------------------------------------------------
                             if (i != 0)//≒10°未満の角度の場合1回目
                             {
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F)) + center_y + R_offsetY) * 0.01f);
                                 //途中の1回目以降
                                 for (j = 1; j < i; j++)
                                 {
-                                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
+                                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * (j + 1))) + center_y + R_offsetY) * 0.01f);
                                 }
                                 //1周し終わったら同じ終点で終了
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180 + 0.17453290F * j)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                             }
                             //----------------------------------------------------------------------------------------------------
                             //インクリメントしたときに終点が計算するまでもなく0なら（開始角度も0でないと成立しない）
                             else
                             {
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
-                                GL.Vertex3((save_x + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(start_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(start_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
+                                GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (radius * (float)(Math.Cos(end_angle * 3.14159F / 180)) + center_x + R_offsetX) * 0.01f, (radius * (float)(Math.Sin(end_angle * 3.14159F / 180)) + center_y + R_offsetY) * 0.01f);
                             }
                         }
                     }
@@ -439,10 +439,10 @@ namespace SOLBENEX
                 Vector2 center = new Vector2(ellipse.Center.X, ellipse.Center.Y);
                 // int.Parse throws a FormatException if the setting is not an integer, and a count
                 // of 0 or less draws nothing. With 72, each chord spans 5 degrees.
-                for (int j7 = int.Parse(Properties.Settings.Default.D_F1tELL), k7 = 0; k7 < j7; k7++)
+                for (int chordCount = int.Parse(Properties.Settings.Default.D_F1tELL), k7 = 0; k7 < chordCount; k7++)
                 {
-                    start_angle = (float)(k7 * 360d / j7);
-                    end_angle = (float)((k7 + 1) * 360d / j7);
+                    start_angle = (float)(k7 * 360d / chordCount);
+                    end_angle = (float)((k7 + 1) * 360d / chordCount);
                     start_angle = EllipseAngle(ellipse, start_angle); end_angle = EllipseAngle(ellipse, end_angle);
                     // GetEllipsePoint receives the centre, both axes, the angle in degrees and the
                     // rotation; the returned points go through the same snapping and mapping as
@@ -461,8 +461,8 @@ namespace SOLBENEX
                     if (Math.Abs(endX) <= 0.000001f) endX = 0.0f;
                     if (Math.Abs(endY) <= 0.000001f) endY = 0.0f;
                     //↓256段階の255 = Z0 の計算式
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (startX + R_offsetX) * 0.01f, (startY + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (endX + R_offsetX) * 0.01f, (endY + R_offsetY) * 0.01f);
 
                 }
             }
@@ -525,8 +525,8 @@ namespace SOLBENEX
                         continue; // 重複する点がある場合は描画をスキップ 
                     }
 
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (startV.X + R_offsetX) *0.01f, (startV.Y + R_offsetY) * 0.01f);
-                    GL.Vertex3((save_x + R_offsetZ) * 0.01f, (endV.X + R_offsetX) * 0.01f, (endV.Y + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (startV.X + R_offsetX) *0.01f, (startV.Y + R_offsetY) * 0.01f);
+                    GL.Vertex3((drawZ + R_offsetZ) * 0.01f, (endV.X + R_offsetX) * 0.01f, (endV.Y + R_offsetY) * 0.01f);
                 }
             }
 
