@@ -1,4 +1,4 @@
-﻿/*
+/*
  * Builds a spur gear outline as a netDxf document and keeps the input fields checked. MakeGear
  * reads the gear text boxes and derives the pitch, base, tip and root radii. It then draws every
  * tooth from an involute point list made by CreateInvolutePoints and turned by RotatePoint, and
@@ -59,8 +59,8 @@ namespace SOLBENEX
             double shift = (float)float.Parse(textBoxGx.Text);                          //転位係数
             float sx = float.Parse(textBoxGSX.Text);                                 //ギヤ軸補正
             float sy = float.Parse(textBoxGSY.Text);                                 //ギヤ軸補正
-            float incliA = (float)float.Parse(textBoxTipA.Text);                        //固定値
-            float incliB = (float)float.Parse(textBoxRootA.Text);                       //固定値
+            float tipAllowance = (float)float.Parse(textBoxTipA.Text);                        //固定値
+            float rootAllowance = (float)float.Parse(textBoxRootA.Text);                       //固定値
             double HeadC = (float)float.Parse(textBoxChaTip.Text);                      //固定値
             double RootC = (float)float.Parse(textBoxChaRoot.Text);                     //固定値
             float add_gsdD = (float)float.Parse(textBoxGSD.Text);                       //ギヤ軸直径
@@ -69,24 +69,24 @@ namespace SOLBENEX
 
 
             //基本値 ----------------------
-            double PD = (double)(m * z) / 2.0;            // ピッチ円半径
-            // Example: m=2 and z=20 give PD=20. At 20° the base radius is 20·cos20° ≈ 18.794. The
+            double pitchRadius = (double)(m * z) / 2.0;            // ピッチ円半径
+            // Example: m=2 and z=20 give pitchRadius=20. At 20° the base radius is 20·cos20° ≈ 18.794. The
             // involute starts on this circle.
-            double baseRadius = PD * Math.Cos(pressureAngleRad);
-            // The radii match the labels in TxtLeave4 halved. With m=2, z=20, shift=0 and incliA=0
-            // the tip radius is 22. With incliB=0 the root radius below is 20−2.5=17.5, or
+            double baseRadius = pitchRadius * Math.Cos(pressureAngleRad);
+            // The radii match the labels in TxtLeave4 halved. With m=2, z=20, shift=0 and tipAllowance=0
+            // the tip radius is 22. With rootAllowance=0 the root radius below is 20−2.5=17.5, or
             // 20−2.314=17.686 when the 1.157 coefficient is used.
-            double tipRadius = PD + (m * (1.0 + shift)) + 0.5f * incliA;
-            double rootRadius = PD - (m * (1.25 - shift)) + 0.5f * incliB;
+            double tipRadius = pitchRadius + (m * (1.0 + shift)) + 0.5f * tipAllowance;
+            double rootRadius = pitchRadius - (m * (1.25 - shift)) + 0.5f * rootAllowance;
             if (!checkBoxGA.Checked)
-                rootRadius = PD - (m * (1.157f - shift)) + 0.5f * incliB;
+                rootRadius = pitchRadius - (m * (1.157f - shift)) + 0.5f * rootAllowance;
             // The angular pitch of one tooth. Example: z=20 gives 0.31416 rad (18°).
             double toothAngle = (2 * Math.PI) / z;
             // A factor that sets what fraction of the angular pitch the tooth base takes. Example:
             // z=20 at 20° gives 0.00475·20+0.5=0.595, so halfToothThick = 0.31416·0.595/2 ≈ 0.0935
             // rad (about 5.4°). At 14.5° the factor is 0.534.
-            double sgdhD = 0.00475f * z + 0.5f; if (!checkBoxGA.Checked) sgdhD = 0.0017f * z + 0.5f;
-            double halfToothThick = toothAngle * sgdhD / 2.0;
+            double toothThickFactor = 0.00475f * z + 0.5f; if (!checkBoxGA.Checked) toothThickFactor = 0.0017f * z + 0.5f;
+            double halfToothThick = toothAngle * toothThickFactor / 2.0;
             // CreateInvolutePoints divides by this count, so it must be positive. TxtLeave4 resets
             // a value of zero or less to 10, but this line parses the box as it stands.
             int segments = int.Parse(textBoxSeg.Text);
@@ -98,8 +98,8 @@ namespace SOLBENEX
             // here. It draws a small circle of radius 1 at the origin, a radius line to (0.5·cDD,
             // 0), and two half arcs of diameter cDD. The arcs keep their start and end angles in
             // degrees so the rotation block can shift them.
-            var bool1 = SOLBENEX.Properties.Settings.Default.D_checkBoxGC;
-            if (bool1)
+            var drawCentreMark = SOLBENEX.Properties.Settings.Default.D_checkBoxGC;
+            if (drawCentreMark)
             {
                 // 1) 中心点
                 netDxf.Vector2 p1 = new netDxf.Vector2(0,0);
@@ -117,8 +117,8 @@ namespace SOLBENEX
             // The shaft marker is likewise switched by a stored setting. It is a circle of radius
             // 1 at (sx, sy) with a line to (tipRadius, 0), which is the same tip point p0 that the
             // loop computes for tooth 0.
-            var bool2 = SOLBENEX.Properties.Settings.Default.D_checkBoxGS;
-            if (bool2)
+            var drawShaftMark = SOLBENEX.Properties.Settings.Default.D_checkBoxGS;
+            if (drawShaftMark)
             {
                 // The marker point is turned by −firDeg here, while the block after the tooth loop
                 // hands +firDeg to RotationZ for all entities. The two rotations carry opposite
@@ -267,13 +267,13 @@ namespace SOLBENEX
             // are drawn. TxtLeave4 keeps this field in the range 0 to below 360.
             if (firDeg != 0)
             {
-                double fdDeg = firDeg * Math.PI / 180.0;
-                // fdDeg holds radians despite its name. RotationZ gets radians here, while the arc
+                double firRad = firDeg * Math.PI / 180.0;
+                // firRad holds radians. RotationZ gets radians here, while the arc
                 // angles below are shifted by the same value converted back, which is firDeg in
                 // degrees.
-                netDxf.Matrix3 m3 = netDxf.Matrix3.RotationZ(fdDeg);
+                netDxf.Matrix3 m3 = netDxf.Matrix3.RotationZ(firRad);
                 var cen = new Vector3(0,0,0);
-                // Each end point passes through bt together with the matrix and the origin, and
+                // Each end point passes through RotatePointAbout together with the matrix and the origin, and
                 // the result is written back onto the entity.
                 foreach (var ln in dxfAText.Entities.Lines)
                 {
@@ -287,10 +287,10 @@ namespace SOLBENEX
                     ar.Center = RotatePointAbout(ar.Center, m3, cen);
 
                     // 角度を DXF 単位（度）で更新
-                    ar.StartAngle += fdDeg * 180.0 / Math.PI;
+                    ar.StartAngle += firRad * 180.0 / Math.PI;
                     // DXF arcs keep their angles in degrees. Adding firDeg to both ends turns the
                     // arc while keeping its sweep, and the sum may go past 360.
-                    ar.EndAngle += fdDeg * 180.0 / Math.PI;
+                    ar.EndAngle += firRad * 180.0 / Math.PI;
                 }//foRearc
 
                 // A circle has no angle, so only its centre is moved.
@@ -361,7 +361,7 @@ namespace SOLBENEX
         {
             // These starting values are what the size labels use for any field whose evaluation or
             // parse throws.
-            float g_module = 2.0f, g_GST = 0.0f, g_TipArc = 0.0f, g_RootArc = 0.0f, g_TipCir = 0.10f, g_RootCir = 0.20f, g_ITdeg = 45.0f, g_GSY = 0.0f, g_centerFirDeg = 0.0f, g_GSD = 3.0f, g_GCD = 10.0f;
+            float g_module = 2.0f, g_GST = 0.0f, g_TipAllowance = 0.0f, g_RootAllowance = 0.0f, g_TipCha = 0.10f, g_RootCha = 0.20f, g_GSX = 45.0f, g_GSY = 0.0f, g_centerFirDeg = 0.0f, g_GSD = 3.0f, g_GCD = 10.0f;
             int g_DtN = 20, g_segments = 10;
 
             //------------------------
@@ -434,7 +434,7 @@ namespace SOLBENEX
                 textBoxTipA.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxTipA.Text));
                 SOLBENEX.Properties.Settings.Default.D_textBoxTipA = textBoxTipA.Text;
                 textBoxTipA.BackColor = SystemColors.Window;
-                g_TipArc = float.Parse(textBoxTipA.Text);
+                g_TipAllowance = float.Parse(textBoxTipA.Text);
             }
             catch (Exception) { textBoxTipA.BackColor = Color.OrangeRed; }
             //----
@@ -443,7 +443,7 @@ namespace SOLBENEX
                 textBoxRootA.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxRootA.Text));
                 SOLBENEX.Properties.Settings.Default.D_textBoxRootA = textBoxRootA.Text;
                 textBoxRootA.BackColor = SystemColors.Window;
-                g_RootArc = float.Parse(textBoxRootA.Text);
+                g_RootAllowance = float.Parse(textBoxRootA.Text);
             }
             catch (Exception) { textBoxRootA.BackColor = Color.OrangeRed; }
             //----
@@ -452,10 +452,10 @@ namespace SOLBENEX
                 textBoxChaTip.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxChaTip.Text));
                 SOLBENEX.Properties.Settings.Default.D_textBoxChaTip = textBoxChaTip.Text;
                 textBoxChaTip.BackColor = SystemColors.Window;
-                g_TipCir = float.Parse(textBoxChaTip.Text);
+                g_TipCha = float.Parse(textBoxChaTip.Text);
                 // Chamfer sizes may be zero but not negative. A negative value resets the text to
                 // 0.1 for the tip or 0.2 for the root.
-                if (g_TipCir < 0) { textBoxChaTip.BackColor = Color.OrangeRed; textBoxChaTip.Text = "0.1"; }
+                if (g_TipCha < 0) { textBoxChaTip.BackColor = Color.OrangeRed; textBoxChaTip.Text = "0.1"; }
             }
             catch (Exception) { textBoxChaTip.BackColor = Color.OrangeRed; }
 
@@ -466,20 +466,20 @@ namespace SOLBENEX
                 textBoxChaRoot.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxChaRoot.Text));
                 SOLBENEX.Properties.Settings.Default.D_textBoxChaRoot = textBoxChaRoot.Text;
                 textBoxChaRoot.BackColor = SystemColors.Window;
-                g_RootCir = float.Parse(textBoxChaRoot.Text);
-                if (g_RootCir < 0) { textBoxChaRoot.BackColor = Color.OrangeRed; textBoxChaRoot.Text = "0.2"; }
+                g_RootCha = float.Parse(textBoxChaRoot.Text);
+                if (g_RootCha < 0) { textBoxChaRoot.BackColor = Color.OrangeRed; textBoxChaRoot.Text = "0.2"; }
             }
             catch (Exception) { textBoxChaRoot.BackColor = Color.OrangeRed; }
 
             //-------
             try
             {
-                // The X value of the shaft point is read into g_ITdeg. It has no range check and
+                // The X value of the shaft point is read into g_GSX. It has no range check and
                 // the labels do not use it.
                 textBoxGSX.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxGSX.Text));
                 SOLBENEX.Properties.Settings.Default.D_textBoxGSX = textBoxGSX.Text;
                 textBoxGSX.BackColor = SystemColors.Window;
-                g_ITdeg = float.Parse(textBoxGSX.Text);
+                g_GSX = float.Parse(textBoxGSX.Text);
             }
             catch (Exception) { textBoxGSX.BackColor = Color.OrangeRed; }
             //----
@@ -518,13 +518,13 @@ namespace SOLBENEX
             // 20°, or 35.372 with the 1.157 coefficient.
             labelGCP.Text = "円ピッチ： " + string.Format("{0:0.0##}", (g_module * 3.14159f));
             
-            labelGTD.Text = "歯先円： " + string.Format("{0:0.0##}", (g_module * g_DtN + 2.0f * g_module * (1.0f + g_GST) + g_TipArc));
+            labelGTD.Text = "歯先円： " + string.Format("{0:0.0##}", (g_module * g_DtN + 2.0f * g_module * (1.0f + g_GST) + g_TipAllowance));
             // The root label follows the same check box as MakeGear, so switching the pressure
             // angle changes the root diameter shown.
             if(checkBoxGA.Checked)
-                labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.25f - g_GST) + g_RootArc));
+                labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.25f - g_GST) + g_RootAllowance));
             else
-                labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.157f - g_GST) + g_RootArc));
+                labelGRD.Text = "歯底円： " + string.Format("{0:0.0##}", (g_module * g_DtN - 2.0f * g_module * (1.157f - g_GST) + g_RootAllowance));
         }
 
         private void buttonOLeG_Click(object sender, EventArgs e)
@@ -617,15 +617,15 @@ namespace SOLBENEX
             try
             {
                 textBoxCAM_F.Text = string.Format("{0:0.###}", EvaluateExpression(textBoxCAM_F.Text));
-                float fDegree = float.Parse(textBoxCAM_F.Text);
-                if (fDegree <= 0) textBoxCAM_F.Text = "100";
+                float camValue = float.Parse(textBoxCAM_F.Text);
+                if (camValue <= 0) textBoxCAM_F.Text = "100";
             }
             catch { }
             try
             {
                 textBoxCAM_Dw.Text = string.Format("{0:0.0##}", EvaluateExpression(textBoxCAM_Dw.Text));
-                float fDegree = float.Parse(textBoxCAM_Dw.Text);
-                if (fDegree <= 0) textBoxCAM_Dw.Text = "0.0";
+                float camValue = float.Parse(textBoxCAM_Dw.Text);
+                if (camValue <= 0) textBoxCAM_Dw.Text = "0.0";
             }
             catch { }
             try

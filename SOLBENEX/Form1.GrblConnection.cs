@@ -475,8 +475,8 @@ namespace SOLBENEX
                 {
                     string ncText = textBox1.Text;
                     if (!float.TryParse(F1tOfset.Text, out _)) { MessageBox.Show("レーザ照射の補正量には数値を入力してください。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
-                    float tdire = float.Parse(F1tOfset.Text);
-                    textBox1.Text = OffsetNCProgram(ncText, tdire);
+                    float offsetAmount = float.Parse(F1tOfset.Text);
+                    textBox1.Text = OffsetNCProgram(ncText, offsetAmount);
                 }
                 else MessageBox.Show("径補正 G41 G42は送信しても 無視されます。");
             }
