@@ -147,8 +147,8 @@ namespace SOLBENEX
             try
             {
                 textBoxJog.Text = String.Format("{0:0.###}", EvaluateExpression(textBoxJog.Text));
-                float fz = float.Parse(textBoxJog.Text);
-                if (fz <= 0) { textBoxJog.Text = "500"; }
+                float jogFeed = float.Parse(textBoxJog.Text);
+                if (jogFeed <= 0) { textBoxJog.Text = "500"; }
             }
             catch
             { }

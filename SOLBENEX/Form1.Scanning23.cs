@@ -106,7 +106,7 @@ namespace SOLBENEX
                 {
                     NCprB += LaserOnAt(path[0].sx, path[0].sy, Dw, laserPower);
                     for (int j = 0; j < path.Count; j++)
-                        NCprB += (j == 0 ? (radioButtonG41.Checked ? "G41" : "G42") : "") + NcMove(path[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
+                        NCprB += (j == 0 ? (radioButtonG41.Checked ? "G41" : "G42") : "") + CutBlock(path[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
                     NCprB += "G40\r\n";
                 }
             }
@@ -239,7 +239,7 @@ namespace SOLBENEX
                 {
                     NCprB += LaserOnAt(lp[0].sx, lp[0].sy, Dw, laserPower);
                     for (int j = 0; j < lp.Count; j++)
-                        NCprB += NcMove(lp[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
+                        NCprB += CutBlock(lp[j]) + (j == 0 ? string.Format("F{0}", F_nFre) : "") + "\r\n";
                 }
             }
             ScanningNcOut(NCprB, F_nFre);
@@ -433,12 +433,12 @@ namespace SOLBENEX
         }
 
         // 1 要素分の切削 (G01 / G02 / G03、I・J は始点から中心)
-        private static string NcMove(DXFdata d)
+        private static string CutBlock(DXFdata d)
         {
             if (d.lac < 2) return string.Format("G01X{0:0.0##}", d.ex) + string.Format("Y{0:0.0##}", d.ey);
             return "G0" + d.lac + string.Format("X{0:0.0##}", d.ex) + string.Format("Y{0:0.0##}", d.ey)
-                + (((float)(d.cx - d.sx)) == 0 ? "" : string.Format("I{0:0.0##}", (float)(d.cx - d.sx)))
-                + (((float)(d.cy - d.sy)) == 0 ? "" : string.Format("J{0:0.0##}", (float)(d.cy - d.sy)));
+                + (d.cx - d.sx == 0 ? "" : string.Format("I{0:0.0##}", d.cx - d.sx))
+                + (d.cy - d.sy == 0 ? "" : string.Format("J{0:0.0##}", d.cy - d.sy));
         }
 
         // M5 で位置決めし、ドウェルの後にレーザ ON

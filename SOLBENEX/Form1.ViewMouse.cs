@@ -215,16 +215,16 @@ namespace SOLBENEX
             float viewZ = 0.0f; // 平面z=0にヒットする前提
 
             // ビュー空間ベクトル
-            Vector4 clipCoords = new Vector4(viewX, viewY, viewZ, 1.0f);
+            Vector4 viewCoords = new Vector4(viewX, viewY, viewZ, 1.0f);
             // The view-space Z shift becomes the axis that faces the viewer after the inverse
             // rotation. In the three aligned views, that axis's label shows dashes.
-            clipCoords.Z += 10.0f / zoom; // 見かけの位置差を補正
+            viewCoords.Z += 10.0f / zoom; // 見かけの位置差を補正
 
             // 現状のモデル変換の逆行列で変換
             Matrix4 invRotation = Matrix4.Invert(rotate);
             // Applying the inverse of rotate turns the view-space point back into model
             // orientation.
-            Vector4 modelCoords = Vector4.Transform(clipCoords, invRotation);
+            Vector4 modelCoords = Vector4.Transform(viewCoords, invRotation);
 
             // オフセットを補完（描画でdelta_Mを加えているので、逆操作）
             modelCoords.X -= delta_M.X;
