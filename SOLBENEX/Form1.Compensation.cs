@@ -363,7 +363,7 @@ namespace SOLBENEX
                     MatchCollection match = Regex.Matches(hozonKV, @"G\d+");
                     // G words update the state in the order they appear. G40/G41/G42 set the side
                     // and are stripped from line. Any other G number is rewritten into
-                    // nowGCodes, with numbers below MaxHistory given a "G0" prefix, so G1
+                    // nowGCodes, with numbers below 10 given a "G0" prefix, so G1
                     // becomes G01.
                     foreach (Match ma in match)
                     {
@@ -393,7 +393,7 @@ namespace SOLBENEX
                             {
                                 nowMoveType = int.Parse(equal.Substring(1)); // G00～G03 を取得
                             }
-                            if (int.Parse(equal.Substring(1)) < MaxHistory)
+                            if (int.Parse(equal.Substring(1)) < 10)
                                 nowGCodes += "G0" + int.Parse(equal.Substring(1)).ToString();
                             else
                                 nowGCodes += "G" + int.Parse(equal.Substring(1)).ToString();

@@ -1239,7 +1239,7 @@ namespace SOLBENEX
             //
             labelSend.AutoSize = true;
             labelSend.Enabled = false;
-            labelSend.Location = new Point(3, MaxHistory);
+            labelSend.Location = new Point(3, 10);
             labelSend.Name = "labelSend";
             labelSend.Size = new Size(41, 12);
             labelSend.TabIndex = 31;
@@ -2813,7 +2813,7 @@ namespace SOLBENEX
             //
             F1tTextHB.Font = new Font("MS UI Gothic", 9F, FontStyle.Regular, GraphicsUnit.Point, (byte)128);
             F1tTextHB.ImeMode = ImeMode.Disable;
-            F1tTextHB.Location = new Point(78, MaxHistory);
+            F1tTextHB.Location = new Point(78, 10);
             F1tTextHB.Name = "F1tTextHB";
             F1tTextHB.Size = new Size(35, 19);
             F1tTextHB.TabIndex = 67;
@@ -3110,7 +3110,7 @@ namespace SOLBENEX
             checkBoxGA.Checked = true;
             checkBoxGA.CheckState = CheckState.Checked;
             checkBoxGA.ForeColor = SystemColors.ControlText;
-            checkBoxGA.Location = new Point(MaxHistory, 91);
+            checkBoxGA.Location = new Point(10, 91);
             checkBoxGA.Name = "checkBoxGA";
             checkBoxGA.Size = new Size(88, 16);
             checkBoxGA.TabIndex = 123;
@@ -3161,7 +3161,7 @@ namespace SOLBENEX
             //
             textBoxGx.Font = new Font("MS UI Gothic", 9F, FontStyle.Regular, GraphicsUnit.Point, (byte)128);
             textBoxGx.ImeMode = ImeMode.Disable;
-            textBoxGx.Location = new Point(159, MaxHistory);
+            textBoxGx.Location = new Point(159, 10);
             textBoxGx.Name = "textBoxGx";
             textBoxGx.Size = new Size(40, 19);
             textBoxGx.TabIndex = 104;
@@ -3241,7 +3241,7 @@ namespace SOLBENEX
             groupBox6.Controls.Add(label35);
             groupBox6.Controls.Add(label36);
             groupBox6.Controls.Add(label37);
-            groupBox6.Location = new Point(MaxHistory, 30);
+            groupBox6.Location = new Point(10, 30);
             groupBox6.Name = "groupBox6";
             groupBox6.Size = new Size(195, 59);
             groupBox6.TabIndex = 110;
@@ -3389,7 +3389,7 @@ namespace SOLBENEX
             groupBox7.Controls.Add(labelGSX);
             groupBox7.Controls.Add(textBoxGSX);
             groupBox7.Controls.Add(labelGSY);
-            groupBox7.Location = new Point(211, MaxHistory);
+            groupBox7.Location = new Point(211, 10);
             groupBox7.Name = "groupBox7";
             groupBox7.Size = new Size(129, 57);
             groupBox7.TabIndex = 116;
@@ -4092,7 +4092,7 @@ namespace SOLBENEX
             F1PlayButton.Location = new Point(327, 419);
             F1PlayButton.Name = "F1PlayButton";
             F1PlayButton.Size = new Size(25, 25);
-            F1PlayButton.TabIndex = MaxHistory;
+            F1PlayButton.TabIndex = 10;
             F1toolTip.SetToolTip(F1PlayButton, "下記のデータの描画軌跡を再生します。\r\n※データ：NCプログラム");
             F1PlayButton.UseVisualStyleBackColor = true;
             F1PlayButton.Click += new EventHandler(F1PlayButton_Click);
@@ -4207,7 +4207,7 @@ namespace SOLBENEX
             progressBar1.Location = new Point(7, 411);
             progressBar1.Name = "progressBar1";
             progressBar1.Size = new Size(62, 16);
-            progressBar1.TabIndex = MaxHistory;
+            progressBar1.TabIndex = 10;
             F1toolTip.SetToolTip(progressBar1, "処理状態を表します。");
             //
             // label1
@@ -4321,7 +4321,7 @@ namespace SOLBENEX
             F2labelMagentaXYZmin.Location = new Point(3, 693);
             F2labelMagentaXYZmin.Name = "F2labelMagentaXYZmin";
             F2labelMagentaXYZmin.Size = new Size(49, 13);
-            F2labelMagentaXYZmin.TabIndex = MaxHistory;
+            F2labelMagentaXYZmin.TabIndex = 10;
             F2labelMagentaXYZmin.Text = "MinXYZ";
             F2labelMagentaXYZmin.Click += new EventHandler(F1labelMagentaXYZmax_Click);
             //

@@ -259,7 +259,7 @@ namespace SOLBENEX
                 textBoxLaserOutput.Enabled = true;
 
                 // Jogモード中にレーザーがONのときは、Jog緊急停止後、レーザーもOFFにする
-                if (LaserON && laserOutput > MaxHistory)
+                if (LaserON && laserOutput > 10)
                 {
                     LaserON = false;
                     buttonM3.ForeColor = Color.Black;
@@ -276,7 +276,7 @@ namespace SOLBENEX
             else
             {
                 // レーザーがONのときは、停止後、レーザーもOFFにする
-                if (LaserON && laserOutput > MaxHistory)
+                if (LaserON && laserOutput > 10)
                 {
                     LaserON = false;
                     buttonM3.ForeColor = Color.Black;
