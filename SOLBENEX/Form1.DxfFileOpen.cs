@@ -354,8 +354,8 @@ namespace SOLBENEX
                             dEndAngle = Math.Atan2(fy1 - fsy, fx1 - fsx);
                             fst_angle = (float)(dStartAngle * 180 / Math.PI);
                             fed_angle = (float)(dEndAngle * 180 / Math.PI);
-                            if (fst_angle < 0) fst_angle = (float)(fst_angle + 360);
-                            if (fed_angle < 0) fed_angle = (float)(fed_angle + 360);
+                            if (fst_angle < 0) fst_angle = fst_angle + 360;
+                            if (fed_angle < 0) fed_angle = fed_angle + 360;
                             // From here the tessellation repeats the ARC code, using the radius
                             // and centre just derived from the bulge.
                             if (fst_angle < fed_angle)
@@ -691,8 +691,8 @@ namespace SOLBENEX
                         dEndAngle = Math.Atan2(fy1 - fsy, fx1 - fsx);
                         fst_angle = (float)(dStartAngle * 180 / Math.PI);
                         fed_angle = (float)(dEndAngle * 180 / Math.PI);
-                        if (fst_angle < 0) fst_angle = (float)(fst_angle + 360);
-                        if (fed_angle < 0) fed_angle = (float)(fed_angle + 360);
+                        if (fst_angle < 0) fst_angle = fst_angle + 360;
+                        if (fed_angle < 0) fed_angle = fed_angle + 360;
                         // Same 10-degree tessellation as the red bulge arcs.
                         if (fst_angle < fed_angle)
                         {

@@ -224,18 +224,18 @@ namespace SOLBENEX
             if (this.ContrlButton && e.KeyCode == Keys.Add)
             {
                 this.fTextSize += 0.5f;
-                if ((double)this.fTextSize > 100.0)
+                if (this.fTextSize > 100.0)
                     this.fTextSize = 100f;
-                if ((double)this.fTextSize < 1.0)
+                if (this.fTextSize < 1.0)
                     this.fTextSize = 1f;
                 this.textBox1.Font = new System.Drawing.Font(this.textBox1.Font.FontFamily, this.fTextSize);
             }
             else if (this.ContrlButton && e.KeyCode == Keys.Subtract)
             {
                 this.fTextSize -= 0.5f;
-                if ((double)this.fTextSize > 100.0)
+                if (this.fTextSize > 100.0)
                     this.fTextSize = 100f;
-                if ((double)this.fTextSize < 1.0)
+                if (this.fTextSize < 1.0)
                     this.fTextSize = 1f;
                 this.textBox1.Font = new System.Drawing.Font(this.textBox1.Font.FontFamily, this.fTextSize);
             }
@@ -376,11 +376,11 @@ namespace SOLBENEX
             if (!this.MouseEnt || !this.ContrlButton)
                 return;
             this.fTextSize = e.Delta <= 0 ? this.fTextSize - 0.5f : this.fTextSize + 0.5f;
-            if ((double)this.fTextSize > 100.0)
+            if (this.fTextSize > 100.0)
                 this.fTextSize = 100f;
-            if ((double)this.fTextSize < 1.0)
+            if (this.fTextSize < 1.0)
                 this.fTextSize = 1f;
-            this.wheelPrevious = (float)e.Delta;
+            this.wheelPrevious = e.Delta;
             this.textBox1.Font = new System.Drawing.Font(this.textBox1.Font.FontFamily, this.fTextSize);
         }
 
@@ -401,7 +401,6 @@ namespace SOLBENEX
         /// </summary>
         private void ErrorMessage()
         {
-            int errorMessageNum = Form1.errorMessageNum;
             if (SOLBENEX.Properties.Settings.Default.D_OSP)
             {
                 switch (errorMessageNum)

@@ -49,27 +49,27 @@ namespace SOLBENEX
         public void MakeGear()
         {
             //--------------------------------------------------------------------
-            double m = (float)float.Parse(textBoxGm.Text);                              //歯車モジュール
+            double m = float.Parse(textBoxGm.Text);                              //歯車モジュール
             int z = int.Parse(textBoxGz.Text);                                       //歯数
             // The check box picks the pressure angle: checked gives 20°, unchecked gives 14.5°.
             // The same check box later picks the dedendum coefficient and the tooth thickness
             // factor, so all three always change together.
             double pressureAngleDeg = 20;if (!checkBoxGA.Checked) pressureAngleDeg = 14.5;
             double pressureAngleRad = pressureAngleDeg * Math.PI / 180;              //圧力角（並歯車＝２０°）
-            double shift = (float)float.Parse(textBoxGx.Text);                          //転位係数
+            double shift = float.Parse(textBoxGx.Text);                          //転位係数
             float sx = float.Parse(textBoxGSX.Text);                                 //ギヤ軸補正
             float sy = float.Parse(textBoxGSY.Text);                                 //ギヤ軸補正
-            float tipAllowance = (float)float.Parse(textBoxTipA.Text);                        //固定値
-            float rootAllowance = (float)float.Parse(textBoxRootA.Text);                       //固定値
-            double HeadC = (float)float.Parse(textBoxChaTip.Text);                      //固定値
-            double RootC = (float)float.Parse(textBoxChaRoot.Text);                     //固定値
-            float add_gsdD = (float)float.Parse(textBoxGSD.Text);                       //ギヤ軸直径
-            float cDD = (float)float.Parse(textBoxGCD.Text);                            //工具センター孔直径
+            float tipAllowance = float.Parse(textBoxTipA.Text);                        //固定値
+            float rootAllowance = float.Parse(textBoxRootA.Text);                       //固定値
+            double HeadC = float.Parse(textBoxChaTip.Text);                      //固定値
+            double RootC = float.Parse(textBoxChaRoot.Text);                     //固定値
+            float add_gsdD = float.Parse(textBoxGSD.Text);                       //ギヤ軸直径
+            float cDD = float.Parse(textBoxGCD.Text);                            //工具センター孔直径
             //-------------------------------------------------------------------
 
 
             //基本値 ----------------------
-            double pitchRadius = (double)(m * z) / 2.0;            // ピッチ円半径
+            double pitchRadius = m * z / 2.0;            // ピッチ円半径
             // Example: m=2 and z=20 give pitchRadius=20. At 20° the base radius is 20·cos20° ≈ 18.794. The
             // involute starts on this circle.
             double baseRadius = pitchRadius * Math.Cos(pressureAngleRad);

@@ -14,7 +14,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using MATH = System.Math;
 using System.Numerics;
 using System.Text;
 
@@ -80,7 +79,7 @@ namespace SOLBENEX
             float mx = (start.X + end.X) / 2f;
             float my = (start.Y + end.Y) / 2f;
             // ③ 半径の符号：r>0は円弧が180°以下、r<0は180°を超えていることを意味する
-            float hd = MATH.Abs(r);
+            float hd = Math.Abs(r);
             // Squared distance from the chord midpoint to the centre: r² − (d/2)². For example, r
             // = 10 and d = 10 give 75, so h ≈ 8.66.
             float hh = hd * hd - d / 2f * (d / 2f);  // 重要式
@@ -88,7 +87,7 @@ namespace SOLBENEX
             if (hh < 0f) hh = 0f;
             // If rounding makes hh slightly negative (chord about equal to the diameter), hh is
             // set to 0 so the centre falls on the midpoint.
-            float h = (float)MATH.Sqrt(hh);
+            float h = (float)Math.Sqrt(hh);
 
             // ④ 単位垂直ベクトルを計算する
             float ux = -dy / d;
@@ -264,7 +263,7 @@ namespace SOLBENEX
             float d = (float)Math.Sqrt(dx * dx + dy * dy);
 
             // 交点なし？
-            if (d > r1 + r2 + 0.001f || d < (float)Math.Abs(r1 - r2) - 0.001f || Math.Abs(d) < 0.001f)
+            if (d > r1 + r2 + 0.001f || d < Math.Abs(r1 - r2) - 0.001f || Math.Abs(d) < 0.001f)
                 return result;
 
             // a の計算：中心c1から交点を結ぶ線までの距離

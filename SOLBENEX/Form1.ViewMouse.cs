@@ -200,7 +200,7 @@ namespace SOLBENEX
         {
             int width = glControl1.Width;
             int height = glControl1.Height;
-            float aspectRatio = (float)glControl1.AspectRatio;
+            float aspectRatio = glControl1.AspectRatio;
 
             // マウス座標を正規化
             float normalizedX = (2.0f * mouseX / width) - 1.0f;
