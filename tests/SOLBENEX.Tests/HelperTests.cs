@@ -160,8 +160,7 @@ namespace SOLBENEX.Tests
         [Fact]
         public void ADroppedProgramIsShownAndAnotherFileIgnored()
         {
-            // (A dropped .dxf asks whether to convert; while Graphic_OpenTK_DXF is a placeholder
-            // (issue 6) the view's repaint during that message box ends the window.)
+            // (A dropped .dxf asks whether to convert, so only a program and another file are dropped.)
             string nc = Path.Combine(Path.GetTempPath(), "helper-" + Guid.NewGuid().ToString("N") + ".nc");
             string other = Path.ChangeExtension(nc, ".png");
             File.WriteAllText(nc, "G90\r\nG01X1.Y1.F100\r\n");
