@@ -33,8 +33,7 @@ namespace SOLBENEX
                         }
                         else if (line.lac == 2 || line.lac == 3)
                         {
-                            List<Vector2> _ = ArcIntersection(line, y);
-                            vector2s.AddRange(_);
+                            vector2s.AddRange(ArcIntersection(line, y));
                         }
                     }
                     vector2s.Sort((a, b) => a.X.CompareTo(b.X));
@@ -75,8 +74,7 @@ namespace SOLBENEX
                         }
                         else if (line.lac == 2 || line.lac == 3)
                         {
-                            List<Vector2> _ = ArcIntersection(line, y);
-                            vector2s.AddRange(_);
+                            vector2s.AddRange(ArcIntersection(line, y));
                         }
                     }
                     vector2s.Sort((a, b) => a.X.CompareTo(b.X));
@@ -472,8 +470,7 @@ namespace SOLBENEX
                         }
                         else if (line.lac == 2 || line.lac == 3)
                         {
-                            List<Vector2> _ = ArcIntersectionWithVerticalLine(line, x);
-                            intervalPoints.AddRange(_);
+                            intervalPoints.AddRange(ArcIntersectionWithVerticalLine(line, x));
                         }
                     }
                     intervalPoints.Sort((a, b) => a.Y.CompareTo(b.Y));
@@ -514,8 +511,7 @@ namespace SOLBENEX
                         }
                         else if (line.lac == 2 || line.lac == 3)
                         {
-                            List<Vector2> _ = ArcIntersectionWithVerticalLine(line, x);
-                            intervalPoints.AddRange(_);
+                            intervalPoints.AddRange(ArcIntersectionWithVerticalLine(line, x));
                         }
                     }
                     intervalPoints.Sort((a, b) => a.Y.CompareTo(b.Y));
