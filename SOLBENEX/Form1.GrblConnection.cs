@@ -766,24 +766,7 @@ namespace SOLBENEX
                 //ジョグ実験
                 if (bJogON) GrblTextSend("!");
 
-                float fFeed;
-                try
-                {
-                    fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
-                }
-                catch
-                {
-                    try
-                    {
-                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                        fFeed = float.Parse(textBoxJog.Text);
-                    }
-                    catch
-                    {
-                        fFeed = 500; textBoxJog.Text = "500";
-                    }
-                }
+                float fFeed = JogFeed();
 
                 bJogON = true; 
                 buttonSTOP.ForeColor = Color.GreenYellow;
@@ -830,24 +813,7 @@ namespace SOLBENEX
                 //ジョグ実験
                 if (bJogON) GrblTextSend("!");
 
-                float fFeed;
-                try
-                {
-                    fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
-                }
-                catch
-                {
-                    try
-                    {
-                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                        fFeed = float.Parse(textBoxJog.Text);
-                    }
-                    catch
-                    {
-                        fFeed = 500; textBoxJog.Text = "500";
-                    }
-                }
+                float fFeed = JogFeed();
 
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
@@ -894,24 +860,7 @@ namespace SOLBENEX
                 //ジョグ実験
                 if (bJogON) GrblTextSend("!");
 
-                float fFeed;
-                try
-                {
-                    fFeed = float.Parse(textBoxJog.Text);
-                    if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
-                }
-                catch
-                {
-                    try
-                    {
-                        textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
-                        fFeed = float.Parse(textBoxJog.Text);
-                    }
-                    catch
-                    {
-                        fFeed = 500; textBoxJog.Text = "500";
-                    }
-                }
+                float fFeed = JogFeed();
 
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;

@@ -28,9 +28,7 @@ namespace SOLBENEX
             else  // JOG
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
-                float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                float fJogfeed = JogFeed();
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -62,9 +60,7 @@ namespace SOLBENEX
             else  // JOG
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
-                float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                float fJogfeed = JogFeed();
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -95,9 +91,7 @@ namespace SOLBENEX
             else  // JOG
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
-                float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                float fJogfeed = JogFeed();
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -129,9 +123,7 @@ namespace SOLBENEX
             else  // JOG
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
-                float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                float fJogfeed = JogFeed();
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -162,9 +154,7 @@ namespace SOLBENEX
             else  // JOG
             {
                 if (bJogON) GrblTextSend("!");  //進給保持
-                float fJogfeed;
-                try { fJogfeed = float.Parse(textBoxJog.Text); if (fJogfeed <= 0) { fJogfeed = 500; textBoxJog.Text = "500"; } }
-                catch { try { textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}"; fJogfeed = float.Parse(textBoxJog.Text); } catch { fJogfeed = 500; textBoxJog.Text = "500"; } }
+                float fJogfeed = JogFeed();
                 bJogON = true;
                 buttonSTOP.ForeColor = Color.GreenYellow;
                 checkBoxJogON.Enabled = false;
@@ -333,6 +323,29 @@ namespace SOLBENEX
             GrblTextSend($"G90G00X{centerX:F3}Y{centerY:F3}");  //座標帶入
             SReset();
             GrblTextSend("?");
+        }
+
+        private float JogFeed()   // ジョグの送り: 0 以下の数は 500, 数式はその値, どちらでもなければ 500
+        {
+            float fFeed;
+            try
+            {
+                fFeed = float.Parse(textBoxJog.Text);
+                if (fFeed <= 0) { fFeed = 500; textBoxJog.Text = "500"; }
+            }
+            catch
+            {
+                try
+                {
+                    textBoxJog.Text = $"{EvaluateExpression(textBoxJog.Text):0.###}";
+                    fFeed = float.Parse(textBoxJog.Text);
+                }
+                catch
+                {
+                    fFeed = 500; textBoxJog.Text = "500";
+                }
+            }
+            return fFeed;
         }
 
         private void GrblTextSend(string Stext)   // GRBL指令送出, JOG指令
