@@ -449,8 +449,7 @@ namespace SOLBENEX
                 // first knot to the last.
                 foreach (var item in splines)
                 {
-                    double t = double.Parse(Settings.Default.D_F1tSPL);
-                    if (t <= 0) t = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                    double t = SplineStep();
                     List<netDxf.Vector2> splinePoints = new List<netDxf.Vector2>();
                     double startTime = item.Knots[0];
                     double endTime = item.Knots[item.Knots.Length - 1];
@@ -776,8 +775,7 @@ namespace SOLBENEX
             // coordinates.
             foreach (var item in splines2)
             {
-                double t = double.Parse(Settings.Default.D_F1tSPL);
-                if (t <= 0) t = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                double t = SplineStep();
                 List<netDxf.Vector2> splinePoints = new List<netDxf.Vector2>();
 
                 double startTime = item.Knots[0];

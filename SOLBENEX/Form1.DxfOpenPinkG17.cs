@@ -495,8 +495,7 @@ namespace SOLBENEX
                 // This is the parameter step between samples, parsed from the settings string with
                 // the current culture. It must be positive, because the loop below reaches uEnd
                 // only by adding this step.
-                double m_Sdiv = double.Parse(Settings.Default.D_F1tSPL);
-                if (m_Sdiv <= 0) m_Sdiv = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                double m_Sdiv = SplineStep();
                 // 制御点情報を取得
                 List<netDxf.Vector2> controlPoints = new List<netDxf.Vector2>();
 

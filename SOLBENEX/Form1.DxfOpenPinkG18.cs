@@ -514,8 +514,7 @@ namespace SOLBENEX
             #region スプラインの描画
             foreach (netDxf.Entities.Spline Spline in dxf.Entities.Splines)
             {
-                double divisionLength = double.Parse(Settings.Default.D_F1tSPL); // 1つの区切りの長さ
-                if (divisionLength <= 0) divisionLength = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                double divisionLength = SplineStep(); // 1つの区切りの長さ
                 List<netDxf.Vector2> vertices = new List<netDxf.Vector2>();
                 double startT = Spline.Knots[0];
                 double endT = Spline.Knots[Spline.Knots.Length - 1];

@@ -469,8 +469,7 @@ namespace SOLBENEX
             foreach (Spline spline in doc.Entities.Splines)
             {
                 // 固定の分割数で補間を行う 
-                double dT = double.Parse(Properties.Settings.Default.D_F1tSPL);
-                if (dT <= 0) dT = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                double dT = SplineStep();
 
                 List<Vector2> interpolatedPoints = new List<Vector2>();
                 // The evaluated range runs from the first knot value to the last.

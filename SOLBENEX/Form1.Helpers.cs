@@ -16,6 +16,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using netDxf;
 using netDxf.Entities;
+using SOLBENEX.Properties;
 
 namespace SOLBENEX
 {
@@ -92,6 +93,14 @@ namespace SOLBENEX
                 }
             }
             return d[p];
+        }
+
+        //-- スプラインを評価する媒介変数の刻み (設定 D_F1tSPL)
+        private double SplineStep()
+        {
+            double t = double.Parse(Settings.Default.D_F1tSPL);
+            if (t <= 0) t = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+            return t;
         }
 
         private double DistanceBetweenPoints(netDxf.Vector3 a, netDxf.Vector3 b)

@@ -459,9 +459,7 @@ namespace SOLBENEX
                 double delta;
                 List<Vector2> discretizedPoints = new List<Vector2>();
 
-                delta = double.Parse(Properties.Settings.Default.D_F1tSPL);
-                // A step of zero or less never reaches the end knot, so the default 1 is used.
-                if (delta <= 0) delta = 1;
+                delta = SplineStep();
 
 
                 // The walk runs from the first knot value to the last. EvaluateSplinePoint gives

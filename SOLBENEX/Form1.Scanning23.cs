@@ -369,8 +369,7 @@ namespace SOLBENEX
             foreach (var si in dxf.Entities.Splines)
             {
                 // ノット区間を D_F1tSPL 刻みで評価し、1e-6 を超えて離れた点を結ぶ
-                double delta = double.Parse(Properties.Settings.Default.D_F1tSPL);
-                if (delta <= 0) delta = 1; // 0 以下の刻みでは終端に届かないので既定の 1
+                double delta = SplineStep();
                 double t = si.Knots[0], end = si.Knots[si.Knots.Length - 1];
                 Vector3 last = EvaluateSplinePoint(si, t);
                 while (t < end)
