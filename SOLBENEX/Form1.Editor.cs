@@ -51,20 +51,24 @@ namespace SOLBENEX
                     this.Graphic_OpenTK_DXF();
             }
             else
+                this.ReadProgramFile();
+        }
+
+        // NC やテキストのファイルを textBox1 に読み込む
+        private void ReadProgramFile()
+        {
+            this.textBox1.Clear();
+            try
             {
-                this.textBox1.Clear();
-                try
-                {
-                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                    this.textBox1.Text = streamReader.ReadToEnd();
-                    streamReader.Close();
-                    this.上書き保存ToolStripMenuItem.Enabled = true;
-                }
-                catch
-                {
-                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
-                    this.sDXFfileName = "";
-                }
+                StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
+                this.textBox1.Text = streamReader.ReadToEnd();
+                streamReader.Close();
+                this.上書き保存ToolStripMenuItem.Enabled = true;
+            }
+            catch
+            {
+                MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
+                this.sDXFfileName = "";
             }
         }
 
@@ -163,21 +167,7 @@ namespace SOLBENEX
                     this.Graphic_OpenTK_DXF();
             }
             else if (this.fileKind == 1)
-            {
-                this.textBox1.Clear();
-                try
-                {
-                    StreamReader streamReader = new StreamReader(this.sDXFfileName, Encoding.GetEncoding(932));
-                    this.textBox1.Text = streamReader.ReadToEnd();
-                    streamReader.Close();
-                    this.上書き保存ToolStripMenuItem.Enabled = true;
-                }
-                catch
-                {
-                    MessageBox.Show(this.sDXFfileName + " は、\n別のプロセスで使用されているため、アクセスできませんでした。");
-                    this.sDXFfileName = "";
-                }
-            }
+                this.ReadProgramFile();
             if (this.LdxfOffset == null)
                 return;
             this.buttonOLsD.Visible = true;
