@@ -39,6 +39,7 @@ namespace SOLBENEX
         private string[] lines = new string[0];
         private Queue<string> commandQueue;
         private Queue<string> receiveHistory;
+        private const int MaxHistory = 10;
         private StringBuilder receivedDataBuffer;
         private bool isSending, SendButtonON, JogMode, G92checkON, LaserON, bJogON;
         private bool FormFirstCheck = true;

@@ -38,7 +38,6 @@ namespace SOLBENEX
 {
     public partial class Form1 : Form
     {
-        private const int MaxHistory = 10;
         /// <summary>
         /// The document shared by every method here: MakeGear replaces it with a new one each run,
         /// buttonOLsG_Click saves it, and buttonOLeG_Click swaps it for an empty one when it holds
